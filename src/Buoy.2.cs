@@ -46,7 +46,7 @@ public class Buoy : Unit
         EducationUI.BuoyNode buoyNode = EducationUI.BuoyNode.CreateInstance();
         buoyNode.ani.invalidateBatchingEveryFrame = true;
         this.mainNode.worldNode.AddChild(buoyNode);
-        SpriteUIData uiData = this.mainData.getBuoyUIData(this.buoyData);
+        BuoyUIData uiData = this.mainData.getBuoyUIData(this.buoyData);
         buoyNode.imageNode.url = uiData.objectConfig.ShowUrl;
         UnityEngine.Debug.Log("buoyNode.imageNode.url " + buoyNode.imageNode.url);
         this.node = buoyNode;

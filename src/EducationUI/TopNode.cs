@@ -199,7 +199,7 @@ namespace EducationUI
         /// </summary>
         private void requestRewardAdResult(AdsType type, bool result)
         {
-            if (type != AdsType.RewardedVideo) return;
+            if (type != AdsType.RewardVideo) return;
             
             updateOutputPropNodeView();
         }

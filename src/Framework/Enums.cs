@@ -1,0 +1,74 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using FairyGUI;
+using FairyGUI.Utils;
+using Spine;
+using Spine.Unity;
+using DG.Tweening;
+using ClockStone;
+using EducationUI;
+using CommonUI;
+using UnityEngine.Purchasing;
+using Google.Protobuf.Reflection;
+// ==== AdPropUIStatus
+public enum AdPropUIStatus { Check, Prepare, StayPrepare, Stay, Over }
+
+// ==== AdsPlayStatus
+public enum AdsPlayStatus { Show, Rewarded, Rejected }
+
+// ==== AdsStatus
+public enum AdsStatus { Init, Request, Success, Failed }
+
+// ==== AdsType
+public enum AdsType { InterstitialAd, RewardVideo }
+
+// ==== AlertWindowOkEvent
+public delegate void AlertWindowOkEvent();
+
+// ==== FishLocusStatus
+public enum FishLocusStatus { Stay, Resume, Cut, ResumeStay }
+
+// ==== GameInstanceStatus
+public enum GameInstanceStatus { None, Prepare, Start, Standby, End, Over }
+
+// ==== GameInstanceWaveStatus
+public enum GameInstanceWaveStatus { Start, Standby, Over }
+
+// ==== GesturesType
+public enum GesturesType { Left, Right, Top, Down, LeftOblique }
+
+// ==== OnChangeLevel
+public delegate void OnChangeLevel(int level);
+
+// ==== OnChangeResource
+public delegate void OnChangeResource(int id);
+
+// ==== OnDisappearAdPropUIData
+public delegate void OnDisappearAdPropUIData(AdPropConfig config);
+
+// ==== OnPlayAdResult
+public delegate void OnPlayAdResult(AdsType type, bool result);
+
+// ==== OnPrepareAppearAdProp
+public delegate void OnPrepareAppearAdProp(AdPropConfig config);
+
+// ==== OnRemovedFromStageEvent
+public delegate void OnRemovedFromStageEvent();
+
+// ==== OnRequestAdResult
+public delegate void OnRequestAdResult(AdsType type, bool result);
+
+// ==== OnRequestAdTimeout
+public delegate void OnRequestAdTimeout(AdsType type);
+
+// ==== OnUpgradeBuoy
+public delegate void OnUpgradeBuoy(BuoyData buoyData);
+
+// ==== SimpleAlertWindowType
+public enum SimpleAlertWindowType { OnlyOkBtn, ConfirmBtn }
+
+// ==== SkeletonPartGroupStatus
+public enum SkeletonPartGroupStatus { Prepare, Stay, Over }
+
