@@ -1,35 +1,52 @@
-using System;
-using System.Collections.Generic;
-using System.Reflection;
-using UnityEngine;
+// Views of the ComingSoonUI package (Resources/UI/ComingSoonUI.xml).
 using FairyGUI;
 using FairyGUI.Utils;
-using Spine;
-using Spine.Unity;
-using DG.Tweening;
-using ClockStone;
-using EducationUI;
-using CommonUI;
-using UnityEngine.Purchasing;
-using Google.Protobuf.Reflection;
+
 namespace ComingSoonUI
 {
-// ==== ComingSoonAdapterNode
-public class ComingSoonAdapterNode : GObject
-{
-    public ComingSoonInnerNode mainNode { get; set; }
-}
+    public class ComingSoonMainNode : GComponent
+    {
+        public const string URL = "ui://c5soon01m0";
+        public ComingSoonAdapterNode adapterNode;
 
-// ==== ComingSoonInnerNode
-public class ComingSoonInnerNode : GObject
-{
-    public GObject doubleBtn { get; set; }
-}
+        public override void ConstructFromXML(XML xml)
+        {
+            base.ConstructFromXML(xml);
+            adapterNode = (ComingSoonAdapterNode)GetChildAt(1);
+        }
+    }
 
-// ==== ComingSoonMainNode
-public class ComingSoonMainNode : GObject
-{
-    public ComingSoonAdapterNode adapterNode { get; set; }
-}
+    public class ComingSoonAdapterNode : GComponent
+    {
+        public const string URL = "ui://c5soon01m1";
+        public ComingSoonInnerNode mainNode;
 
+        public override void ConstructFromXML(XML xml)
+        {
+            base.ConstructFromXML(xml);
+            mainNode = (ComingSoonInnerNode)GetChildAt(0);
+        }
+    }
+
+    public class ComingSoonInnerNode : GComponent
+    {
+        public const string URL = "ui://c5soon01m2";
+        public GButton doubleBtn;
+
+        public override void ConstructFromXML(XML xml)
+        {
+            base.ConstructFromXML(xml);
+            doubleBtn = (GButton)GetChildAt(3);
+        }
+    }
+
+    public static class ComingSoonUIBinder
+    {
+        public static void BindAll()
+        {
+            UIObjectFactory.SetPackageItemExtension(ComingSoonMainNode.URL, typeof(ComingSoonMainNode));
+            UIObjectFactory.SetPackageItemExtension(ComingSoonAdapterNode.URL, typeof(ComingSoonAdapterNode));
+            UIObjectFactory.SetPackageItemExtension(ComingSoonInnerNode.URL, typeof(ComingSoonInnerNode));
+        }
+    }
 }

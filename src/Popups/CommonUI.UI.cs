@@ -1,52 +1,110 @@
-using System;
-using System.Collections.Generic;
-using System.Reflection;
-using UnityEngine;
+// Views of the CommonUI package (Resources/UI/CommonUI.xml): the alert and the ad-prop offer.
 using FairyGUI;
 using FairyGUI.Utils;
-using Spine;
-using Spine.Unity;
-using DG.Tweening;
-using ClockStone;
-using EducationUI;
-using UnityEngine.Purchasing;
-using Google.Protobuf.Reflection;
+
 namespace CommonUI
 {
-// ==== AlertAdapterNode
-public class AlertAdapterNode : GObject
-{
-    public AlertContentNode contentNode { get; set; }
-}
+    public class AlertNode : GComponent
+    {
+        public const string URL = "ui://k7cmn001a0";
+        public AlertAdapterNode adapterNode;
 
-// ==== AlertCancelButton
-public class AlertCancelButton : GObject
-{
+        public override void ConstructFromXML(XML xml)
+        {
+            base.ConstructFromXML(xml);
+            adapterNode = (AlertAdapterNode)GetChildAt(1);
+        }
+    }
 
-}
+    public class AlertAdapterNode : GComponent
+    {
+        public const string URL = "ui://k7cmn001a1";
+        public AlertContentNode contentNode;
 
-// ==== AlertConfirmButton
-public class AlertConfirmButton : GObject
-{
-    public Controller status { get; set; }
-    public string title { get; set; }
-}
+        public override void ConstructFromXML(XML xml)
+        {
+            base.ConstructFromXML(xml);
+            contentNode = (AlertContentNode)GetChildAt(0);
+        }
+    }
 
-// ==== AlertContentNode
-public class AlertContentNode : GObject
-{
-    public AlertCancelButton cancelButton { get; set; }
-    public AlertConfirmButton confirmButton { get; set; }
-    public Controller status { get; set; }
-    public GObject closeButton { get; set; }
-    public GTextField background { get; set; }
-    public GTextField contentLabel { get; set; }
-}
+    // status pages: onlyOkBtn, confirmBtn (OK and cancel), noBtn.
+    public class AlertContentNode : GComponent
+    {
+        public const string URL = "ui://k7cmn001a2";
+        public Controller status;
+        public GTextField background;
+        public GTextField contentLabel;
+        public AlertConfirmButton confirmButton;
+        public AlertCancelButton cancelButton;
+        public GButton closeButton;
 
-// ==== AlertNode
-public class AlertNode : GObject
-{
-    public AlertAdapterNode adapterNode { get; set; }
-}
+        public override void ConstructFromXML(XML xml)
+        {
+            base.ConstructFromXML(xml);
+            status = GetControllerAt(0);
+            background = (GTextField)GetChildAt(1);
+            contentLabel = (GTextField)GetChildAt(2);
+            confirmButton = (AlertConfirmButton)GetChildAt(3);
+            cancelButton = (AlertCancelButton)GetChildAt(4);
+            closeButton = (GButton)GetChildAt(5);
+            status.onChanged.Add(statusChanged);
+            statusChanged();
+        }
 
+        void statusChanged()
+        {
+            confirmButton.visible = status.selectedPage != "noBtn";
+            cancelButton.visible = status.selectedPage == "confirmBtn";
+        }
+    }
+
+    public class AlertConfirmButton : GButton
+    {
+        public const string URL = "ui://k7cmn001a3";
+        public Controller status;
+
+        public override void ConstructFromXML(XML xml)
+        {
+            base.ConstructFromXML(xml);
+            status = GetControllerAt(0);
+        }
+    }
+
+    public class AlertCancelButton : GButton
+    {
+        public const string URL = "ui://k7cmn001a4";
+    }
+
+    // The offer of SpeedupWindow / AddGoldWindow; type pages: speedup, addGold.
+    public class PropNode : GComponent
+    {
+        public const string URL = "ui://k7cmn001p0";
+        public Controller type;
+        public GTextField titleLabel;
+        public GButton adBtn;
+        public GButton freeBtn;
+
+        public override void ConstructFromXML(XML xml)
+        {
+            base.ConstructFromXML(xml);
+            type = GetControllerAt(0);
+            titleLabel = (GTextField)GetChildAt(1);
+            adBtn = (GButton)GetChildAt(3);
+            freeBtn = (GButton)GetChildAt(4);
+        }
+    }
+
+    public static class CommonUIBinder
+    {
+        public static void BindAll()
+        {
+            UIObjectFactory.SetPackageItemExtension(AlertNode.URL, typeof(AlertNode));
+            UIObjectFactory.SetPackageItemExtension(AlertAdapterNode.URL, typeof(AlertAdapterNode));
+            UIObjectFactory.SetPackageItemExtension(AlertContentNode.URL, typeof(AlertContentNode));
+            UIObjectFactory.SetPackageItemExtension(AlertConfirmButton.URL, typeof(AlertConfirmButton));
+            UIObjectFactory.SetPackageItemExtension(AlertCancelButton.URL, typeof(AlertCancelButton));
+            UIObjectFactory.SetPackageItemExtension(PropNode.URL, typeof(PropNode));
+        }
+    }
 }

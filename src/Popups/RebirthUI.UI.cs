@@ -1,36 +1,54 @@
-using System;
-using System.Collections.Generic;
-using System.Reflection;
-using UnityEngine;
+// Views of the RebirthUI package (Resources/UI/RebirthUI.xml).
 using FairyGUI;
 using FairyGUI.Utils;
-using Spine;
-using Spine.Unity;
-using DG.Tweening;
-using ClockStone;
-using EducationUI;
-using CommonUI;
-using UnityEngine.Purchasing;
-using Google.Protobuf.Reflection;
+
 namespace RebirthUI
 {
-// ==== RebirthAdapterNode
-public class RebirthAdapterNode : GObject
-{
-    public RebirthInnerNode mainNode { get; set; }
-}
+    public class RebirthMainNode : GComponent
+    {
+        public const string URL = "ui://r9bth001m0";
+        public RebirthAdapterNode adapterNode;
 
-// ==== RebirthInnerNode
-public class RebirthInnerNode : GObject
-{
-    public GObject tripleBtn { get; set; }
-    public GTextField deseLabel { get; set; }
-}
+        public override void ConstructFromXML(XML xml)
+        {
+            base.ConstructFromXML(xml);
+            adapterNode = (RebirthAdapterNode)GetChildAt(1);
+        }
+    }
 
-// ==== RebirthMainNode
-public class RebirthMainNode : GObject
-{
-    public RebirthAdapterNode adapterNode { get; set; }
-}
+    public class RebirthAdapterNode : GComponent
+    {
+        public const string URL = "ui://r9bth001m1";
+        public RebirthInnerNode mainNode;
 
+        public override void ConstructFromXML(XML xml)
+        {
+            base.ConstructFromXML(xml);
+            mainNode = (RebirthInnerNode)GetChildAt(0);
+        }
+    }
+
+    public class RebirthInnerNode : GComponent
+    {
+        public const string URL = "ui://r9bth001m2";
+        public GTextField deseLabel;
+        public GButton tripleBtn;
+
+        public override void ConstructFromXML(XML xml)
+        {
+            base.ConstructFromXML(xml);
+            deseLabel = (GTextField)GetChildAt(2);
+            tripleBtn = (GButton)GetChildAt(3);
+        }
+    }
+
+    public static class RebirthUIBinder
+    {
+        public static void BindAll()
+        {
+            UIObjectFactory.SetPackageItemExtension(RebirthMainNode.URL, typeof(RebirthMainNode));
+            UIObjectFactory.SetPackageItemExtension(RebirthAdapterNode.URL, typeof(RebirthAdapterNode));
+            UIObjectFactory.SetPackageItemExtension(RebirthInnerNode.URL, typeof(RebirthInnerNode));
+        }
+    }
 }
