@@ -1,210 +1,397 @@
+// Stand-in for the UnityEngine core: value math, objects/components, the frame loop, Time, Debug,
+// Application, PlayerPrefs and Resources. No renderer; MonoBehaviour messages are found by reflection.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
-using FairyGUI;
-using FairyGUI.Utils;
-using Spine;
-using Spine.Unity;
-using DG.Tweening;
-using ClockStone;
-using UnityEngine.Purchasing;
+using System.Text.Json;
 namespace UnityEngine
 {
-// ==== Application
-public static class Application
-{
-    public static string version { get; set; }
-    public static void OpenURL(string url) { throw new System.NotImplementedException(); }
-}
-
-// ==== AudioClip
-public class AudioClip
-{
-    public float length { get; set; }
-}
-
-// ==== AudioListener
-public class AudioListener
-{
-
-}
-
-// ==== CircleCollider2D
-public class CircleCollider2D : Collider2D
-{
-    public float radius { get; set; }
-}
-
-// ==== Collider2D
-public class Collider2D : Object
-{
-    public bool isTrigger { get; set; }
-    public GameObject gameObject { get; set; }
-    public int GetContacts(ContactPoint2D[] contacts) { throw new System.NotImplementedException(); }
-    public Vector2 offset { get; set; }
-}
-
-// ==== Collision2D
-public class Collision2D
-{
-    public Collider2D collider { get; set; }
-    public ContactPoint2D[] contacts { get; set; }
-    public GameObject gameObject { get; set; }
-}
-
-// ==== ContactPoint2D
-public struct ContactPoint2D
-{
-    public Vector2 point { get; set; }
-}
-
-// ==== Debug
-public static class Debug
-{
-    public static void Log(object message) { throw new System.NotImplementedException(); }
-    public static void LogWarning(object message) { throw new System.NotImplementedException(); }
-}
-
-// ==== ForceMode2D
-public enum ForceMode2D { Impulse }
-
-// ==== GameObject
-public class GameObject : Object
-{
-    public static void DontDestroyOnLoad(Object target) { throw new System.NotImplementedException(); }
-    public HideFlags hideFlags { get; set; }
-    public T AddComponent<T>() { throw new System.NotImplementedException(); }
-    public T GetComponent<T>() { throw new System.NotImplementedException(); }
-    public Transform transform { get; set; }
-    public void SetActive(bool value) { throw new System.NotImplementedException(); }
-}
-
-// ==== HideFlags
-public enum HideFlags { HideInHierarchy }
-
-// ==== Mathf
-public static class Mathf
-{
-    public static float Epsilon;
-    public static float PI;
-    public static float Abs(float f) { throw new System.NotImplementedException(); }
-    public static float Ceil(float f) { throw new System.NotImplementedException(); }
-    public static float Cos(float f) { throw new System.NotImplementedException(); }
-    public static float Max(float a, float b) { throw new System.NotImplementedException(); }
-    public static float Sin(float f) { throw new System.NotImplementedException(); }
-}
-
-// ==== MonoBehaviour
-public class MonoBehaviour : Object
-{
-
-}
-
-// ==== Object
-public class Object
-{
-    public static implicit operator bool(Object exists) { throw new System.NotImplementedException(); }
-    public static T Instantiate<T>(T original) { throw new System.NotImplementedException(); }
-    public static void DestroyImmediate(Object obj) { throw new System.NotImplementedException(); }
-}
-
-// ==== ParticleSystem
-public class ParticleSystem
-{
-
-}
-
-// ==== PolygonCollider2D
-public class PolygonCollider2D : Collider2D
-{
-    public void SetPath(int index, Vector2[] points) { throw new System.NotImplementedException(); }
-}
-
-// ==== Rect
-public struct Rect
-{
-    public bool Contains(Vector2 point) { throw new System.NotImplementedException(); }
-    public bool Overlaps(Rect other) { throw new System.NotImplementedException(); }
-    public float xMax { get; set; }
-    public float xMin { get; set; }
-    public float yMax { get; set; }
-    public float yMin { get; set; }
-    public Vector2 position { get; set; }
-    public Vector2 size { get; set; }
-}
-
-// ==== Rigidbody2D
-public class Rigidbody2D : Object
-{
-    public bool freezeRotation { get; set; }
-    public bool useAutoMass { get; set; }
-    public float angularDrag { get; set; }
-    public float angularVelocity { get; set; }
-    public float drag { get; set; }
-    public float gravityScale { get; set; }
-    public float mass { get; set; }
-    public RigidbodySleepMode2D sleepMode { get; set; }
-    public RigidbodyType2D bodyType { get; set; }
-    public Vector2 centerOfMass { get; set; }
-    public Vector2 velocity { get; set; }
-    public void AddForce(Vector2 force, ForceMode2D mode) { throw new System.NotImplementedException(); }
-}
-
-// ==== RigidbodySleepMode2D
-public enum RigidbodySleepMode2D { NeverSleep }
-
-// ==== RigidbodyType2D
-public enum RigidbodyType2D { Static }
-
-// ==== Time
-public static class Time
-{
-    public static float deltaTime { get; set; }
-}
-
-// ==== TrailRenderer
-public class TrailRenderer
-{
-
-}
-
-// ==== Transform
-public class Transform
-{
-    public GameObject gameObject { get; set; }
-    public Vector3 position { get; set; }
-    public void Translate(Vector3 translation) { throw new System.NotImplementedException(); }
-}
-
-// ==== Vector2
 public struct Vector2
 {
-    public Vector2(float x, float y) { }
-    public static implicit operator Vector2(Vector3 v) { throw new System.NotImplementedException(); }
-    public static implicit operator Vector3(Vector2 v) { throw new System.NotImplementedException(); }
-    public static Vector2 one { get; set; }
-    public static Vector2 operator *(float d, Vector2 a) { throw new System.NotImplementedException(); }
-    public static Vector2 operator *(Vector2 a, float d) { throw new System.NotImplementedException(); }
-    public static Vector2 operator +(Vector2 a, Vector2 b) { throw new System.NotImplementedException(); }
-    public static Vector2 operator -(Vector2 a, Vector2 b) { throw new System.NotImplementedException(); }
-    public static Vector2 operator /(Vector2 a, float d) { throw new System.NotImplementedException(); }
-    public static Vector2 zero { get; set; }
-    public float sqrMagnitude { get; set; }
-    public float x { get; set; }
-    public float y { get; set; }
+    public float x, y;
+    public Vector2(float x, float y) { this.x = x; this.y = y; }
+    public static Vector2 zero => new Vector2(0, 0);
+    public static Vector2 one => new Vector2(1, 1);
+    public float sqrMagnitude => x * x + y * y;
+    public float magnitude => (float)Math.Sqrt(sqrMagnitude);
+    public Vector2 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
+    public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
+    public static float Dot(Vector2 a, Vector2 b) => a.x * b.x + a.y * b.y;
+    public static Vector2 Lerp(Vector2 a, Vector2 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
+    public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
+    public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
+    public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
+    public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
+    public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
+    public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
+    public static Vector2 operator *(float d, Vector2 a) => new Vector2(a.x * d, a.y * d);
+    public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
+    public static bool operator ==(Vector2 a, Vector2 b) => (a - b).sqrMagnitude < 1e-10f;
+    public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
+    public override bool Equals(object o) => o is Vector2 v && x == v.x && y == v.y;
+    public override int GetHashCode() => HashCode.Combine(x, y);
+    public override string ToString() => $"({x:F2}, {y:F2})";
 }
 
-// ==== Vector3
 public struct Vector3
 {
-    public Vector3(float x, float y) { }
-    public Vector3(float x, float y, float z) { }
-    public static Vector3 operator *(Vector3 a, float d) { throw new System.NotImplementedException(); }
-    public static Vector3 operator /(Vector3 a, float d) { throw new System.NotImplementedException(); }
-    public static Vector3 zero { get; set; }
-    public float x { get; set; }
-    public float y { get; set; }
-    public float z { get; set; }
+    public float x, y, z;
+    public Vector3(float x, float y) { this.x = x; this.y = y; z = 0; }
+    public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+    public static Vector3 zero => new Vector3(0, 0, 0);
+    public static Vector3 one => new Vector3(1, 1, 1);
+    public float sqrMagnitude => x * x + y * y + z * z;
+    public float magnitude => (float)Math.Sqrt(sqrMagnitude);
+    public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
+    public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
+    public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
+    public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
+    public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
+    public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
+    public static Vector3 operator *(float d, Vector3 a) => a * d;
+    public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
+    public static bool operator ==(Vector3 a, Vector3 b) => (a - b).sqrMagnitude < 1e-10f;
+    public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
+    public override bool Equals(object o) => o is Vector3 v && x == v.x && y == v.y && z == v.z;
+    public override int GetHashCode() => HashCode.Combine(x, y, z);
+    public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
 }
 
+public struct Rect
+{
+    public float x, y, width, height;
+    public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+    public Vector2 position { get => new Vector2(x, y); set { x = value.x; y = value.y; } }
+    public Vector2 size { get => new Vector2(width, height); set { width = value.x; height = value.y; } }
+    public Vector2 center => new Vector2(x + width / 2, y + height / 2);
+    public float xMin { get => x; set { float m = xMax; x = value; width = m - x; } }
+    public float yMin { get => y; set { float m = yMax; y = value; height = m - y; } }
+    public float xMax { get => x + width; set => width = value - x; }
+    public float yMax { get => y + height; set => height = value - y; }
+    public bool Contains(Vector2 p) => p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax;
+    public bool Overlaps(Rect o) => o.xMax > xMin && o.xMin < xMax && o.yMax > yMin && o.yMin < yMax;
+    public override string ToString() => $"(x:{x:F2}, y:{y:F2}, width:{width:F2}, height:{height:F2})";
+}
+
+public static class Mathf
+{
+    public const float PI = (float)Math.PI;
+    public static readonly float Epsilon = float.Epsilon;
+    public const float Deg2Rad = PI / 180f, Rad2Deg = 180f / PI;
+    public static float Abs(float f) => Math.Abs(f);
+    public static int Abs(int f) => Math.Abs(f);
+    public static float Ceil(float f) => (float)Math.Ceiling(f);
+    public static float Floor(float f) => (float)Math.Floor(f);
+    public static float Round(float f) => (float)Math.Round(f);
+    public static int CeilToInt(float f) => (int)Math.Ceiling(f);
+    public static int FloorToInt(float f) => (int)Math.Floor(f);
+    public static int RoundToInt(float f) => (int)Math.Round(f);
+    public static float Sqrt(float f) => (float)Math.Sqrt(f);
+    public static float Pow(float f, float p) => (float)Math.Pow(f, p);
+    public static float Cos(float f) => (float)Math.Cos(f);
+    public static float Sin(float f) => (float)Math.Sin(f);
+    public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
+    public static float Max(float a, float b) => a > b ? a : b;
+    public static int Max(int a, int b) => a > b ? a : b;
+    public static float Min(float a, float b) => a < b ? a : b;
+    public static int Min(int a, int b) => a < b ? a : b;
+    public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
+    public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
+    public static float Clamp01(float v) => Clamp(v, 0, 1);
+    public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
+    public static float Sign(float f) => f >= 0 ? 1 : -1;
+}
+
+public static class Time
+{
+    public static float deltaTime { get; internal set; }
+    public static float time { get; internal set; }
+    public static int frameCount { get; internal set; }
+}
+
+public static class Debug
+{
+    public static void Log(object message) => Console.Error.WriteLine(message);
+    public static void LogWarning(object message) => Console.Error.WriteLine("Warning: " + message);
+    public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
+}
+
+public static class Application
+{
+    public static string version { get; set; } = "1.0.0";
+    public static string persistentDataPath => Environment.GetEnvironmentVariable("GAME_SAVE_DIR") is string d && d != ""
+        ? d : Path.Combine(AppContext.BaseDirectory, "save");
+    public static void OpenURL(string url) => Console.Error.WriteLine("OpenURL " + url);
+}
+
+public static class Resources
+{
+    public static string Root => Path.Combine(AppContext.BaseDirectory, "Resources");
+    public static string LoadText(string relPath)
+    {
+        string p = Path.Combine(Root, relPath);
+        return File.Exists(p) ? File.ReadAllText(p) : null;
+    }
+}
+
+// Kept in memory; Save() writes prefs.json under persistentDataPath, read back on first use.
+public static class PlayerPrefs
+{
+    static Dictionary<string, object> data;
+    static string FilePath => Path.Combine(Application.persistentDataPath, "prefs.json");
+    static readonly System.Globalization.CultureInfo Inv = System.Globalization.CultureInfo.InvariantCulture;
+    static Dictionary<string, object> D
+    {
+        get
+        {
+            if (data != null) return data;
+            data = new Dictionary<string, object>();
+            if (File.Exists(FilePath))
+                foreach (var p in JsonDocument.Parse(File.ReadAllText(FilePath)).RootElement.EnumerateObject())
+                {
+                    var v = p.Value; string raw = v.GetRawText();
+                    data[p.Name] = v.ValueKind == JsonValueKind.String ? v.GetString()
+                        : raw.IndexOfAny(new[] { '.', 'e', 'E' }) >= 0 ? v.GetSingle() : (object)v.GetInt32();
+                }
+            return data;
+        }
+    }
+    public static void SetInt(string key, int value) => D[key] = value;
+    public static void SetFloat(string key, float value) => D[key] = value;
+    public static void SetString(string key, string value) => D[key] = value ?? "";
+    public static int GetInt(string key, int def = 0) => D.TryGetValue(key, out var v) && v is int i ? i : def;
+    public static float GetFloat(string key, float def = 0) => D.TryGetValue(key, out var v) && v is float f ? f : def;
+    public static string GetString(string key, string def = "") => D.TryGetValue(key, out var v) && v is string s ? s : def;
+    public static bool HasKey(string key) => D.ContainsKey(key);
+    public static void DeleteKey(string key) => D.Remove(key);
+    public static void DeleteAll() { data = new Dictionary<string, object>(); if (File.Exists(FilePath)) File.Delete(FilePath); }
+    public static void Save()
+    {
+        var parts = new List<string>();
+        foreach (var kv in D)
+        {
+            string v = kv.Value is float f ? (float.IsFinite(f) ? f : 0).ToString("R", Inv) : JsonSerializer.Serialize(kv.Value);
+            if (kv.Value is float && v.IndexOfAny(new[] { '.', 'E' }) < 0) v += ".0";
+            parts.Add(JsonSerializer.Serialize(kv.Key) + ":" + v);
+        }
+        Directory.CreateDirectory(Application.persistentDataPath);
+        File.WriteAllText(FilePath, "{" + string.Join(",", parts) + "}");
+    }
+}
+
+public enum HideFlags { None = 0, HideInHierarchy = 1, DontSave = 52 }
+
+public class Object
+{
+    internal bool destroyed;
+    string _name;
+    public virtual string name { get => _name; set => _name = value; }
+    public HideFlags hideFlags { get; set; }
+    public static implicit operator bool(Object o) => !ReferenceEquals(o, null) && !o.destroyed;
+    public static bool operator ==(Object a, Object b) => ReferenceEquals(a, b) || (!a && !b);
+    public static bool operator !=(Object a, Object b) => !(a == b);
+    public override bool Equals(object o) => ReferenceEquals(this, o);
+    public override int GetHashCode() => base.GetHashCode();
+    public override string ToString() => name + " (" + GetType().Name + ")";
+
+    public static T Instantiate<T>(T original) where T : Object
+    {
+        GameObject src = original as GameObject ?? (original as Component)?.gameObject;
+        if (src == null) throw new ArgumentException("Instantiate needs a GameObject or Component");
+        var go = new GameObject(src.name + "(Clone)", false);
+        go.activeSelf = src.activeSelf;
+        go.transform.localPosition = src.transform.localPosition;
+        go.transform.localScale = src.transform.localScale;
+        T result = original is GameObject ? (T)(Object)go : null;
+        foreach (var c in src.components)
+        {
+            if (c is Transform) { if (ReferenceEquals(c, original)) result = (T)(Object)go.transform; continue; }
+            var n = (Component)c.MemberwiseClone();
+            if (n is MonoBehaviour mb) mb.awoken = mb.started = mb.enabledNow = false;
+            go.Attach(n);
+            if (ReferenceEquals(c, original)) result = (T)(Object)n;
+        }
+        foreach (var c in go.components.ToArray()) if (c is MonoBehaviour m) m.Awaken();
+        return result;
+    }
+    public static void Destroy(Object obj) => DestroyImmediate(obj);
+    public static void DestroyImmediate(Object obj)
+    {
+        if (!obj) return;
+        if (obj is GameObject go)
+        {
+            foreach (var ch in go.transform.children.ToArray()) DestroyImmediate(ch.gameObject);
+            foreach (var c in go.components.ToArray()) DestroyImmediate(c);
+            go.transform.parent = null;
+        }
+        else if (obj is Component c)
+        {
+            if (c is MonoBehaviour m)
+            {
+                if (m.enabledNow) m.Send("OnDisable");
+                if (m.awoken) m.Send("OnDestroy");
+                MonoBehaviour.loop.Remove(m);
+            }
+            c.gameObject?.components.Remove(c);
+        }
+        obj.destroyed = true;
+    }
+    public static void DontDestroyOnLoad(Object target) { }
+}
+
+public class GameObject : Object
+{
+    internal readonly List<Component> components = new List<Component>();
+    bool _active = true;
+    public Transform transform { get; }
+    public GameObject() : this("New Game Object") { }
+    public GameObject(string name) : this(name, true) { }
+    internal GameObject(string name, bool _)
+    {
+        this.name = name;
+        transform = new Transform();
+        Attach(transform);
+        MonoBehaviour.objects.Add(this);
+    }
+    internal void Attach(Component c) { c.gameObject = this; components.Add(c); }
+    public GameObject gameObject => this;
+    public bool activeSelf { get => _active; internal set => _active = value; }
+    public bool activeInHierarchy => _active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+    public void SetActive(bool value)
+    {
+        if (value == _active) return;
+        var before = Behaviours();
+        _active = value;
+        foreach (var m in before) m.Refresh();
+        if (value) foreach (var m in Behaviours()) if (!before.Contains(m)) m.Refresh();
+    }
+    List<MonoBehaviour> Behaviours()
+    {
+        var l = new List<MonoBehaviour>();
+        foreach (var c in components) if (c is MonoBehaviour m) l.Add(m);
+        foreach (var ch in transform.children) l.AddRange(ch.gameObject.Behaviours());
+        return l;
+    }
+    public T AddComponent<T>() where T : Component, new()
+    {
+        var c = new T();
+        Attach(c);
+        if (c is MonoBehaviour m) m.Refresh();
+        return c;
+    }
+    public T GetComponent<T>()
+    {
+        foreach (var c in components) if (c is T t) return t;
+        return default;
+    }
+    public static GameObject Find(string name) => MonoBehaviour.objects.Find(o => o.name == name && o.activeInHierarchy);
+}
+
+public class Component : Object
+{
+    public GameObject gameObject { get; internal set; }
+    public Transform transform => gameObject?.transform;
+    public override string name { get => gameObject?.name; set { if (gameObject != null) gameObject.name = value; } }
+    public T GetComponent<T>() => gameObject.GetComponent<T>();
+}
+
+public class Transform : Component
+{
+    internal readonly List<Transform> children = new List<Transform>();
+    Transform _parent;
+    public Vector3 localPosition { get; set; }
+    public Vector3 localScale { get; set; } = Vector3.one;
+    public Vector3 localEulerAngles { get; set; }
+    public Transform parent { get => _parent; set => SetParent(value, true); }
+    public void SetParent(Transform p, bool worldPositionStays = true)
+    {
+        Vector3 w = position;
+        _parent?.children.Remove(this);
+        _parent = p;
+        p?.children.Add(this);
+        if (worldPositionStays) position = w;
+    }
+    public int childCount => children.Count;
+    public Transform GetChild(int i) => children[i];
+    public Vector3 lossyScale => _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale);
+    public Vector3 position
+    {
+        get => _parent == null ? localPosition : _parent.position + Vector3.Scale(_parent.lossyScale, localPosition);
+        set
+        {
+            if (_parent == null) { localPosition = value; return; }
+            Vector3 s = _parent.lossyScale, d = value - _parent.position;
+            localPosition = new Vector3(s.x == 0 ? 0 : d.x / s.x, s.y == 0 ? 0 : d.y / s.y, s.z == 0 ? 0 : d.z / s.z);
+        }
+    }
+    public void Translate(Vector3 translation) => position += translation;
+}
+
+public class Behaviour : Component
+{
+    bool _enabled = true;
+    public bool enabled { get => _enabled; set { _enabled = value; (this as MonoBehaviour)?.Refresh(); } }
+    public bool isActiveAndEnabled => _enabled && gameObject != null && gameObject.activeInHierarchy;
+}
+
+// Frame loop: Tick(dt) runs Start (once, before the first Update), Update, then LateUpdate on every
+// active and enabled behaviour. Awake runs when the behaviour first becomes active (inside AddComponent).
+public class MonoBehaviour : Behaviour
+{
+    internal static readonly List<MonoBehaviour> loop = new List<MonoBehaviour>();
+    internal static readonly List<GameObject> objects = new List<GameObject>();
+    static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
+    internal bool awoken, started, enabledNow;
+
+    internal void Send(string msg)
+    {
+        var key = (GetType(), msg);
+        if (!messages.TryGetValue(key, out var mi))
+        {
+            for (var t = GetType(); t != null && mi == null && t != typeof(MonoBehaviour); t = t.BaseType)
+                mi = t.GetMethod(msg, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+            messages[key] = mi;
+        }
+        try { mi?.Invoke(this, null); }
+        catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+    }
+    internal void Awaken()
+    {
+        if (!awoken && gameObject.activeInHierarchy) { awoken = true; loop.Add(this); Send("Awake"); }
+        Refresh();
+    }
+    internal void Refresh()
+    {
+        if (destroyed) return;
+        if (!awoken) { if (gameObject.activeInHierarchy) Awaken(); return; }
+        bool on = isActiveAndEnabled;
+        if (on == enabledNow) return;
+        enabledNow = on;
+        Send(on ? "OnEnable" : "OnDisable");
+    }
+
+    public static void Tick(float dt)
+    {
+        Time.deltaTime = dt;
+        Time.time += dt;
+        Time.frameCount++;
+        foreach (var m in loop.ToArray()) if (!m.destroyed && m.enabledNow && !m.started) { m.started = true; m.Send("Start"); }
+        foreach (var m in loop.ToArray()) if (!m.destroyed && m.enabledNow && m.started) m.Send("Update");
+        foreach (var m in loop.ToArray()) if (!m.destroyed && m.enabledNow && m.started) m.Send("LateUpdate");
+    }
+    public static void ResetLoop()
+    {
+        foreach (var m in loop) m.destroyed = true;
+        foreach (var o in objects) { o.destroyed = true; foreach (var c in o.components) c.destroyed = true; }
+        loop.Clear();
+        objects.Clear();
+        Time.deltaTime = 0; Time.time = 0; Time.frameCount = 0;
+    }
+}
+
+public class AudioListener : Behaviour { }
+public class ParticleSystem : Component { }
+public class TrailRenderer : Component { }
+public class AudioClip : Object { public float length { get; set; } }
 }
