@@ -1,26 +1,20 @@
+// Stands in for the publisher's analytics SDK (GameSDK.ChannelManager): nothing is sent; each Tracking*
+// call is written to stderr with its arguments.
 using System;
-using System.Collections.Generic;
-using System.Reflection;
-using UnityEngine;
-using FairyGUI;
-using FairyGUI.Utils;
-using Spine;
-using Spine.Unity;
-using DG.Tweening;
-using ClockStone;
-using UnityEngine.Purchasing;
+
 namespace GameSDK
 {
-// ==== ChannelManager
 public class ChannelManager
 {
-    public static ChannelManager Instance { get; set; }
-    public void TrackingAdView(string userId, string adType, string currency, int eventId, string adScene) { throw new System.NotImplementedException(); }
-    public void TrackingBuoyUpgradeEvent(string userId, int level, int eventId, int buoyId) { throw new System.NotImplementedException(); }
-    public void TrackingClickButton(string userId, string buttonName, int eventId) { throw new System.NotImplementedException(); }
-    public void TrackingOutputUpgradeEvent(string userId, int level, int eventId) { throw new System.NotImplementedException(); }
-    public void TrackingShowButton(string userId, string buttonName, int eventId) { throw new System.NotImplementedException(); }
-    public void TrackingSpeedUpUpgradeEvent(string userId, int level, int eventId) { throw new System.NotImplementedException(); }
-}
+    public static ChannelManager Instance { get; } = new ChannelManager();
 
+    static void Log(string name, params object[] args) { Console.Error.WriteLine("[track] " + name + "(" + string.Join(", ", args) + ")"); }
+
+    public void TrackingAdView(string userId, string adType, string currency, int eventId, string adScene) { Log("AdView", userId, adType, currency, eventId, adScene); }
+    public void TrackingBuoyUpgradeEvent(string userId, int level, int eventId, int buoyId) { Log("BuoyUpgrade", userId, level, eventId, buoyId); }
+    public void TrackingClickButton(string userId, string buttonName, int eventId) { Log("ClickButton", userId, buttonName, eventId); }
+    public void TrackingOutputUpgradeEvent(string userId, int level, int eventId) { Log("OutputUpgrade", userId, level, eventId); }
+    public void TrackingShowButton(string userId, string buttonName, int eventId) { Log("ShowButton", userId, buttonName, eventId); }
+    public void TrackingSpeedUpUpgradeEvent(string userId, int level, int eventId) { Log("SpeedUpUpgrade", userId, level, eventId); }
+}
 }

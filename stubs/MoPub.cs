@@ -1,28 +1,27 @@
+// Stands in for the MoPub ads SDK (MoPubManager's callback events, MoPubAndroid's calls, MoPubBase's
+// config types). No network: InitializeSdk answers with OnSdkInitializedEvent; a request is filled (or,
+// while `MoPubAndroid.noFill` is set, fails) a moment later; a shown ad plays for a few seconds and then
+// rewards and closes (rewarded) or is dismissed (interstitial). Answers come through FairyGUI Timers,
+// so they arrive on later frames of the frame loop.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
-using UnityEngine;
 using FairyGUI;
-using FairyGUI.Utils;
-using Spine;
-using Spine.Unity;
-using DG.Tweening;
-using ClockStone;
-using UnityEngine.Purchasing;
-// ==== MoPubAndroid
+
 public class MoPubAndroid
 {
-    public static bool HasRewardedVideo(string adUnitId) { throw new System.NotImplementedException(); }
-    public static void EnableLocationSupport(bool enabled) { throw new System.NotImplementedException(); }
-    public static void InitializeSdk(MoPubBase.SdkConfiguration config) { throw new System.NotImplementedException(); }
-    public static void LoadRewardedVideoPluginsForAdUnits(string[] adUnitIds) { throw new System.NotImplementedException(); }
-    public static void RequestInterstitialAd(string adUnitId, string keywords, string userDataKeywords) { throw new System.NotImplementedException(); }
-    public static void RequestRewardedVideo(string adUnitId) { throw new System.NotImplementedException(); }
-    public static void ShowInterstitialAd(string adUnitId) { throw new System.NotImplementedException(); }
-    public static void ShowRewardedVideo(string adUnitId, string customData) { throw new System.NotImplementedException(); }
+    /// <summary>Set by tests: every request then fails as "no fill".</summary>
+    public static bool noFill;
+
+    public static bool HasRewardedVideo(string adUnitId) { return MoPubManager.ready.Contains(adUnitId); }
+    public static void EnableLocationSupport(bool enabled) { }
+    public static void InitializeSdk(MoPubBase.SdkConfiguration config) { MoPubManager.Later(MoPubManager.AnswerSeconds, () => MoPubManager.SdkInitialized(config.AdUnitId)); }
+    public static void LoadRewardedVideoPluginsForAdUnits(string[] adUnitIds) { }
+    public static void RequestInterstitialAd(string adUnitId, string keywords, string userDataKeywords) { MoPubManager.Request(adUnitId, false); }
+    public static void RequestRewardedVideo(string adUnitId) { MoPubManager.Request(adUnitId, true); }
+    public static void ShowInterstitialAd(string adUnitId) { MoPubManager.Show(adUnitId, false); }
+    public static void ShowRewardedVideo(string adUnitId, string customData) { MoPubManager.Show(adUnitId, true); }
 }
 
-// ==== MoPubBase
 public class MoPubBase
 {
     public enum LogLevel { MPLogLevelNone, MPLogLevelDebug }
@@ -43,7 +42,6 @@ public class MoPubBase
     }
 }
 
-// ==== MoPubManager
 public class MoPubManager
 {
     public static event Action<string, string, float> OnRewardedVideoReceivedRewardEvent;
@@ -62,5 +60,62 @@ public class MoPubManager
     public static event Action<string> OnRewardedVideoLoadedEvent;
     public static event Action<string> OnRewardedVideoShownEvent;
     public static event Action<string> OnSdkInitializedEvent;
-}
 
+    internal const float AnswerSeconds = 0.2f, PlaySeconds = 3f;
+    // Ad units holding a loaded ad that was not shown yet.
+    internal static readonly HashSet<string> ready = new HashSet<string>();
+
+    /// <summary>Test reset: drops every listener, loaded ad and the no-fill switch.</summary>
+    public static void Reset()
+    {
+        foreach (var f in typeof(MoPubManager).GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic))
+            if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(null, null);
+        ready.Clear();
+        MoPubAndroid.noFill = false;
+    }
+
+    internal static void Later(float seconds, Action action) { Timers.inst.Add(seconds, 1, _ => action()); }
+
+    internal static void SdkInitialized(string adUnitId) { OnSdkInitializedEvent?.Invoke(adUnitId); }
+
+    internal static void Request(string adUnitId, bool rewarded)
+    {
+        Later(AnswerSeconds, () =>
+        {
+            if (MoPubAndroid.noFill)
+            {
+                ready.Remove(adUnitId);
+                if (rewarded) OnRewardedVideoFailedEvent?.Invoke(adUnitId, "NO_FILL");
+                else OnInterstitialFailedEvent?.Invoke(adUnitId, "NO_FILL");
+                return;
+            }
+            ready.Add(adUnitId);
+            if (rewarded) OnRewardedVideoLoadedEvent?.Invoke(adUnitId);
+            else OnInterstitialLoadedEvent?.Invoke(adUnitId);
+        });
+    }
+
+    internal static void Show(string adUnitId, bool rewarded)
+    {
+        if (!ready.Remove(adUnitId))
+        {
+            Later(AnswerSeconds, () =>
+            {
+                if (rewarded) OnRewardedVideoFailedToPlayEvent?.Invoke(adUnitId, "NO_AD_READY");
+                else OnInterstitialFailedEvent?.Invoke(adUnitId, "NO_AD_READY");
+            });
+            return;
+        }
+        Later(AnswerSeconds, () =>
+        {
+            if (rewarded) OnRewardedVideoShownEvent?.Invoke(adUnitId);
+            else OnInterstitialShownEvent?.Invoke(adUnitId);
+        });
+        Later(AnswerSeconds + PlaySeconds, () =>
+        {
+            if (!rewarded) { OnInterstitialDismissedEvent?.Invoke(adUnitId); return; }
+            OnRewardedVideoReceivedRewardEvent?.Invoke(adUnitId, "reward", 1f);
+            OnRewardedVideoClosedEvent?.Invoke(adUnitId);
+        });
+    }
+}

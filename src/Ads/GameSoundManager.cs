@@ -1,28 +1,30 @@
-using System;
-using System.Collections.Generic;
-using System.Reflection;
-using UnityEngine;
-using FairyGUI;
-using FairyGUI.Utils;
-using Spine;
-using Spine.Unity;
-using DG.Tweening;
-using ClockStone;
-using EducationUI;
-using CommonUI;
-using UnityEngine.Purchasing;
-using Google.Protobuf.Reflection;
-// ==== AdBUD
+// GameSoundManager: the ads' view of sound, over SoundManager. AdBUD: that network's SDK is not in this build.
+using System.Runtime.CompilerServices;
+
+[assembly: InternalsVisibleTo("Tests")]
+
+/// <summary>An ad network with no placements: every show answers false.</summary>
 public class AdBUD : AdNetwork
 {
-    public AdBUD() { }
 }
 
-// ==== GameSoundManager
 public static class GameSoundManager
 {
-    public static void playAds() { throw new System.NotImplementedException(); }
-    public static void playSFX(string audioId) { throw new System.NotImplementedException(); }
-    public static void stopAds() { throw new System.NotImplementedException(); }
-}
+    /// <summary>An ad took the screen: music and sound effects pause until stopAds.</summary>
+    public static void playAds()
+    {
+        SoundManager.pauseMusic();
+        SoundManager.pauseSFX();
+    }
 
+    public static void stopAds()
+    {
+        SoundManager.resumeMusic();
+        SoundManager.resumeSFX();
+    }
+
+    public static void playSFX(string audioId)
+    {
+        SoundManager.playSFX(audioId);
+    }
+}
