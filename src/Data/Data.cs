@@ -367,8 +367,6 @@ public class UserDataHandler
 
 public static class EduParameter
 {
-    const string SwitchInitKey = "SwitchKeyInit";
-
     /// <summary>Razor speed config unit in stage pixels a second.</summary>
     public static double BuoySpeedCF { get; } = 100;
 
@@ -377,11 +375,7 @@ public static class EduParameter
 
     internal static void load()
     {
-        if (!Common.BoolFromUserDefaults(SwitchInitKey))
-        {
-            Common.SetBoolToUserDefaults(true, SwitchInitKey);
-            Common.SetBoolToUserDefaults(true, MenuCellNode.SwitchKeyName);
-        }
+        if (!UnityEngine.PlayerPrefs.HasKey(MenuCellNode.SwitchKeyName)) Common.SetBoolToUserDefaults(true, MenuCellNode.SwitchKeyName);
         CanShowBuoy = Common.BoolFromUserDefaults(MenuCellNode.SwitchKeyName);
     }
 }
