@@ -1,19 +1,9 @@
-using System;
-using System.Collections.Generic;
-using System.Reflection;
+// Stand-in for Spine's Unity component: a MonoBehaviour holding its skeleton.
 using UnityEngine;
-using FairyGUI;
-using FairyGUI.Utils;
-using Spine;
-using DG.Tweening;
-using ClockStone;
-using UnityEngine.Purchasing;
 namespace Spine.Unity
 {
-// ==== SkeletonAnimation
-public class SkeletonAnimation
+public class SkeletonAnimation : MonoBehaviour
 {
-    public Skeleton skeleton { get; set; }
+    public Skeleton skeleton { get; set; } = new Skeleton();
 }
-
 }

@@ -1,37 +1,28 @@
-using System;
+// Stand-in for the Spine runtime: a skeleton's draw order of slots and the attachments they show.
+// No animation data is loaded; a host or test puts attachments on slots.
 using System.Collections.Generic;
-using System.Reflection;
-using UnityEngine;
-using FairyGUI;
-using FairyGUI.Utils;
-using Spine.Unity;
-using DG.Tweening;
-using ClockStone;
-using UnityEngine.Purchasing;
 namespace Spine
 {
-// ==== Attachment
 public class Attachment
 {
-    public string Name { get; set; }
+    public string Name { get; }
+    public Attachment(string name) { Name = name; }
 }
 
-// ==== RegionAttachment
+// A textured rectangle: offset (X, Y) from its bone, size, scale and rotation in degrees.
 public class RegionAttachment : Attachment
 {
-
+    public float X, Y, Rotation, Width, Height, ScaleX = 1, ScaleY = 1;
+    public RegionAttachment(string name) : base(name) { }
 }
 
-// ==== Skeleton
-public class Skeleton
-{
-    public IEnumerable<Slot> DrawOrder { get; set; }
-}
-
-// ==== Slot
 public class Slot
 {
     public Attachment Attachment { get; set; }
 }
 
+public class Skeleton
+{
+    public List<Slot> DrawOrder { get; } = new List<Slot>();
+}
 }

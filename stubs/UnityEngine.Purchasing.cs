@@ -1,28 +1,15 @@
-using System;
-using System.Collections.Generic;
-using System.Reflection;
-using UnityEngine;
-using FairyGUI;
-using FairyGUI.Utils;
-using Spine;
-using Spine.Unity;
-using DG.Tweening;
-using ClockStone;
+// Stand-in for Unity IAP's product types: plain holders. The store itself is the game's IAPManager.
 namespace UnityEngine.Purchasing
 {
-// ==== Product
-public class Product
-{
-    public ProductMetadata metadata { get; set; }
-}
+public enum ProductType { Consumable, NonConsumable, Subscription }
 
-// ==== ProductMetadata
 public class ProductMetadata
 {
     public string localizedPriceString { get; set; }
 }
 
-// ==== ProductType
-public enum ProductType {  }
-
+public class Product
+{
+    public ProductMetadata metadata { get; set; } = new ProductMetadata();
+}
 }

@@ -1,20 +1,5 @@
-using System;
-using System.Collections.Generic;
-using System.Reflection;
-using UnityEngine;
-using FairyGUI;
-using FairyGUI.Utils;
-using Spine;
-using Spine.Unity;
-using DG.Tweening;
-using ClockStone;
-using UnityEngine.Purchasing;
+// Stand-in for UnityEngine.UI: only the Graphic base type, which the game names in an alias.
 namespace UnityEngine.UI
 {
-// ==== Graphic
-public class Graphic
-{
-
-}
-
+public class Graphic : Behaviour { }
 }
