@@ -1,17 +1,4 @@
-using System;
-using System.Collections.Generic;
-using System.Reflection;
-using UnityEngine;
-using FairyGUI;
-using FairyGUI.Utils;
-using Spine;
-using Spine.Unity;
-using DG.Tweening;
-using ClockStone;
-using EducationUI;
-using CommonUI;
-using UnityEngine.Purchasing;
-using Google.Protobuf.Reflection;
+// Enums and delegates the game shares.
 // ==== AdPropUIStatus
 public enum AdPropUIStatus { Check, Prepare, StayPrepare, Stay, Over }
 
@@ -37,7 +24,7 @@ public enum GameInstanceStatus { None, Prepare, Start, Standby, End, Over }
 public enum GameInstanceWaveStatus { Start, Standby, Over }
 
 // ==== GesturesType
-public enum GesturesType { Left, Right, Top, Down, LeftOblique }
+public enum GesturesType { Left, Right, Top, Down, LeftOblique } // names as GesturesTypeString
 
 // ==== OnChangeLevel
 public delegate void OnChangeLevel(int level);

@@ -1,17 +1,234 @@
+// The game's own framework: singletons, user defaults, localised strings, configs, clock, timers, small helpers.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
+using System.Globalization;
+using System.IO;
 using UnityEngine;
-using FairyGUI;
-using FairyGUI.Utils;
-using Spine;
-using Spine.Unity;
-using DG.Tweening;
-using ClockStone;
-using EducationUI;
-using CommonUI;
-using UnityEngine.Purchasing;
-using Google.Protobuf.Reflection;
+
+// ==== SingletonData<T>: one instance per T, made on first use, then OnInit()
+public class SingletonData<T> where T : new()
+{
+    static T _instance;
+
+    public static T Instance
+    {
+        get
+        {
+            if (_instance == null)
+            {
+                _instance = new T();
+                (_instance as SingletonData<T>)?.OnInit();
+            }
+            return _instance;
+        }
+    }
+
+    protected virtual void OnInit() { }
+}
+
+// ==== DataHandler<T>, ConfigHandler<T>: the same singleton, named for saved data and for configs
+public class DataHandler<T> : SingletonData<T> where T : new() { }
+
+public class ConfigHandler<T> : SingletonData<T> where T : new() { }
+
+// ==== Common
+public static class Common
+{
+    static Dictionary<string, object> _strings;
+
+    /// <summary>Parsed Resources/Config/&lt;name&gt;.json (Dictionary/List/long/double/bool/string), null if absent.</summary>
+    public static object LoadConfig(string name)
+    {
+        string text = Resources.LoadText(Path.Combine("Config", name + ".json"));
+        if (text == null)
+        {
+            Debug.LogError("config not found: " + name);
+            return null;
+        }
+        return ObjectConvert.jsonDecode(text);
+    }
+
+    /// <summary>The text for key from Localizable.json, or the key itself. The flag picks no other table here.</summary>
+    public static string LocalizedStringForKey(this string key, bool flag = false)
+    {
+        if (_strings == null) _strings = LoadConfig("Localizable") as Dictionary<string, object> ?? new Dictionary<string, object>();
+        return key != null && _strings.TryGetValue(key, out object text) && text is string s ? s : key;
+    }
+
+    public static bool IsChineseLanguage()
+    {
+        return CultureInfo.CurrentUICulture.TwoLetterISOLanguageName == "zh";
+    }
+
+    public static void PropertyTestLog(string message)
+    {
+        if (CommonConfig.IsDev()) Debug.Log(message);
+    }
+
+    // User defaults over PlayerPrefs; every change is saved at once.
+    public static bool BoolFromUserDefaults(string key) { return PlayerPrefs.GetInt(key, 0) != 0; }
+    public static int IntegerFromUserDefaults(string key) { return PlayerPrefs.GetInt(key, 0); }
+    public static string StringFromUserDefaults(string key) { return PlayerPrefs.HasKey(key) ? PlayerPrefs.GetString(key) : null; }
+
+    public static double DoubleFromUserDefaults(string key)
+    {
+        return double.TryParse(PlayerPrefs.GetString(key, ""), NumberStyles.Float, CultureInfo.InvariantCulture, out double v) ? v : 0;
+    }
+
+    public static void SetBoolToUserDefaults(bool value, string key) { PlayerPrefs.SetInt(key, value ? 1 : 0); SaveUserDefaults(); }
+    public static void SetIntegerToUserDefaults(int value, string key) { PlayerPrefs.SetInt(key, value); SaveUserDefaults(); }
+    public static void SetStringToUserDefaults(string value, string key) { PlayerPrefs.SetString(key, value); SaveUserDefaults(); }
+
+    public static void SetDoubleToUserDefaults(double value, string key)
+    {
+        PlayerPrefs.SetString(key, value.ToString("R", CultureInfo.InvariantCulture));
+        SaveUserDefaults();
+    }
+
+    public static void SaveUserDefaults() { PlayerPrefs.Save(); }
+
+    // Custom switches are on until turned off; custom values fall back to the given default.
+    public static bool getCustomSwitch(string key) { return PlayerPrefs.GetInt(key, 1) != 0; }
+    public static void setCustomSwitch(bool value, string key) { SetBoolToUserDefaults(value, key); }
+
+    public static object getCustomValue(string key, float defaultValue)
+    {
+        return PlayerPrefs.HasKey(key) ? PlayerPrefs.GetFloat(key, defaultValue) : defaultValue;
+    }
+
+    public static void setCustomValue(float value, string key) { PlayerPrefs.SetFloat(key, value); SaveUserDefaults(); }
+}
+
+// ==== CommonConfig
+public static class CommonConfig
+{
+    const string AppId = "com.example.idlefarm";
+
+    public static bool IsDev()
+    {
+#if DEBUG
+        return true;
+#else
+        return false;
+#endif
+    }
+
+    public static string GetReviewUrl() { return "market://details?id=" + AppId; }
+}
+
+// ==== CommonDefine
+public static class CommonDefine
+{
+    public const string TimeSavingSuccessSFX = "TimeSavingSuccess";
+}
+
+// ==== NTPManger: the clock in seconds; tests move it with offset
+public class NTPManger : SingletonData<NTPManger>
+{
+    public double offset;
+    public double doubleTime { get { return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() / 1000.0 + offset; } }
+    public int time { get { return (int)Math.Floor(doubleTime); } }
+}
+
+// ==== DateTimeFormatter
+public class DateTimeFormatter
+{
+    public static DateTimeFormatter ClockHour { get; } = new DateTimeFormatter(true);
+    public static DateTimeFormatter ClockMinute { get; } = new DateTimeFormatter(false);
+
+    readonly bool _hours;
+
+    DateTimeFormatter(bool hours) { _hours = hours; }
+
+    /// <summary>"mm:ss" (minutes may pass 59) or "hh:mm:ss"; a negative span reads as zero.</summary>
+    public string GetFormatString(int seconds)
+    {
+        if (seconds < 0) seconds = 0;
+        int m = seconds / 60, s = seconds % 60;
+        return _hours ? string.Format("{0:00}:{1:00}:{2:00}", m / 60, m % 60, s) : string.Format("{0:00}:{1:00}", m, s);
+    }
+}
+
+// ==== FileUtils
+public class FileUtils
+{
+    /// <summary>
+    /// Loads a prefab placeholder under Resources/: a text file naming one component type a line. Gives an
+    /// inactive GameObject (as an asset) holding those components, as T (Transform or GameObject); null if absent.
+    /// </summary>
+    public T LoadFromFile<T>(string path) where T : class
+    {
+        string text = Resources.LoadText(path);
+        if (text == null)
+        {
+            Debug.LogError("file not found: " + path);
+            return null;
+        }
+        var go = new GameObject(Path.GetFileNameWithoutExtension(path));
+        go.SetActive(false);
+        var add = typeof(GameObject).GetMethod("AddComponent", Type.EmptyTypes);
+        foreach (string line in text.Split('\n'))
+        {
+            string name = line.Trim();
+            if (name.Length == 0) continue;
+            Type type = null;
+            foreach (var a in AppDomain.CurrentDomain.GetAssemblies()) type = type ?? a.GetType(name);
+            if (type == null) throw new InvalidDataException(path + ": unknown component " + name);
+            add.MakeGenericMethod(type).Invoke(go, null);
+        }
+        return go as T ?? go.transform as T;
+    }
+}
+
+// ==== TimerManager: hands on to FairyGUI Timers
+public class TimerManager
+{
+    readonly Dictionary<Action<object>, FairyGUI.TimerTick> _ticks = new Dictionary<Action<object>, FairyGUI.TimerTick>();
+
+    public void Add(float interval, int repeat, Action<object> callback)
+    {
+        if (!_ticks.TryGetValue(callback, out var tick)) _ticks[callback] = tick = p => callback(p);
+        FairyGUI.Timers.inst.Add(interval, repeat, tick);
+    }
+
+    public void Remove(Action<object> callback)
+    {
+        if (!_ticks.TryGetValue(callback, out var tick)) return;
+        _ticks.Remove(callback);
+        FairyGUI.Timers.inst.Remove(tick);
+    }
+}
+
+// ==== UserBaseDataHandler, GameBaseUserData: a user id kept in user defaults
+public class GameBaseUserData
+{
+    public string userId { get; set; }
+}
+
+public class UserBaseDataHandler : DataHandler<UserBaseDataHandler>
+{
+    const string UserIdKey = "userId";
+
+    public GameBaseUserData GameBaseUserData { get; private set; }
+
+    protected override void OnInit()
+    {
+        string id = Common.StringFromUserDefaults(UserIdKey);
+        if (string.IsNullOrEmpty(id))
+        {
+            id = Guid.NewGuid().ToString("N");
+            Common.SetStringToUserDefaults(id, UserIdKey);
+        }
+        GameBaseUserData = new GameBaseUserData { userId = id };
+    }
+}
+
+// ==== ExtendList<T>: a List whose ToArray is a property (a copy to loop over while the list changes)
+public class ExtendList<T> : List<T>
+{
+    public new T[] ToArray { get { return base.ToArray(); } }
+}
+
 // ==== CircleArea
 public class CircleArea
 {
@@ -19,212 +236,26 @@ public class CircleArea
     public Vector2 o { get; set; }
 }
 
-// ==== Common
-public static class Common
+// ==== HashCode: edge codes (0 = none)
+public static class HashCode
 {
-    public static bool BoolFromUserDefaults(string key) { throw new System.NotImplementedException(); }
-    public static bool getCustomSwitch(string key) { throw new System.NotImplementedException(); }
-    public static bool IsChineseLanguage() { throw new System.NotImplementedException(); }
-    public static object getCustomValue(string key, float defaultValue) { throw new System.NotImplementedException(); }
-    public static string LocalizedStringForKey(this string key, bool flag = false) { throw new System.NotImplementedException(); }
-    public static void PropertyTestLog(string message) { throw new System.NotImplementedException(); }
-    public static void SetBoolToUserDefaults(bool value, string key) { throw new System.NotImplementedException(); }
-    public static void setCustomSwitch(bool value, string key) { throw new System.NotImplementedException(); }
-    public static void setCustomValue(float value, string key) { throw new System.NotImplementedException(); }
-    public static void SetIntegerToUserDefaults(int value, string key) { throw new System.NotImplementedException(); }
-    public static void SetStringToUserDefaults(string value, string key) { throw new System.NotImplementedException(); }
-}
-
-// ==== CommonConfig
-public static class CommonConfig
-{
-    public static bool IsDev() { throw new System.NotImplementedException(); }
-    public static string GetReviewUrl() { throw new System.NotImplementedException(); }
-}
-
-// ==== CommonDefine
-public static class CommonDefine
-{
-    public static string TimeSavingSuccessSFX;
-}
-
-// ==== ConfigHandler<T>
-public class ConfigHandler<T>
-{
-    public static T Instance { get; set; }
-}
-
-// ==== DataHandler<T>
-public class DataHandler<T>
-{
-    public static T Instance { get; set; }
-}
-
-// ==== DateTimeFormatter
-public class DateTimeFormatter
-{
-    public static DateTimeFormatter ClockHour { get; set; }
-    public static DateTimeFormatter ClockMinute { get; set; }
-    public string GetFormatString(int seconds) { throw new System.NotImplementedException(); }
-}
-
-// ==== DictionaryConvert
-public static class DictionaryConvert
-{
-    public static bool boolValue(this Dictionary<string, object> dict, string key) { throw new System.NotImplementedException(); }
-    public static bool isEmpty(Dictionary<string, object> dict) { throw new System.NotImplementedException(); }
-    public static Dictionary<string, object> dictionaryValue(this Dictionary<string, object> dict, string key) { throw new System.NotImplementedException(); }
-    public static double doubleValue(this Dictionary<string, object> dict, string key) { throw new System.NotImplementedException(); }
-    public static float floatValue(this Dictionary<string, object> dict, string key) { throw new System.NotImplementedException(); }
-    public static int intValue(this Dictionary<string, object> dict, string key) { throw new System.NotImplementedException(); }
-    public static int intValue(this Dictionary<string, object> dict, string key, int defaultValue) { throw new System.NotImplementedException(); }
-    public static string stringValue(this Dictionary<string, object> dict, string key) { throw new System.NotImplementedException(); }
-    public static TValue objectValue<TKey, TValue>(Dictionary<TKey, TValue> dict, TKey key, TValue defaultValue) { throw new System.NotImplementedException(); }
-}
-
-// ==== DoubleExtension
-public static class DoubleExtension
-{
-    public static string toMPString(this double value) { throw new System.NotImplementedException(); }
-}
-
-// ==== ExtendList<T>
-public class ExtendList<T>
-{
-    public bool Contains(T item) { throw new System.NotImplementedException(); }
-    public int Count { get; set; }
-    public int FindIndex(Predicate<T> match) { throw new System.NotImplementedException(); }
-    public int IndexOf(T item) { throw new System.NotImplementedException(); }
-    public T this[int index] { get { throw new System.NotImplementedException(); } set { throw new System.NotImplementedException(); } }
-    public T[] ToArray { get; set; }
-    public void Add(T item) { throw new System.NotImplementedException(); }
-    public void Clear() { throw new System.NotImplementedException(); }
-    public void RemoveAt(int index) { throw new System.NotImplementedException(); }
+    public const int Left = 1, Right = 2, Top = 3, Bottom = 4;
 }
 
 // ==== FC
 public static class FC
 {
-    public static float PI;
+    public const float PI = (float)Math.PI;
 }
 
-// ==== FileUtils
-public class FileUtils
-{
-    public T LoadFromFile<T>(string path) { throw new System.NotImplementedException(); }
-}
-
-// ==== FloatConvert
-public static class FloatConvert
-{
-    public static bool isAbsZero(float v) { throw new System.NotImplementedException(); }
-    public static bool isZero(float v) { throw new System.NotImplementedException(); }
-    public static float toAngle(float radian) { throw new System.NotImplementedException(); }
-    public static float toCCRandom01(float range) { throw new System.NotImplementedException(); }
-    public static float toMP(float v) { throw new System.NotImplementedException(); }
-    public static float toRadian(float angle) { throw new System.NotImplementedException(); }
-    public static Vector2 toV2(float radian) { throw new System.NotImplementedException(); }
-    public static Vector3 toV3(float radian) { throw new System.NotImplementedException(); }
-}
-
-// ==== GameBaseUserData
-public class GameBaseUserData
-{
-    public string userId { get; set; }
-}
-
-// ==== GameObjectSetter
-public static class GameObjectSetter
-{
-    public static void setPosition(this GameObject go, Vector3 position) { throw new System.NotImplementedException(); }
-}
-
-// ==== HashCode
-public static class HashCode
-{
-    public static int Bottom;
-    public static int Left;
-    public static int Right;
-    public static int Top;
-}
-
-// ==== IntConvert
-public static class IntConvert
-{
-    public static bool isNotFound(int index) { throw new System.NotImplementedException(); }
-    public static float toRadian(int angle) { throw new System.NotImplementedException(); }
-    public static int toCCRandomIndex(int count) { throw new System.NotImplementedException(); }
-}
-
-// ==== ListConvert
-public static class ListConvert
-{
-    public static int intValue(this List<object> list, int index) { throw new System.NotImplementedException(); }
-    public static List<T> copy<T>(List<T> list) { throw new System.NotImplementedException(); }
-    public static T objectValue<T>(this List<T> list, int index) { throw new System.NotImplementedException(); }
-}
-
-// ==== Lowercase
+// ==== Lowercase: words in graph names that pick a collider shape
 public static class Lowercase
 {
-    public static string Circle;
-    public static string Polygon;
+    public const string Circle = "circle", Polygon = "polygon";
 }
 
 // ==== Mathd
 public static class Mathd
 {
-    public static double Pow(double x, double y) { throw new System.NotImplementedException(); }
+    public static double Pow(double x, double y) { return Math.Pow(x, y); }
 }
-
-// ==== NTPManger
-public class NTPManger
-{
-    public static NTPManger Instance { get; set; }
-    public double doubleTime { get; set; }
-    public int time { get; set; }
-}
-
-// ==== ObjectConvert
-public static class ObjectConvert
-{
-    public static bool isNull(this object o) { throw new System.NotImplementedException(); }
-    public static float toFloat(object o) { throw new System.NotImplementedException(); }
-    public static int toInt(object o) { throw new System.NotImplementedException(); }
-    public static string toString(object o) { throw new System.NotImplementedException(); }
-    public static Vector2 toVector2(object o) { throw new System.NotImplementedException(); }
-}
-
-// ==== SingletonData<T>
-public class SingletonData<T>
-{
-    public static T Instance { get; set; }
-    protected virtual void OnInit() { throw new System.NotImplementedException(); }
-}
-
-// ==== TimerManager
-public class TimerManager
-{
-    public void Add(float interval, int repeat, Action<object> callback) { throw new System.NotImplementedException(); }
-    public void Remove(Action<object> callback) { throw new System.NotImplementedException(); }
-}
-
-// ==== UserBaseDataHandler
-public class UserBaseDataHandler
-{
-    public GameBaseUserData GameBaseUserData { get; set; }
-}
-
-// ==== Vector2Convert
-public static class Vector2Convert
-{
-    public static float radian(Vector2 from, Vector2 to) { throw new System.NotImplementedException(); }
-    public static Vector2 toMP(Vector2 v) { throw new System.NotImplementedException(); }
-}
-
-// ==== Vector3Convert
-public static class Vector3Convert
-{
-    public static float radian(Vector3 origin, float x, float y, Vector3 target) { throw new System.NotImplementedException(); }
-}
-

@@ -1,24 +1,29 @@
+// In-process notices by name: Post calls every observer of that name.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
-using UnityEngine;
-using FairyGUI;
-using FairyGUI.Utils;
-using Spine;
-using Spine.Unity;
-using DG.Tweening;
-using ClockStone;
-using EducationUI;
-using CommonUI;
-using UnityEngine.Purchasing;
-using Google.Protobuf.Reflection;
+
 namespace GameLib.NotificationCenter
 {
-// ==== NotificationCenter
 public class NotificationCenter
 {
-    public static NotificationCenter Default { get; set; }
-    public void Post(string name, object sender, object data) { throw new System.NotImplementedException(); }
-}
+    public static NotificationCenter Default { get { return SingletonData<NotificationCenter>.Instance; } }
 
+    readonly Dictionary<string, Action<object, object>> _observers = new Dictionary<string, Action<object, object>>();
+
+    public void AddObserver(string name, Action<object, object> observer)
+    {
+        _observers.TryGetValue(name, out var list);
+        _observers[name] = list + observer;
+    }
+
+    public void RemoveObserver(string name, Action<object, object> observer)
+    {
+        if (_observers.TryGetValue(name, out var list)) _observers[name] = list - observer;
+    }
+
+    public void Post(string name, object sender, object data)
+    {
+        if (_observers.TryGetValue(name, out var list)) list?.Invoke(sender, data);
+    }
+}
 }
