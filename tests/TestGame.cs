@@ -18,7 +18,6 @@ public static class TestGame
         }
         MonoBehaviour.ResetLoop();
         FairyGUI.Stage.Reset();
-        DG.Tweening.DOTween.KillAll();
     }
 
     /// <summary>Runs the frame loop in 1/30 s steps for about the given time.</summary>
