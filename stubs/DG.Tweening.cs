@@ -84,7 +84,8 @@ public static class DOTween
 
     static T Play<T>(T t) where T : Tween
     {
-        if (!runner) { var go = new GameObject("[DOTween]"); go.hideFlags = HideFlags.HideInHierarchy; runner = go.AddComponent<Runner>(); }
+        // A new runner means the frame loop was reset: tweens of the old loop are dropped with it.
+        if (!runner) { active.Clear(); var go = new GameObject("[DOTween]"); go.hideFlags = HideFlags.HideInHierarchy; runner = go.AddComponent<Runner>(); }
         active.Add(t);
         return t;
     }
