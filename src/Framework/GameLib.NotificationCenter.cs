@@ -16,11 +16,6 @@ public class NotificationCenter
         _observers[name] = list + observer;
     }
 
-    public void RemoveObserver(string name, Action<object, object> observer)
-    {
-        if (_observers.TryGetValue(name, out var list)) _observers[name] = list - observer;
-    }
-
     public void Post(string name, object sender, object data)
     {
         if (_observers.TryGetValue(name, out var list)) list?.Invoke(sender, data);
