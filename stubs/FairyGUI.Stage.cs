@@ -234,7 +234,7 @@ public class Timers
             if (_inst == null)
             {
                 _inst = new Timers();
-                new GameObject().AddComponent<Engine>().owner = _inst;
+                new GameObject("[FairyGUI.Timers]").AddComponent<Engine>().owner = _inst;
             }
             return _inst;
         }

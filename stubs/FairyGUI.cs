@@ -71,7 +71,7 @@ public class DisplayObject
     {
         get
         {
-            if (_go == null) { _go = new GameObject(); Sync(); }
+            if (_go == null) { _go = new GameObject(_owner.name); Sync(); }
             return _go;
         }
     }
@@ -108,7 +108,7 @@ public class DisplayObject
     public float y => xy.y;
     internal void Destroy()
     {
-        if (_go != null) UnityEngine.Object.DestroyImmediate(_go);
+        if (_go != null) UnityEngine.Object.Destroy(_go);
         _go = null;
     }
 }
