@@ -11,6 +11,7 @@ namespace ClockStone
 public class SingletonMonoBehaviour<T> : MonoBehaviour where T : MonoBehaviour
 {
     protected static T _instance;
+    public static T Instance { get { return _instance; } }
     public static bool DoesInstanceExist() { return _instance != null; }
 }
 
@@ -68,7 +69,7 @@ public class AudioController : SingletonMonoBehaviour<AudioController>
     public static AudioItem GetAudioItem(string audioId)
     {
         var c = I;
-        if (c == null) return null;
+        if (c == null || string.IsNullOrEmpty(audioId)) return null;
         if (!c._items.TryGetValue(audioId, out var item))
             c._items[audioId] = item = new AudioItem { subItems = new[] { new AudioSubItem { Clip = new AudioClip() } } };
         return item;
@@ -77,6 +78,7 @@ public class AudioController : SingletonMonoBehaviour<AudioController>
     static AudioObject Begin(string audioId, string category, float volume)
     {
         var c = I;
+        if (string.IsNullOrEmpty(audioId)) return null;
         var ao = new AudioObject { audioID = audioId, category = category, volume = volume, audioItem = GetAudioItem(audioId) };
         c._playing.RemoveAll(o => o.audioID == audioId);
         c._playing.Add(ao);
