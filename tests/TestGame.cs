@@ -18,6 +18,7 @@ public static class TestGame
         }
         MonoBehaviour.ResetLoop();
         FairyGUI.Stage.Reset();
+        MoPubManager.Reset();
     }
 
     /// <summary>Runs the frame loop in 1/30 s steps for about the given time.</summary>

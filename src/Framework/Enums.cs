@@ -3,7 +3,7 @@
 public enum AdPropUIStatus { Check, Prepare, StayPrepare, Stay, Over }
 
 // ==== AdsPlayStatus
-public enum AdsPlayStatus { Show, Rewarded, Rejected }
+public enum AdsPlayStatus { None, Show, Rewarded, Rejected }
 
 // ==== AdsStatus
 public enum AdsStatus { Init, Request, Success, Failed }
