@@ -13,8 +13,10 @@ public static class TestGame
         {
             if (!t.IsClass || t.IsAbstract || t.ContainsGenericParameters || t.Name.Contains('<')
                 || t.GetConstructor(Type.EmptyTypes) == null) continue;
-            typeof(SingletonData<>).MakeGenericType(t)
-                .GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            var f = typeof(SingletonData<>).MakeGenericType(t).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static);
+            // The game never drops a singleton: a dropped one must not finalize later on the GC thread (AdsManager's tears down ads).
+            if (f.GetValue(null) is object old) GC.SuppressFinalize(old);
+            f.SetValue(null, null);
         }
         MonoBehaviour.ResetLoop();
         FairyGUI.Stage.Reset();
