@@ -20,6 +20,7 @@ public static class TestGame
         }
         MonoBehaviour.ResetLoop();
         FairyGUI.Stage.Reset();
+        DG.Tweening.DOTween.KillAll();
         MoPubManager.Reset();
     }
 
