@@ -80,5 +80,6 @@ public class SoundTests
         TestGame.Frames(3);
         Assert.True(AudioController.IsPlaying("bgm"));
         Assert.True(AudioController.IsPlaying("coin"));
+        Assert.True(AudioController.IsPlaying(CommonDefine.TimeSavingSuccessSFX)); // the reward sound
     }
 }
