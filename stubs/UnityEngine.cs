@@ -285,7 +285,13 @@ public class GameObject : Object
         foreach (var c in components) if (c is T t) return t;
         return default;
     }
-    public static GameObject Find(string name) => MonoBehaviour.objects.Find(o => o.name == name && o.activeInHierarchy);
+    // Delivers a message (as the engine does, e.g. OnCollisionEnter2D) to every behaviour on this object.
+    public void SendMessage(string methodName, object value)
+    {
+        bool any = false;
+        foreach (var c in components.ToArray()) if (c is MonoBehaviour m && !m.destroyed) any |= m.Send(methodName, new[] { value });
+        if (!any) throw new MissingMethodException("SendMessage " + methodName + " has no receiver");
+    }
 }
 
 public class Component : Object
@@ -341,20 +347,24 @@ public class MonoBehaviour : Behaviour
 {
     internal static readonly List<MonoBehaviour> loop = new List<MonoBehaviour>();
     internal static readonly List<GameObject> objects = new List<GameObject>();
-    static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
+    static readonly Dictionary<(Type, string, int), MethodInfo> messages = new Dictionary<(Type, string, int), MethodInfo>();
     internal bool awoken, started, enabledNow;
 
-    internal void Send(string msg)
+    // Calls this behaviour's method of that name (any access, own or inherited) if it has one.
+    internal bool Send(string msg, object[] args = null)
     {
-        var key = (GetType(), msg);
+        int n = args == null ? 0 : args.Length;
+        var key = (GetType(), msg, n);
         if (!messages.TryGetValue(key, out var mi))
         {
             for (var t = GetType(); t != null && mi == null && t != typeof(MonoBehaviour); t = t.BaseType)
-                mi = t.GetMethod(msg, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+                foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (m.Name == msg && m.GetParameters().Length == n) { mi = m; break; }
             messages[key] = mi;
         }
-        try { mi?.Invoke(this, null); }
+        try { mi?.Invoke(this, args); }
         catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+        return mi != null;
     }
     internal void Awaken()
     {

@@ -1,0 +1,25 @@
+// Issue 2, collider shapes: RigidHelper rectangle paths and RigidTool shapes.
+using UnityEngine;
+using Xunit;
+
+public class ColliderShapeTests
+{
+    [Fact]
+    public void RotatedRectangleAndCircleShapes()
+    {
+        TestGame.Reset();
+        var collider = new GameObject("body").AddComponent<PolygonCollider2D>();
+        collider.setPath(2, 1, new Vector2(3, 4), Mathf.PI / 2);
+        // half extents 2 x 1, corners from bottom left counter-clockwise, turned a quarter
+        Assert.Equal(new[] { new Vector2(1, -2), new Vector2(1, 2), new Vector2(-1, 2), new Vector2(-1, -2) }, collider.GetPath(0),
+            (a, b) => (a - b).sqrMagnitude < 1e-10f);
+        Assert.Equal(new Vector2(3, 4), collider.offset);
+
+        var rect = new PolygonCollider2DShape(2, 1, new Vector2(5, 0));
+        Assert.Equal(new[] { new Vector2(-2, -1), new Vector2(2, -1), new Vector2(2, 1), new Vector2(-2, 1) }, rect.points);
+        Assert.Equal(new Vector2(5, 0), rect.offset);
+
+        var circle = new CircleCollider2DShape(1.5f, new Vector2(0, -2));
+        Assert.Equal((1.5f, new Vector2(0, -2)), (circle.radius, circle.offset));
+    }
+}
