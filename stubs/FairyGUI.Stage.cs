@@ -227,15 +227,15 @@ public class Timers
     }
 
     static Timers _inst;
+    static Engine _engine;
+    /// <summary>The timers; their engine behaviour is made again when the frame loop dropped it.</summary>
     public static Timers inst
     {
         get
         {
-            if (_inst == null)
-            {
-                _inst = new Timers();
-                new GameObject("[FairyGUI.Timers]").AddComponent<Engine>().owner = _inst;
-            }
+            _inst ??= new Timers();
+            if (!_engine) _engine = new GameObject("[FairyGUI.Timers]").AddComponent<Engine>();
+            _engine.owner = _inst;
             return _inst;
         }
     }
