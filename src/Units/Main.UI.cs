@@ -141,7 +141,7 @@ namespace EducationUI
                 else if (item.type == MenuCellNodeType.ChangeScene)
                     cell.reloadChangeSceneData(mainData);
                 else if (item.type == MenuCellNodeType.RemoveAd)
-                    cell.reloadRemoveAdData(DataHandler<ShopDataHandler>.Instance.removeAdProduct, mainData);
+                    cell.reloadRemoveAdData(DataHandler<ShopDataHandler>.Instance.removeAdConfig, mainData);
                 else
                     cell.reloadSwitch(mainData);
                 cell.onClick.Add(cell.buttonEvent);
