@@ -1,24 +1,20 @@
 using UnityEngine;
 using FairyGUI;
+using EducationUI;
 
 /// <summary>
-/// The start: binds the UI packages, sets up sound, ads and data, then opens the current scene.
+/// The start: binds the UI packages, sets up sound and ads, then opens the current scene.
 /// </summary>
 public class Main : MonoBehaviour
 {
     void Start()
     {
-        EducationUI.EducationUIBinder.BindAll();
-        CommonUI.CommonUIBinder.BindAll();
+        EducationUIBinder.BindAll();
         UIPackage.AddPackage("EducationUI");
-        UIPackage.AddPackage("CommonUI");
 
         SingletonData<SoundManager>.Instance.configAll();
-        var ads = SingletonData<AdsManager>.Instance;
-        var time = NTPManger.Instance.doubleTime;
-        // The razor switch as last set in the menu.
-        if (Common.BoolFromUserDefaults(EducationUI.MenuCellNode.SwitchKeyFirst))
-            EduParameter.CanShowBuoy = Common.BoolFromUserDefaults(EducationUI.MenuCellNode.SwitchKeyName);
+        // The ad networks are made and start loading their ads.
+        _ = SingletonData<AdsManager>.Instance;
 
         SingletonData<PopupManager>.Instance.ReloadEducationScene(SingletonData<SettingManager>.Instance.currentSceneName);
     }
@@ -26,8 +22,8 @@ public class Main : MonoBehaviour
     // Quitting keeps the progress, the gold of the last shearings too.
     void OnDestroy()
     {
-        if (EducationUI.EducationNode.Instance != null)
-            EducationUI.EducationNode.Instance.mainData.save();
+        if (EducationNode.Instance != null)
+            EducationNode.Instance.mainData.save();
         Common.SaveUserDefaults();
     }
 }
