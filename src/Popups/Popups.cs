@@ -40,7 +40,32 @@ public class PopupManager
         window.Show();
     }
 
-    public void ReloadEducationScene(string sceneKey) { throw new System.NotImplementedException(); }
+    // Closes the open windows, replaces the scene node by a new one for the scene key.
+    public void ReloadEducationScene(string sceneKey)
+    {
+        var windows = new List<PopupWindowBase>();
+        for (int i = 0; i < GRoot.inst.numChildren; i++)
+        {
+            if (GRoot.inst.GetChildAt(i) is PopupWindowBase w) windows.Add(w);
+        }
+        foreach (var w in windows)
+        {
+            if (!w.isDisposed) w.CloseWindowDoEvent();
+        }
+
+        var old = EducationNode.Instance;
+        if (old != null)
+        {
+            old.RemoveFromParent();
+            old.Dispose();
+        }
+        SingletonData<SettingManager>.Instance.currentSceneName = sceneKey;
+        Common.SaveUserDefaults();
+
+        var node = EducationNode.CreateInstance();
+        GRoot.inst.AddChild(node);
+        node.start();
+    }
 }
 
 public abstract class PopupWindowBase : Window
