@@ -1,9 +1,12 @@
 // Issue 5: the menu cells, TopNode's buttons and the popup windows, driven as the host drives them.
 using System;
 using System.IO;
+using System.Linq;
 using FairyGUI;
 using CommonUI;
+using EducationUI;
 using GuideUI;
+using UnityEngine;
 using Xunit;
 
 public class PopupTests
@@ -15,6 +18,32 @@ public class PopupTests
         RateUI.RateUIBinder.BindAll();
         GuideUIBinder.BindAll();
         UIPackage.AddPackage("CommonUI");
+    }
+
+    // The game as the host starts it.
+    static EducationNode Start()
+    {
+        TestGame.Reset();
+        new GameObject("Main").AddComponent<Main>();
+        TestGame.Frames(1f);
+        return EducationNode.Instance;
+    }
+
+    static MenuCellNode Cell(EducationNode scene, int index)
+    {
+        return (MenuCellNode)scene.menuList.GetChildAt(index);
+    }
+
+    static void Gold(EducationNode scene, double gold)
+    {
+        scene.mainData.outputAddGold(gold, true, true);
+    }
+
+    // What a completed remove-ads purchase reports (the store stand-in never completes one).
+    static void RemoveAds()
+    {
+        var shop = DataHandler<ShopDataHandler>.Instance;
+        shop.purchased(shop.removeAdConfig.ProductIdentifier);
     }
 
     static T Top<T>() where T : class
@@ -116,5 +145,161 @@ public class PopupTests
         Assert.False(guide.gesturesNode.ani.playing);
         Assert.False(guide.gesturesNode.effectNode.ani.playing);
         Assert.Equal(1, guide.gesturesNode.effectNode.aniStatus.selectedIndex);
+    }
+
+    [Fact]
+    public void SpeedCellSpendsGoldThenOffersAFreeUpgradeByVideo()
+    {
+        var scene = Start();
+        var data = scene.mainData;
+        var cell = Cell(scene, 0);
+        Assert.Equal("notenough", cell.node.status.selectedPage);
+        Gold(scene, 100000);
+        Assert.Equal("unlock", cell.node.status.selectedPage);
+        for (int i = 0; i < 3; i++)
+        {
+            double gold = data.getTotalGold, cost = data.fishData.speedCost;
+            cell.FireClick();
+            Assert.Equal(gold - cost, data.getTotalGold);
+        }
+        Assert.Equal(4, data.fishData.speedLevel);
+        Assert.Equal("adUpgrade", cell.node.status.selectedPage);
+        double before = data.getTotalGold;
+        cell.FireClick();
+        TestGame.Frames(6f);
+        Assert.Equal(5, data.fishData.speedLevel);
+        Assert.Equal(before, data.getTotalGold);
+        Assert.Equal("unlock", cell.node.status.selectedPage);
+    }
+
+    [Fact]
+    public void BuyingTheFirstRazorPutsItOnTheFieldAndPlaysAnInterstitial()
+    {
+        var scene = Start();
+        int shown = 0;
+        MoPubManager.OnInterstitialShownEvent += id => shown++;
+        Assert.Equal("lock", Cell(scene, 3).node.status.selectedPage);
+        Gold(scene, 100000);
+        int razors = scene.worldNode.GetChildren().OfType<BuoyNode>().Count();
+        Cell(scene, 2).FireClick();
+        TestGame.Frames(1f);
+        Assert.Equal(razors + 1, scene.worldNode.GetChildren().OfType<BuoyNode>().Count());
+        Assert.Equal("unlock", Cell(scene, 3).node.status.selectedPage);
+        Assert.Equal(1, shown);
+
+        TestGame.Frames(10f);
+        RemoveAds();
+        Cell(scene, 2).FireClick();
+        TestGame.Frames(1f);
+        Assert.Equal(2, scene.mainData.buoyDatas[0].level);
+        Assert.Equal(1, shown);
+    }
+
+    [Fact]
+    public void ChangeSceneCellUnlocksAtItsLevelAndRebirthMovesToTheNextScene()
+    {
+        var scene = Start();
+        var cell = Cell(scene, 7);
+        Assert.Equal(("lock", "Lv:5"), (cell.node.status.selectedPage, cell.node.lockLabel.text));
+        Assert.False(cell.touchable);
+        var data = scene.mainData;
+        while (data.userData.userLevel < 5)
+        {
+            data.userData.exp += data.levelExp;
+            data.levelUp();
+        }
+        Assert.Equal("unlocking", cell.node.status.selectedPage);
+        cell.FireClick();
+        var rebirth = Top<RebirthWindow>();
+        rebirth.mainNode.adapterNode.mainNode.tripleBtn.FireClick();
+        Assert.True(rebirth.isDisposed);
+        Assert.NotSame(scene, EducationNode.Instance);
+        Assert.Equal("event1", SingletonData<SettingManager>.Instance.currentSceneName);
+        Assert.Equal(1, EducationNode.Instance.mainData.userData.userLevel);
+
+        SingletonData<PopupManager>.Instance.ReloadEducationScene("event2");
+        cell = Cell(EducationNode.Instance, 7);
+        Assert.Equal("????", cell.node.nameLabel.text);
+        cell.buttonEvent();
+        Assert.NotNull(Top<ComingSoonWindow>());
+        Top<ComingSoonWindow>().mainNode.adapterNode.mainNode.doubleBtn.FireClick();
+        Assert.Null(Top<ComingSoonWindow>());
+    }
+
+    [Fact]
+    public void RemoveAdsCellShowsThePriceAndTheUnpaidStoreRefuses()
+    {
+        var scene = Start();
+        var cell = Cell(scene, 8);
+        Assert.Equal("$ 2.99", cell.node.removeAdPriceLabel.text);
+        cell.FireClick();
+        var alert = Top<SimpleAlertWindow>();
+        Assert.Equal(Common.LocalizedStringForKey("Please login to Google Service to make the purchase", true),
+            alert.mainNode.adapterNode.contentNode.contentLabel.text);
+        Assert.False(DataHandler<ShopDataHandler>.Instance.adsRemoved);
+    }
+
+    [Fact]
+    public void SwitchCellConfirmsOnceThenHidesAndShowsTheRazors()
+    {
+        var scene = Start();
+        var cell = Cell(scene, 9);
+        cell.FireClick();
+        var confirm = Top<SwitchConfirmWindow>();
+        confirm.ConfirmButton.FireClick();
+        Assert.True(confirm.isDisposed);
+        cell.FireClick();
+        Assert.Equal((false, Common.LocalizedStringForKey("off", true)), (EduParameter.CanShowBuoy, cell.node.switchLabel.text));
+        cell.FireClick();
+        Assert.Equal((true, Common.LocalizedStringForKey("on", true)), (EduParameter.CanShowBuoy, cell.node.switchLabel.text));
+        Assert.Null(Top<PopupWindowBase>());
+    }
+
+    [Fact]
+    public void IncomeButtonStartsTheBoostOnceAndEventButtonOpensTheGame()
+    {
+        var scene = Start();
+        var top = scene.topNode;
+        top.outputPropNode.FireClick();
+        TestGame.Frames(6f);
+        Assert.False(scene.mainData.multipleOutputData.isExpired);
+        Assert.Equal(1, top.outputPropNode.status.selectedIndex);
+        double end = scene.mainData.multipleOutputData.endTime;
+        top.outputPropNode.FireClick();
+        TestGame.Frames(6f);
+        Assert.Equal(end, scene.mainData.multipleOutputData.endTime);
+
+        top.eventNode.FireClick();
+        Assert.NotNull(Top<GameInstance3Window>());
+    }
+
+    [Fact]
+    public void PropWindowsGrantTheirValuesAndEndTheOffer()
+    {
+        var scene = Start();
+        var data = scene.mainData;
+        TestGame.Frames(1f);
+        NTPManger.Instance.offset += data.speedupConfig.interval;
+        TestGame.Frames(2f);
+        Assert.True(scene.topNode.speedupPropNode.visible);
+        scene.topNode.speedupPropNode.FireClick();
+        var speedup = Top<SpeedupWindow>();
+        speedup.mainNode.freeBtn.FireClick();
+        Assert.True(speedup.isDisposed);
+        Assert.Equal(0, data.speedupUIData.gourmetStayDelay);
+        Assert.Equal(data.speedupConfig.notAd.extra, data.multipleSpeed);
+
+        double gold = data.getTotalGold;
+        scene.topNode.addGoldBtn.FireClick();
+        Top<AddGoldWindow>().mainNode.adBtn.FireClick();
+        Assert.Equal(gold, data.getTotalGold);
+        TestGame.Frames(6f);
+        Assert.Equal(gold + data.addGoldConfig.ad.extra, data.getTotalGold);
+
+        RemoveAds();
+        scene.topNode.addGoldBtn.FireClick();
+        Top<AddGoldWindow>().mainNode.adBtn.FireClick();
+        Assert.Equal(gold + 2 * data.addGoldConfig.ad.extra, data.getTotalGold);
+        Assert.Null(Top<PopupWindowBase>());
     }
 }

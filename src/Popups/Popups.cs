@@ -140,7 +140,7 @@ public class PopupWindow<T> : PopupWindowBase
     }
 }
 
-// An ad prop's offer: the ad button grants the `ad` values (after a rewarded video unless ads are
+// An ad prop's offer: the ad button grants the `ad` values after a rewarded video (at once with ads
 // removed), the other button the `notAd` values; closing ends the prop.
 public abstract class AdPropWindow : PopupWindow<PropNode>
 {
@@ -173,17 +173,10 @@ public abstract class AdPropWindow : PopupWindow<PropNode>
 
     void adBtnEvent()
     {
-        if (DataHandler<ShopDataHandler>.Instance.adsRemoved)
+        EducationNode.Instance.playRewardedVideoAd(rewarded =>
         {
-            grant(true);
-        }
-        else
-        {
-            EducationNode.Instance.playRewardedVideoAd(rewarded =>
-            {
-                if (rewarded) grant(true);
-            });
-        }
+            if (rewarded) grant(true);
+        });
         CloseBtnEvent();
     }
 
