@@ -124,6 +124,8 @@ public static class HostProgram
             text.Append(" title=\"").Append(button.title).Append('"');
         if (o is GLoader loader)
             text.Append(" url=").Append(loader.url);
+        if (o is GMovieClip clip)
+            text.Append(clip.playing ? " frame=" + clip.frame : " stopped");
         if (o is GProgressBar bar)
             text.Append(FormattableString.Invariant($" value={bar.value:0.#}/{bar.max:0.#}"));
         if (o is GComponent com)
