@@ -10,6 +10,11 @@ public class Main : MonoBehaviour
     void Start()
     {
         EducationUIBinder.BindAll();
+        CommonUI.CommonUIBinder.BindAll();
+        GuideUI.GuideUIBinder.BindAll();
+        ComingSoonUI.ComingSoonUIBinder.BindAll();
+        RateUI.RateUIBinder.BindAll();
+        RebirthUI.RebirthUIBinder.BindAll();
         UIPackage.AddPackage("EducationUI");
 
         SingletonData<SoundManager>.Instance.configAll();

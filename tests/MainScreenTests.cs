@@ -75,6 +75,18 @@ public class MainScreenTests
         Assert.Equal(gold + 2 * pay, data.getTotalGold, 3);
     }
 
+    static float MaxStep(Unit unit)
+    {
+        float max = 0;
+        for (int i = 0; i < 10; i++)
+        {
+            Vector2 before = unit.node.xy;
+            Frames(Frame);
+            max = Mathf.Max(max, (unit.node.xy - before).magnitude);
+        }
+        return max;
+    }
+
     [Fact]
     public void UnlockedRazorRoamsInsideFieldShearsAndStopsWhenSwitchedOff()
     {
@@ -96,6 +108,10 @@ public class MainScreenTests
         }
         Assert.NotEqual(start, buoy.node.xy);
         Assert.True(data.getTotalGold > gold);
+
+        float slow = MaxStep(buoy);
+        data.upgradeBuoy(data.buoyDatas[0]);
+        Assert.True(MaxStep(buoy) > slow + 0.1f);
 
         EduParameter.CanShowBuoy = false;
         node.updateBuoyShow(false);

@@ -29,7 +29,6 @@ namespace EducationUI
 
         readonly Stack<FishNode> _fishNodes = new Stack<FishNode>();
         readonly Stack<GoldDropNode> _goldDropNodes = new Stack<GoldDropNode>();
-        readonly List<MenuCellNode> _cells = new List<MenuCellNode>();
         SwipeGesture _swipe;
         bool _outputOn, _speedOn;
         int _gameInsCount = -1;
@@ -94,9 +93,6 @@ namespace EducationUI
                 mainData.speedupUIData.disappearAdPropEvent -= disappearAdProp;
                 mainData.upgradeBuoyEvent -= upgradeBuoyEvent;
                 unitMgr.clear();
-                foreach (MenuCellNode cell in _cells)
-                    cell.Dispose();
-                _cells.Clear();
                 UnityEngine.Object.Destroy(touchObject);
                 UnityEngine.Object.Destroy(trailParticleObject);
             }
@@ -111,10 +107,6 @@ namespace EducationUI
         /// </summary>
         void reloadMenu()
         {
-            foreach (MenuCellNode old in _cells)
-                old.Dispose();
-            _cells.Clear();
-
             var items = new List<MenuUIData>();
             items.Add(new MenuUIData { type = MenuCellNodeType.FishSpeed });
             items.Add(new MenuUIData { type = MenuCellNodeType.FishOutput });
@@ -128,10 +120,9 @@ namespace EducationUI
             foreach (MenuUIData item in items)
             {
                 MenuCellNode cell = MenuCellNode.CreateInstance();
-                cell.name = "cell" + _cells.Count;
-                cell.y = _cells.Count * cell.height;
+                cell.name = "cell" + menuList.numChildren;
+                cell.y = menuList.numChildren * cell.height;
                 menuList.AddChild(cell);
-                _cells.Add(cell);
                 if (item.type == MenuCellNodeType.FishSpeed)
                     cell.reloadFishSpeedData(mainData.fishData, mainData);
                 else if (item.type == MenuCellNodeType.FishOutput)
