@@ -26,7 +26,6 @@ public class Tween
         onComplete?.Invoke();
         return true;
     }
-    public bool IsActive() => !killed && !completed;
     public void Kill(bool complete = false)
     {
         if (killed) return;

@@ -28,7 +28,6 @@ public class CircleCollider2D : Collider2D
 public class PolygonCollider2D : Collider2D
 {
     readonly List<Vector2[]> paths = new List<Vector2[]>();
-    public int pathCount => paths.Count;
     public void SetPath(int index, Vector2[] points)
     {
         while (paths.Count <= index) paths.Add(new Vector2[0]);

@@ -14,11 +14,6 @@ public struct Vector2
     public static Vector2 zero => new Vector2(0, 0);
     public static Vector2 one => new Vector2(1, 1);
     public float sqrMagnitude => x * x + y * y;
-    public float magnitude => (float)Math.Sqrt(sqrMagnitude);
-    public Vector2 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
-    public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
-    public static float Dot(Vector2 a, Vector2 b) => a.x * b.x + a.y * b.y;
-    public static Vector2 Lerp(Vector2 a, Vector2 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
     public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
     public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
     public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
@@ -40,11 +35,8 @@ public struct Vector3
     public Vector3(float x, float y) { this.x = x; this.y = y; z = 0; }
     public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
     public static Vector3 zero => new Vector3(0, 0, 0);
-    public static Vector3 one => new Vector3(1, 1, 1);
     public float sqrMagnitude => x * x + y * y + z * z;
-    public float magnitude => (float)Math.Sqrt(sqrMagnitude);
-    public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
-    public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
+    internal static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
     public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
     public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
     public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
@@ -61,10 +53,8 @@ public struct Vector3
 public struct Rect
 {
     public float x, y, width, height;
-    public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
     public Vector2 position { get => new Vector2(x, y); set { x = value.x; y = value.y; } }
     public Vector2 size { get => new Vector2(width, height); set { width = value.x; height = value.y; } }
-    public Vector2 center => new Vector2(x + width / 2, y + height / 2);
     public float xMin { get => x; set { float m = xMax; x = value; width = m - x; } }
     public float yMin { get => y; set { float m = yMax; y = value; height = m - y; } }
     public float xMax { get => x + width; set => width = value - x; }
@@ -76,38 +66,20 @@ public struct Rect
 
 public static class Mathf
 {
-    public const float PI = (float)Math.PI;
+    public const float PI = (float)Math.PI, Deg2Rad = PI / 180f;
     public static readonly float Epsilon = float.Epsilon;
-    public const float Deg2Rad = PI / 180f, Rad2Deg = 180f / PI;
     public static float Abs(float f) => Math.Abs(f);
-    public static int Abs(int f) => Math.Abs(f);
     public static float Ceil(float f) => (float)Math.Ceiling(f);
-    public static float Floor(float f) => (float)Math.Floor(f);
-    public static float Round(float f) => (float)Math.Round(f);
-    public static int CeilToInt(float f) => (int)Math.Ceiling(f);
-    public static int FloorToInt(float f) => (int)Math.Floor(f);
-    public static int RoundToInt(float f) => (int)Math.Round(f);
-    public static float Sqrt(float f) => (float)Math.Sqrt(f);
-    public static float Pow(float f, float p) => (float)Math.Pow(f, p);
     public static float Cos(float f) => (float)Math.Cos(f);
     public static float Sin(float f) => (float)Math.Sin(f);
-    public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
     public static float Max(float a, float b) => a > b ? a : b;
-    public static int Max(int a, int b) => a > b ? a : b;
-    public static float Min(float a, float b) => a < b ? a : b;
-    public static int Min(int a, int b) => a < b ? a : b;
-    public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
-    public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
-    public static float Clamp01(float v) => Clamp(v, 0, 1);
-    public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-    public static float Sign(float f) => f >= 0 ? 1 : -1;
+    public static float Clamp01(float v) => v < 0 ? 0 : v > 1 ? 1 : v;
 }
 
 public static class Time
 {
     public static float deltaTime { get; internal set; }
     public static float time { get; internal set; }
-    public static int frameCount { get; internal set; }
 }
 
 public static class Debug
@@ -164,7 +136,6 @@ public static class PlayerPrefs
     public static float GetFloat(string key, float def = 0) => D.TryGetValue(key, out var v) && v is float f ? f : def;
     public static string GetString(string key, string def = "") => D.TryGetValue(key, out var v) && v is string s ? s : def;
     public static bool HasKey(string key) => D.ContainsKey(key);
-    public static void DeleteKey(string key) => D.Remove(key);
     public static void DeleteAll() { data = new Dictionary<string, object>(); if (File.Exists(FilePath)) File.Delete(FilePath); }
     public static void Save()
     {
@@ -180,7 +151,7 @@ public static class PlayerPrefs
     }
 }
 
-public enum HideFlags { None = 0, HideInHierarchy = 1, DontSave = 52 }
+public enum HideFlags { None = 0, HideInHierarchy = 1 }
 
 public class Object
 {
@@ -307,20 +278,14 @@ public class Transform : Component
     internal readonly List<Transform> children = new List<Transform>();
     Transform _parent;
     public Vector3 localPosition { get; set; }
-    public Vector3 localScale { get; set; } = Vector3.one;
-    public Vector3 localEulerAngles { get; set; }
-    public Transform parent { get => _parent; set => SetParent(value, true); }
-    public void SetParent(Transform p, bool worldPositionStays = true)
+    public Vector3 localScale { get; set; } = new Vector3(1, 1, 1);
+    // Re-parenting keeps the world position, as in the engine.
+    public Transform parent
     {
-        Vector3 w = position;
-        _parent?.children.Remove(this);
-        _parent = p;
-        p?.children.Add(this);
-        if (worldPositionStays) position = w;
+        get => _parent;
+        set { Vector3 w = position; _parent?.children.Remove(this); _parent = value; value?.children.Add(this); position = w; }
     }
-    public int childCount => children.Count;
-    public Transform GetChild(int i) => children[i];
-    public Vector3 lossyScale => _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale);
+    internal Vector3 lossyScale => _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale);
     public Vector3 position
     {
         get => _parent == null ? localPosition : _parent.position + Vector3.Scale(_parent.lossyScale, localPosition);
@@ -385,7 +350,6 @@ public class MonoBehaviour : Behaviour
     {
         Time.deltaTime = dt;
         Time.time += dt;
-        Time.frameCount++;
         foreach (var m in loop.ToArray()) if (!m.destroyed && m.enabledNow && !m.started) { m.started = true; m.Send("Start"); }
         foreach (var m in loop.ToArray()) if (!m.destroyed && m.enabledNow && m.started) m.Send("Update");
         foreach (var m in loop.ToArray()) if (!m.destroyed && m.enabledNow && m.started) m.Send("LateUpdate");
@@ -396,7 +360,7 @@ public class MonoBehaviour : Behaviour
         foreach (var o in objects) { o.destroyed = true; foreach (var c in o.components) c.destroyed = true; }
         loop.Clear();
         objects.Clear();
-        Time.deltaTime = 0; Time.time = 0; Time.frameCount = 0;
+        Time.deltaTime = 0; Time.time = 0;
     }
 }
 
