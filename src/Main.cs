@@ -1,0 +1,29 @@
+using UnityEngine;
+using FairyGUI;
+using EducationUI;
+
+/// <summary>
+/// The start: binds the UI packages, sets up sound and ads, then opens the current scene.
+/// </summary>
+public class Main : MonoBehaviour
+{
+    void Start()
+    {
+        EducationUIBinder.BindAll();
+        UIPackage.AddPackage("EducationUI");
+
+        SingletonData<SoundManager>.Instance.configAll();
+        // The ad networks are made and start loading their ads.
+        _ = SingletonData<AdsManager>.Instance;
+
+        SingletonData<PopupManager>.Instance.ReloadEducationScene(SingletonData<SettingManager>.Instance.currentSceneName);
+    }
+
+    // Quitting keeps the progress, the gold of the last shearings too.
+    void OnDestroy()
+    {
+        if (EducationNode.Instance != null)
+            EducationNode.Instance.mainData.save();
+        Common.SaveUserDefaults();
+    }
+}
