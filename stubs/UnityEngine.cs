@@ -14,6 +14,7 @@ public struct Vector2
     public static Vector2 zero => new Vector2(0, 0);
     public static Vector2 one => new Vector2(1, 1);
     public float sqrMagnitude => x * x + y * y;
+    public float magnitude => (float)Math.Sqrt(sqrMagnitude);
     public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
     public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
     public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
