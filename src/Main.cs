@@ -16,6 +16,7 @@ public class Main : MonoBehaviour
         RateUI.RateUIBinder.BindAll();
         RebirthUI.RebirthUIBinder.BindAll();
         UIPackage.AddPackage("EducationUI");
+        UIPackage.AddPackage("CommonUI");
 
         SingletonData<SoundManager>.Instance.configAll();
         // The ad networks are made and start loading their ads.
