@@ -171,7 +171,7 @@ public class Object
     {
         GameObject src = original as GameObject ?? (original as Component)?.gameObject;
         if (src == null) throw new ArgumentException("Instantiate needs a GameObject or Component");
-        var go = new GameObject(src.name + "(Clone)", false);
+        var go = new GameObject(src.name + "(Clone)");
         go.activeSelf = src.activeSelf;
         go.transform.localPosition = src.transform.localPosition;
         go.transform.localScale = src.transform.localScale;
@@ -218,8 +218,7 @@ public class GameObject : Object
     bool _active = true;
     public Transform transform { get; }
     public GameObject() : this("New Game Object") { }
-    public GameObject(string name) : this(name, true) { }
-    internal GameObject(string name, bool _)
+    public GameObject(string name)
     {
         this.name = name;
         transform = new Transform();
@@ -227,16 +226,13 @@ public class GameObject : Object
         MonoBehaviour.objects.Add(this);
     }
     internal void Attach(Component c) { c.gameObject = this; components.Add(c); }
-    public GameObject gameObject => this;
     public bool activeSelf { get => _active; internal set => _active = value; }
     public bool activeInHierarchy => _active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
     public void SetActive(bool value)
     {
         if (value == _active) return;
-        var before = Behaviours();
         _active = value;
-        foreach (var m in before) m.Refresh();
-        if (value) foreach (var m in Behaviours()) if (!before.Contains(m)) m.Refresh();
+        foreach (var m in Behaviours()) m.Refresh();
     }
     List<MonoBehaviour> Behaviours()
     {
