@@ -49,7 +49,26 @@ public class MainScreenTests
         Assert.Equal("main", node.worldNode.GetChildren().OfType<FishNode>().First().status.selectedPage);
         Assert.Equal(node.mainData.shownGold.toMPString(), node.topNode.goldCountLabel.text);
         Assert.Contains(node.mainData.userData.userLevel.ToString(), node.topNode.levelLabel.text);
-        Assert.True(node.menuList.numChildren >= 5);
+    }
+
+    [Fact]
+    public void MenuListsCellsAndAClickRunsTheCell()
+    {
+        EducationNode node = StartGame();
+        EducationData data = node.mainData;
+        // Speed, output, a cell a razor, next scene, remove ads, switch.
+        Assert.Equal(data.buoyDatas.Count + 5, node.menuList.numChildren);
+        Assert.Equal("switch", ((MenuCellNode)node.menuList.GetChildAt(node.menuList.numChildren - 1)).node.status.selectedPage);
+
+        data.outputAddGold(1000, true, true);
+        Frames(Frame);
+        node.menuList.GetChildAt(0).FireClick();
+        Assert.Equal(2, data.fishData.speedLevel);
+
+        ShopDataHandler shop = DataHandler<ShopDataHandler>.Instance;
+        shop.purchased(shop.removeAdConfig.ProductIdentifier);
+        SingletonData<PopupManager>.Instance.ReloadEducationScene("main");
+        Assert.Equal(data.buoyDatas.Count + 4, EducationNode.Instance.menuList.numChildren);
     }
 
     [Fact]
