@@ -270,7 +270,9 @@ public class PopupTests
         Assert.Equal(end, scene.mainData.multipleOutputData.endTime);
 
         top.eventNode.FireClick();
-        Assert.NotNull(Top<GameInstance3Window>());
+        Top<GameInstance3Window>().CloseBtnEvent();
+        Assert.Null(Top<PopupWindowBase>());
+        Assert.NotNull(UIPackage.GetByName("EducationUI"));
     }
 
     [Fact]
