@@ -530,7 +530,7 @@ public class Controller
         set
         {
             int i = _pages.IndexOf(value);
-            selectedIndex = i < 0 ? 0 : i;
+            if (i >= 0) selectedIndex = i; // a page the controller lacks leaves it where it is
         }
     }
 }
