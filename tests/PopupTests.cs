@@ -39,6 +39,15 @@ public class PopupTests
         scene.mainData.outputAddGold(gold, true, true);
     }
 
+    static void Level(EducationData data, int level)
+    {
+        while (data.userData.userLevel < level)
+        {
+            data.userData.exp += data.levelExp;
+            data.levelUp();
+        }
+    }
+
     // What a completed remove-ads purchase reports (the store stand-in never completes one).
     static void RemoveAds()
     {
@@ -202,12 +211,7 @@ public class PopupTests
         var cell = Cell(scene, 7);
         Assert.Equal(("lock", "Lv:5"), (cell.node.status.selectedPage, cell.node.lockLabel.text));
         Assert.False(cell.touchable);
-        var data = scene.mainData;
-        while (data.userData.userLevel < 5)
-        {
-            data.userData.exp += data.levelExp;
-            data.levelUp();
-        }
+        Level(scene.mainData, 5);
         Assert.Equal("unlocking", cell.node.status.selectedPage);
         cell.FireClick();
         var rebirth = Top<RebirthWindow>();
@@ -220,7 +224,8 @@ public class PopupTests
         SingletonData<PopupManager>.Instance.ReloadEducationScene("event2");
         cell = Cell(EducationNode.Instance, 7);
         Assert.Equal("????", cell.node.nameLabel.text);
-        cell.buttonEvent();
+        Level(EducationNode.Instance.mainData, 10);
+        cell.FireClick();
         Assert.NotNull(Top<ComingSoonWindow>());
         Top<ComingSoonWindow>().mainNode.adapterNode.mainNode.doubleBtn.FireClick();
         Assert.Null(Top<ComingSoonWindow>());
