@@ -81,6 +81,8 @@ public static class Time
 {
     public static float deltaTime { get; internal set; }
     public static float time { get; internal set; }
+    /// <summary>Frames are the clock here: the time all frames have run since the program started.</summary>
+    public static float realtimeSinceStartup { get; internal set; }
 }
 
 public static class Debug
@@ -347,6 +349,7 @@ public class MonoBehaviour : Behaviour
     {
         Time.deltaTime = dt;
         Time.time += dt;
+        Time.realtimeSinceStartup += dt;
         foreach (var m in loop.ToArray()) if (!m.destroyed && m.enabledNow && !m.started) { m.started = true; m.Send("Start"); }
         foreach (var m in loop.ToArray()) if (!m.destroyed && m.enabledNow && m.started) m.Send("Update");
         foreach (var m in loop.ToArray()) if (!m.destroyed && m.enabledNow && m.started) m.Send("LateUpdate");

@@ -126,7 +126,10 @@ public static class CommonDefine
 public class NTPManger : SingletonData<NTPManger>
 {
     public double offset;
-    public double doubleTime { get { return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() / 1000.0 + offset; } }
+    // The clock is read once, then runs on with the time since the game started, as an NTP sync does.
+    readonly double _syncTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() / 1000.0;
+    readonly float _syncStartup = UnityEngine.Time.realtimeSinceStartup;
+    public double doubleTime { get { return _syncTime + (UnityEngine.Time.realtimeSinceStartup - _syncStartup) + offset; } }
     public int time { get { return (int)Math.Floor(doubleTime); } }
 }
 
