@@ -30,16 +30,13 @@ public class GameInstanceTests
         get { return DataHandler<GameInstanceDataHandler>.Instance.instanceConfig; }
     }
 
-    // One wave that launches the given item types at once from the middle of the field.
-    static void OneWave(params int[] types)
+    // A wave table of one wave that launches the given item types at once from the middle of the field.
+    static GameInstanceWaveListConfig Wave(params int[] types)
     {
         var wave = new GameInstanceWaveConfig { interval = 0.1f, counts = new List<GameInstanceWaveCountsConfig>() };
         foreach (int type in types)
             wave.counts.Add(new GameInstanceWaveCountsConfig { type = type, interval = 0, time = 2.5f, dropRate = 0.6f, area = "center" });
-        var list = new GameInstanceWaveListConfig { loopIndex = 0, list = new List<GameInstanceWaveConfig> { wave } };
-        Config.waveConfig = list;
-        Config.lastWaveConfig = list;
-        Config.lastWaveConfig1 = list;
+        return new GameInstanceWaveListConfig { loopIndex = 0, list = new List<GameInstanceWaveConfig> { wave } };
     }
 
     static GameInstance3MainNode OpenEventGame(EducationNode node)
@@ -104,7 +101,7 @@ public class GameInstanceTests
     public void WholeWaveCutIsComboTimeItemsMoveClockAndBombBreaksCombo()
     {
         EducationNode node = StartGame();
-        OneWave(1, 1, 2);
+        Config.waveConfig = Wave(1, 1, 2);
         GameInstance3MainNode game = OpenEventGame(node);
         TestGame.Frames(0.8f);
         foreach (var sheep in Flying(game, 1))
@@ -117,7 +114,7 @@ public class GameInstanceTests
         Assert.Equal(before + Config.propTime2, game._curEndTime, 2);
         Assert.True(game.adapterNode.timeNode.upAni.playing);
 
-        OneWave(1, 3);
+        Config.waveConfig = Wave(1, 3);
         TestGame.Frames(4f);
         game.adapterNode.comboAni.Stop();
         before = game._curEndTime;
@@ -132,26 +129,34 @@ public class GameInstanceTests
     public void AddTimeOffersAddTimeThenAddTime1ThenEnds()
     {
         EducationNode node = StartGame();
-        OneWave(1);
+        Config.waveConfig = Wave(1);
+        Config.lastWaveConfig = Wave(1, 1);
+        Config.lastWaveConfig1 = Wave(1, 1, 1);
         GameInstance3MainNode game = OpenEventGame(node);
+        TestGame.Frames(0.5f);
+        Assert.Single(Flying(game, 1));
 
         TestGame.Frames(Config.gameTime + 8f);
         var offer = Window<GameInstanceAddTimeWindow>();
         Assert.Contains("+" + Config.addTime, ((GTextField)offer.mainNode.GetChild("timeLabel")).text);
-        DataHandler<ShopDataHandler>.Instance.adsRemoved = true;
         offer.mainNode.GetChild("okBtn").FireClick();
-        Assert.True(offer.isDisposed);
+        Assert.False(offer.isDisposed);
+        for (int i = 0; i < 300 && !offer.isDisposed; i++)
+            TestGame.Frames(Frame);
         Assert.Equal(Config.addTime, game._curEndTime);
         Assert.True(game.adapterNode.startAni.playing);
         Assert.Null(Window<GameInstanceRewardWindow>());
+        TestGame.Frames(3.6f);
+        Assert.Equal(2, Flying(game, 1).Count);
 
-        TestGame.Frames(3.1f + Config.addTime + 8f);
+        TestGame.Frames(Config.addTime + 8f);
         offer = Window<GameInstanceAddTimeWindow>();
         Assert.Contains("+" + Config.addTime1, ((GTextField)offer.mainNode.GetChild("timeLabel")).text);
-        DataHandler<ShopDataHandler>.Instance.adsRemoved = false;
+        ShopDataHandler.Instance.purchased(ShopDataHandler.Instance.removeAdConfig.ProductIdentifier);
         offer.mainNode.GetChild("okBtn").FireClick();
-        TestGame.Frames(10f);
         Assert.True(offer.isDisposed);
+        TestGame.Frames(3.6f);
+        Assert.Equal(3, Flying(game, 1).Count);
 
         TestGame.Frames(Config.addTime1 + 8f);
         Assert.Null(Window<GameInstanceAddTimeWindow>());

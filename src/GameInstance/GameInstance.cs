@@ -57,7 +57,7 @@ public class GameInstanceDataHandler : ConfigHandler<GameInstanceDataHandler>
         {
             if (_instanceConfig == null)
             {
-                _instanceConfig = JsonSerializer.Deserialize<GameInstanceConfig>(System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", "Config", "gameInstance.json")));
+                _instanceConfig = JsonSerializer.Deserialize<GameInstanceConfig>(UnityEngine.Resources.LoadText("Config/gameInstance.json"));
             }
             return _instanceConfig;
         }
@@ -141,7 +141,10 @@ public class GameInstanceRewardWindow : PopupWindow<GComponent>
         _score = score;
         this.PackageName = "EducationUI";
         this.ResourceName = "GameInstanceRewardNode";
-        throw new System.NotImplementedException();
+        EducationData data = EducationNode.Instance.mainData;
+        _gold = score * data.fishData.output;
+        data.outputAddGold(_gold, true, true);
+        data.useGameIns();
     }
 
     protected override void OnInit()
