@@ -30,19 +30,26 @@ public class GameInstanceTests
         get { return DataHandler<GameInstanceDataHandler>.Instance.instanceConfig; }
     }
 
-    // A wave table of one wave that launches the given item types at once from the middle of the field.
+    // A wave table of one wave that launches the given item types at once.
     static GameInstanceWaveListConfig Wave(params int[] types)
     {
         var wave = new GameInstanceWaveConfig { interval = 0.1f, counts = new List<GameInstanceWaveCountsConfig>() };
-        foreach (int type in types)
-            wave.counts.Add(new GameInstanceWaveCountsConfig { type = type, interval = 0, time = 2.5f, dropRate = 0.6f, area = "center" });
+        for (int i = 0; i < types.Length; i++)
+        {
+            // Spans far enough apart that one swipe meets one item.
+            Config.areaConfig["t" + i] = new GameInstanceAreaConfig { x = 0.02f + 0.27f * i, y = 0.07f + 0.27f * i };
+            wave.counts.Add(new GameInstanceWaveCountsConfig { type = types[i], interval = 0, time = 2.5f, dropRate = 0.6f, area = "t" + i });
+        }
         return new GameInstanceWaveListConfig { loopIndex = 0, list = new List<GameInstanceWaveConfig> { wave } };
     }
 
-    static GameInstance3MainNode OpenEventGame(EducationNode node)
+    static GameInstance3MainNode OpenEventGame(EducationNode node, float readRules = 0)
     {
         node.topNode.eventNode.FireClick();
         var game = Window<GameInstance3Window>().mainNode;
+        TestGame.Frames(readRules);
+        // The clock waits for the tap on the rules.
+        Assert.Equal(Config.gameTime, game._curEndTime);
         game.adapterNode.ruleNode.FireClick();
         TestGame.Frames(3.1f);
         return game;
@@ -70,7 +77,7 @@ public class GameInstanceTests
         EducationNode node = StartGame();
         EducationData data = node.mainData;
         int plays = data.gameInsCount;
-        GameInstance3MainNode game = OpenEventGame(node);
+        GameInstance3MainNode game = OpenEventGame(node, 2f);
         Assert.False(node.visible);
 
         TestGame.Frames(1f);
@@ -80,17 +87,18 @@ public class GameInstanceTests
         Assert.Equal(Config.baseScore, game.score);
         Assert.Equal(game.score.ToString(), game.adapterNode.scoreNode.countLabel.text);
 
-        TestGame.Frames(Config.gameTime - 6f);
+        TestGame.Frames(Config.gameTime - 4f);
         Assert.True(game.adapterNode.timeOutLabel1.visible);
         TestGame.Frames(12f);
         var addTime = Window<GameInstanceAddTimeWindow>();
         Assert.NotNull(addTime);
+        double gold = data.getTotalGold;
         addTime.mainNode.GetChild("closeButton").FireClick();
 
         var reward = Window<GameInstanceRewardWindow>();
         Assert.True(node.visible);
         Assert.Equal(game.score.ToString(), ((GTextField)reward.mainNode.GetChild("scoreLabel")).text);
-        double gold = data.getTotalGold;
+        Assert.Equal(gold + game.score * data.fishData.output, data.getTotalGold);
         reward.mainNode.GetChild("closeButton").FireClick();
         TestGame.Frames(Frame);
         Assert.Null(Window<GameInstance3Window>());
@@ -175,9 +183,13 @@ public class GameInstanceTests
         adapter.ruleNode.FireClick();
         TestGame.Frames(1.5f);
         Assert.Equal("3", adapter.timeLabel.text);
-        TestGame.Frames(4f);
-        var item = adapter.moveNode.GetChildren().OfType<GameInstance2SheepNode>()
-            .First(s => !s.isCut && s.targetName != "main" && s.y < 1000);
+        GameInstance2SheepNode item = null;
+        for (int i = 0; i < 600 && item == null; i++)
+        {
+            TestGame.Frames(Frame);
+            item = adapter.moveNode.GetChildren().OfType<GameInstance2SheepNode>()
+                .FirstOrDefault(s => !s.isCut && s.targetName != "main" && s.y > 100 && s.y < 1000);
+        }
         SwipeThrough(adapter.moveNode, item);
         Assert.True(item.isCut);
         Assert.NotEqual("分数：0", adapter.scoreLabel.text);

@@ -436,7 +436,7 @@ namespace EducationUI
 
         void updateTime(float dt)
         {
-            if(ruleStatus == GameInstanceStatus.Prepare)
+            if(ruleStatus == GameInstanceStatus.None)
             {
                 return;
             }
