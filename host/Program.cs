@@ -117,7 +117,7 @@ public static class HostProgram
     static void Show(GObject o, string indent, StringBuilder text)
     {
         text.Append(indent).Append(Name(o)).Append(" (").Append(o.GetType().Name).Append(") ")
-            .Append(FormattableString.Invariant($"{o.x:0},{o.y:0} {o.width:0}x{o.height:0}"));
+            .Append(FormattableString.Invariant($"{o.displayObject.xy.x:0},{o.displayObject.xy.y:0} {o.width:0}x{o.height:0}"));
         if (o is GTextField field)
             text.Append(" text=\"").Append(field.text).Append('"');
         if (o is GButton button && !string.IsNullOrEmpty(button.title))

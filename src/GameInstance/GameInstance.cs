@@ -153,6 +153,4 @@ public class GameInstanceRewardWindow : PopupWindow<GComponent>
         ((GTextField)mainNode.GetChild("scoreLabel")).text = _score.ToString();
         ((GTextField)mainNode.GetChild("goldLabel")).text = _gold.toMPString();
     }
-
-    public void addRemovedFromStageEvent(Action onRemoved) { throw new System.NotImplementedException(); }
 }
