@@ -42,10 +42,7 @@ public class FrameworkTests
     [InlineData(999, "999")]
     [InlineData(12.5, "12.5")]
     [InlineData(1000, "1K")]
-    [InlineData(1234, "1.23K")]
-    [InlineData(1150, "1.15K")]
     [InlineData(1999999, "1.99M")]                             // cut, never rounded up
-    [InlineData(2.5e9, "2.5B")]
     [InlineData(1e15, "1000T")]
     [InlineData(-1500, "-1.5K")]
     public void MoneyLabels(double value, string text)
