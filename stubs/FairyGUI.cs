@@ -322,8 +322,23 @@ public class GComponent : GObject
         foreach (var c in xml.Elements("controller"))
             _controllers.Add(new Controller(this, c.GetAttribute("name", ""), c.GetAttribute("pages", ""), c.GetAttributeInt("selected")));
         var list = xml.GetNode("displayList");
-        if (list != null) foreach (var e in list.Elements()) AddChild(UIPackage.CreateChild(xml, e));
+        if (list != null)
+            foreach (var e in list.Elements())
+            {
+                var child = AddChild(UIPackage.CreateChild(xml, e));
+                // gearDisplay="controller:page,page": the child shows only on those pages of its parent's controller.
+                var gear = e.GetAttribute("gearDisplay")?.Split(':');
+                if (gear != null) _gears.Add((child, GetController(gear[0]), gear[1].Split(',')));
+            }
         foreach (var t in xml.Elements("transition")) _transitions.Add(new Transition(this, t));
+        ApplyGears();
+    }
+
+    readonly List<(GObject child, Controller controller, string[] pages)> _gears = new List<(GObject, Controller, string[])>();
+
+    internal void ApplyGears()
+    {
+        foreach (var g in _gears) g.child.visible = Array.IndexOf(g.pages, g.controller.selectedPage) >= 0;
     }
 
     public override void Dispose()
@@ -520,10 +535,11 @@ public class Controller
             if (_selectedIndex == value) return;
             previousIndex = _selectedIndex;
             _selectedIndex = value;
+            parent?.ApplyGears();
             _onChanged?.Call();
         }
     }
-    /// <summary>Selects the page by name; an unknown name selects the first page.</summary>
+    /// <summary>Selects the page by name; a name the controller lacks leaves it on its page.</summary>
     public string selectedPage
     {
         get => _selectedIndex < 0 ? null : _pages[_selectedIndex];

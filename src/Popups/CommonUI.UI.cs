@@ -48,14 +48,6 @@ namespace CommonUI
             confirmButton = (AlertConfirmButton)GetChildAt(3);
             cancelButton = (AlertCancelButton)GetChildAt(4);
             closeButton = (GButton)GetChildAt(5);
-            status.onChanged.Add(statusChanged);
-            statusChanged();
-        }
-
-        void statusChanged()
-        {
-            confirmButton.visible = status.selectedPage != "noBtn";
-            cancelButton.visible = status.selectedPage == "confirmBtn";
         }
     }
 

@@ -1,4 +1,4 @@
-// The menu cell's content view (EducationUI.xml, menu region); the status page picks the labels shown.
+// The menu cell's content view (EducationUI.xml, menu region); the status page picks the labels shown (gears in the view).
 using FairyGUI;
 using FairyGUI.Utils;
 
@@ -20,7 +20,6 @@ namespace EducationUI
         public GTextField unlockLabel;
         public GTextField removeAdPriceLabel;
         public GTextField switchLabel;
-        GObject adLabel;
 
         public override void ConstructFromXML(XML xml)
         {
@@ -35,21 +34,6 @@ namespace EducationUI
             unlockLabel = (GTextField)GetChildAt(7);
             removeAdPriceLabel = (GTextField)GetChildAt(8);
             switchLabel = (GTextField)GetChildAt(9);
-            adLabel = GetChildAt(10);
-            status.onChanged.Add(statusChanged);
-            statusChanged();
-        }
-
-        void statusChanged()
-        {
-            var page = status.selectedPage;
-            levelLabel.visible = page != "unlocking" && page != "removeAd" && page != "switch";
-            priceLabel.visible = page == "unlock" || page == "notenough";
-            lockLabel.visible = page == "lock";
-            unlockLabel.visible = page == "unlocking";
-            removeAdPriceLabel.visible = page == "removeAd";
-            switchLabel.visible = page == "switch";
-            adLabel.visible = page == "adUpgrade";
         }
     }
 }

@@ -256,9 +256,6 @@ namespace EducationUI
         public FishNode popFishNode(FishUIData uiData)
         {
             FishNode node = _fishNodes.Count > 0 ? _fishNodes.Pop() : FishNode.CreateInstance(uiData);
-            // Only the variant of this scene is shown.
-            for (int i = 0; i < node.numChildren; i++)
-                node.GetChildAt(i).visible = i == node.status.selectedIndex;
             node.visible = true;
             return node;
         }
