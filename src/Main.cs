@@ -30,6 +30,5 @@ public class Main : MonoBehaviour
     {
         if (EducationNode.Instance != null)
             EducationNode.Instance.mainData.save();
-        Common.SaveUserDefaults();
     }
 }

@@ -67,7 +67,7 @@ public class FrameworkTests
         Assert.False(string.IsNullOrEmpty(id));
         Assert.True(Common.getCustomSwitch("GameMusicSwitch"));              // switches start on
         Assert.Equal(0.5f, ObjectConvert.toFloat(Common.getCustomValue("GameMusicVolume", 0.5f)));
-        Common.SetDoubleToUserDefaults(1e15 + 0.5, "gold");
+        Common.SetStringToUserDefaults("main", "scene");
         Common.SetBoolToUserDefaults(true, "first");
         Common.setCustomSwitch(false, "GameMusicSwitch");
         Common.setCustomValue(0.25f, "GameMusicVolume");
@@ -78,7 +78,7 @@ public class FrameworkTests
         typeof(SingletonData<UserBaseDataHandler>).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 
         Assert.Equal(id, UserBaseDataHandler.Instance.GameBaseUserData.userId);
-        Assert.Equal(1e15 + 0.5, Common.DoubleFromUserDefaults("gold"));
+        Assert.Equal("main", Common.StringFromUserDefaults("scene"));
         Assert.True(Common.BoolFromUserDefaults("first"));
         Assert.False(Common.getCustomSwitch("GameMusicSwitch"));
         Assert.Equal(0.25f, ObjectConvert.toFloat(Common.getCustomValue("GameMusicVolume", 0.5f)));

@@ -258,17 +258,16 @@ public class EducationData
     public void save()
     {
         var buoys = new List<object>();
-        foreach (var b in buoyDatas) buoys.Add(new Dictionary<string, object>(b.toDictionary()));
+        foreach (var b in buoyDatas) buoys.Add(b.toDictionary());
         var d = new Dictionary<string, object>
         {
             ["gold"] = userData.gold, ["exp"] = userData.exp, ["level"] = userData.userLevel,
             ["speedLevel"] = fishData.speedLevel, ["outputLevel"] = fishData.outputLevel, ["buoys"] = buoys,
-            ["free"] = new List<object> { new Dictionary<string, object>(_speedupFree.toDictionary()), new Dictionary<string, object>(_outputFree.toDictionary()) },
+            ["free"] = new List<object> { _speedupFree.toDictionary(), _outputFree.toDictionary() },
             ["output"] = multipleOutputData.toDictionary(), ["speedup"] = multipleSpeedupData.toDictionary(),
             ["gameInsCount"] = gameInsCount, ["gameInsUpdataTime"] = gameInsUpdataTime,
         };
         Common.SetStringToUserDefaults(ObjectConvert.jsonEncode(d), _saveKey);
-        Common.SaveUserDefaults();
         _dirty = false;
         _saveDelay = 0;
     }
@@ -391,10 +390,6 @@ public class SettingManager
             var name = Common.StringFromUserDefaults(Key);
             return string.IsNullOrEmpty(name) ? "main" : name;
         }
-        set
-        {
-            Common.SetStringToUserDefaults(value, Key);
-            Common.SaveUserDefaults();
-        }
+        set { Common.SetStringToUserDefaults(value, Key); }
     }
 }

@@ -48,7 +48,6 @@ public class EventDataHandler
         if (e == null || e.isUnlock) return;
         e.isUnlock = true;
         Common.SetBoolToUserDefaults(true, UnlockKey + id);
-        Common.SaveUserDefaults();
     }
 }
 
@@ -191,9 +190,8 @@ public class ShopDataHandler : DataHandler<ShopDataHandler>
             if (d.config.ProductIdentifier != productIdentifier) continue;
             d.currentCount++;
             var list = new List<object>();
-            foreach (var x in datas.Values) list.Add(new Dictionary<string, object>(x.toDictionary()));
+            foreach (var x in datas.Values) list.Add(x.toDictionary());
             Common.SetStringToUserDefaults(ObjectConvert.jsonEncode(list), SaveKey);
-            Common.SaveUserDefaults();
             return;
         }
     }
@@ -220,7 +218,6 @@ public class NotificationManager
     {
         int time = NTPManger.Instance.time + LoginDelay;
         Common.SetIntegerToUserDefaults(time, LoginKey);
-        Common.SaveUserDefaults();
         Debug.Log("Login reminder at " + time);
     }
 }

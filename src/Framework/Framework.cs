@@ -67,25 +67,13 @@ public static class Common
 
     // User defaults over PlayerPrefs; every change is saved at once.
     public static bool BoolFromUserDefaults(string key) { return PlayerPrefs.GetInt(key, 0) != 0; }
-    public static int IntegerFromUserDefaults(string key) { return PlayerPrefs.GetInt(key, 0); }
     public static string StringFromUserDefaults(string key) { return PlayerPrefs.HasKey(key) ? PlayerPrefs.GetString(key) : null; }
-
-    public static double DoubleFromUserDefaults(string key)
-    {
-        return double.TryParse(PlayerPrefs.GetString(key, ""), NumberStyles.Float, CultureInfo.InvariantCulture, out double v) ? v : 0;
-    }
 
     public static void SetBoolToUserDefaults(bool value, string key) { PlayerPrefs.SetInt(key, value ? 1 : 0); SaveUserDefaults(); }
     public static void SetIntegerToUserDefaults(int value, string key) { PlayerPrefs.SetInt(key, value); SaveUserDefaults(); }
     public static void SetStringToUserDefaults(string value, string key) { PlayerPrefs.SetString(key, value); SaveUserDefaults(); }
 
-    public static void SetDoubleToUserDefaults(double value, string key)
-    {
-        PlayerPrefs.SetString(key, value.ToString("R", CultureInfo.InvariantCulture));
-        SaveUserDefaults();
-    }
-
-    public static void SaveUserDefaults() { PlayerPrefs.Save(); }
+    static void SaveUserDefaults() { PlayerPrefs.Save(); }
 
     // Custom switches are on until turned off; custom values fall back to the given default.
     public static bool getCustomSwitch(string key) { return PlayerPrefs.GetInt(key, 1) != 0; }

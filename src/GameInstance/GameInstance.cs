@@ -90,16 +90,10 @@ public class GameInstanceAddTimeWindow : PopupWindow<GComponent>
         mainNode.GetChild("okBtn").onClick.Add(okBtnEvent);
     }
 
+    // With ads removed, playRewardedVideoAd grants at once.
     private void okBtnEvent()
     {
-        if (DataHandler<ShopDataHandler>.Instance.adsRemoved)
-        {
-            playAdResult(true);
-        }
-        else
-        {
-            EducationNode.Instance.playRewardedVideoAd(playAdResult);
-        }
+        EducationNode.Instance.playRewardedVideoAd(playAdResult);
     }
 
     private void playAdResult(bool rewarded)

@@ -60,7 +60,6 @@ public class PopupManager
             old.Dispose();
         }
         SingletonData<SettingManager>.Instance.currentSceneName = sceneKey;
-        Common.SaveUserDefaults();
 
         var node = EducationNode.CreateInstance();
         GRoot.inst.AddChild(node);
