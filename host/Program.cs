@@ -47,6 +47,8 @@ public static class HostProgram
             GObject target = Find(a[1]);
             if (target == null)
                 Console.WriteLine("not found: " + a[1]);
+            else if (!Tappable(target))
+                Console.WriteLine("cannot tap (hidden or untouchable): " + a[1]);
             else
             {
                 target.FireClick();
@@ -106,6 +108,15 @@ public static class HostProgram
                 return null;
         }
         return node;
+    }
+
+    // A tap reaches a node only when it and every parent are visible and touchable.
+    static bool Tappable(GObject o)
+    {
+        for (; o != null; o = o.parent)
+            if (!o.visible || !o.touchable)
+                return false;
+        return true;
     }
 
     // An unnamed node (a scene or window root) goes by its class.

@@ -223,4 +223,43 @@ public class MainScreenTests
         Assert.True(rewarded);
         Assert.False(AdsUtils.PlayAds);
     }
+
+    [Fact]
+    public void FreeUpgradeOfferPaidByRewardedVideoGrantsTheLevel()
+    {
+        EducationNode node = StartGame();
+        EducationData data = node.mainData;
+        data.outputAddGold(10000, true, true);
+        Frames(2);
+        GObject output = node.menuList.GetChildAt(1);
+        for (int i = 0; i < 3; i++)
+            output.FireClick();
+        // The interstitials after the purchases play out.
+        Frames(10);
+        Assert.Equal("adUpgrade", ((MenuCellNode)output).node.status.selectedPage);
+        int level = data.fishData.outputLevel;
+
+        output.FireClick();
+        Frames(10);
+
+        Assert.Equal(level + 1, data.fishData.outputLevel);
+        Assert.NotEqual("adUpgrade", ((MenuCellNode)output).node.status.selectedPage);
+    }
+
+    [Fact]
+    public void TapOnLockedRazorTakesNoGold()
+    {
+        EducationNode node = StartGame();
+        EducationData data = node.mainData;
+        data.outputAddGold(60, true, true);
+        Frames(Frame);
+        MenuCellNode locked = node.menuList.GetChildren().OfType<MenuCellNode>().First(c => c.node.status.selectedPage == "lock");
+        Vector2 centre = locked.LocalToGlobal(new Vector2(locked.width / 2, locked.height / 2));
+
+        Stage.inst.TouchBegin(centre.x, centre.y);
+        Stage.inst.TouchEnd(centre.x, centre.y);
+
+        Assert.Equal(60, data.getTotalGold, 3);
+        Assert.Equal("lock", locked.node.status.selectedPage);
+    }
 }

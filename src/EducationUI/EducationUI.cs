@@ -446,6 +446,7 @@ namespace EducationUI
 					node.levelLabel.text = Common.LocalizedStringForKey("MAX",true);
 					node.status.selectedPage = "maxLevel";
 				}else if(this._buoyData.status == 1){
+					this.touchable = false;
 					node.status.selectedPage = "lock";
 				}else{
 					this.touchable = this._buoyData.cost < eduData.getTotalGold;

@@ -241,16 +241,26 @@ namespace EducationUI
         public void playRewardedVideoAd(Action<bool> callback)
         {
             // With ads removed the reward comes without a video.
+            // Otherwise the network answers the callback once, on the play's result or the timeout.
             if (DataHandler<ShopDataHandler>.Instance.adsRemoved)
+            {
                 callback(true);
-            else if (!SingletonData<AdsManager>.Instance.ShowRewardedVideoAd(callback))
-                callback(false);
+            }
+            else
+            {
+                SingletonData<AdsManager>.Instance.ShowRewardedVideoAd(callback);
+            }
         }
 
         public void playInterstitialAd()
         {
-            if (!DataHandler<ShopDataHandler>.Instance.adsRemoved)
+            // The network keeps one result callback, so an interstitial waits until no rewarded
+            // video is playing or waiting to play.
+            AdPlacement rewarded = SingletonData<AdsManager>.Instance.currentNetwork.rewardedVideoAd;
+            if (!DataHandler<ShopDataHandler>.Instance.adsRemoved && rewarded.playStatus != AdsPlayStatus.Show && !rewarded.waitingForPlay)
+            {
                 SingletonData<AdsManager>.Instance.ShowInterstitialAd();
+            }
         }
 
         public FishNode popFishNode(FishUIData uiData)
