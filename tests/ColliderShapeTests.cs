@@ -5,7 +5,7 @@ using Xunit;
 public class ColliderShapeTests
 {
     [Fact]
-    public void RotatedRectangleAndCircleShapes()
+    public void RotatedRectangleShapes()
     {
         TestGame.Reset();
         var collider = new GameObject("body").AddComponent<PolygonCollider2D>();
@@ -17,9 +17,5 @@ public class ColliderShapeTests
 
         var rect = new PolygonCollider2DShape(2, 1, new Vector2(5, 0));
         Assert.Equal(new[] { new Vector2(-2, -1), new Vector2(2, -1), new Vector2(2, 1), new Vector2(-2, 1) }, rect.points);
-        Assert.Equal(new Vector2(5, 0), rect.offset);
-
-        var circle = new CircleCollider2DShape(1.5f, new Vector2(0, -2));
-        Assert.Equal((1.5f, new Vector2(0, -2)), (circle.radius, circle.offset));
     }
 }

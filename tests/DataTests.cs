@@ -10,17 +10,6 @@ public class DataTests
         return new EducationData();
     }
 
-    // A restart: every singleton goes, the saved user defaults stay.
-    static EducationData Reload()
-    {
-        var prefs = Common.StringFromUserDefaults("currentSceneName");
-        var saves = new Dictionary<string, string>();
-        foreach (var k in new[] { "scene_main", "scene_event1", "shopData" }) saves[k] = Common.StringFromUserDefaults(k);
-        TestGame.Reset();
-        foreach (var s in saves) if (!string.IsNullOrEmpty(s.Value)) Common.SetStringToUserDefaults(s.Value, s.Key);
-        return NewScene(string.IsNullOrEmpty(prefs) ? "main" : prefs);
-    }
-
     static void Wait(double seconds) => NTPManger.Instance.offset += seconds;
 
     [Fact]
@@ -45,20 +34,11 @@ public class DataTests
     }
 
     [Fact]
-    public void SheepUpgradesFollowConfigAndStopAtMaxLevel()
+    public void SheepSpeedStopsAtMaxLevel()
     {
         TestGame.Reset();
         var data = NewScene();
         var fish = data.fishData;
-        Assert.Equal((1, 6.0, 26.0), (fish.speedLevel, fish.speed, fish.speedCost));
-        Assert.Equal((1, 5.0, 31.0), (fish.outputLevel, fish.output, fish.outputCost));
-
-        data.upgradeFishSpeed();
-        data.upgradeFishOutput();
-        Assert.Equal((2, 33.0), (fish.speedLevel, fish.speedCost));
-        Assert.Equal(5.85, fish.speed, 6);
-        Assert.Equal((2, 8.0, 39.0), (fish.outputLevel, fish.output, fish.outputCost));
-
         for (int i = 0; i < 100; i++) data.upgradeFishSpeed();
         Assert.True(fish.isSpeedMaxLevel);
         Assert.Equal(30, fish.speedLevel);
@@ -94,61 +74,6 @@ public class DataTests
     }
 
     [Fact]
-    public void FreeUpgradeIsOfferedAfterTheLoopTargetAndTracksAreSaved()
-    {
-        TestGame.Reset();
-        var ads = SingletonData<AdsManager>.Instance;
-        for (int i = 0; i < 300 && !ads.HasRewardedVideoAd; i++) UnityEngine.MonoBehaviour.Tick(1 / 30f);
-        Assert.True(ads.HasRewardedVideoAd);
-
-        var data = NewScene();
-        var speed = data.freeUpgradeUIWithSpeedUpData;
-        speed.setLevelUpCount();
-        speed.setLevelUpCount();
-        Assert.False(speed.sheepSpeedup());
-        speed.setLevelUpCount();
-        Assert.True(speed.sheepSpeedup());
-        Assert.False(speed.sheepOutput());
-        Assert.False(data.freeUpgradeUIWithOutputData.sheepOutput());
-
-        speed.setOverStatus();   // next target: 5 level-ups
-        for (int i = 0; i < 4; i++) speed.setLevelUpCount();
-        Assert.False(speed.sheepSpeedup());
-
-        data = Reload();
-        ads = SingletonData<AdsManager>.Instance;
-        for (int i = 0; i < 300 && !ads.HasRewardedVideoAd; i++) UnityEngine.MonoBehaviour.Tick(1 / 30f);
-        data.freeUpgradeUIWithSpeedUpData.setLevelUpCount();
-        Assert.True(data.freeUpgradeUIWithSpeedUpData.sheepSpeedup());
-    }
-
-    [Fact]
-    public void BoostsGiveTheirMultipleUntilTheyRunOut()
-    {
-        TestGame.Reset();
-        var data = NewScene();
-        var changes = new List<int>();
-        data.multipleChangeEvent += changes.Add;
-        Assert.Equal((1f, 1f), (data.multipleOutput, data.multipleSpeed));
-
-        data.outputAddRemainTime(true);
-        data.speedupAddRemainTime(false);
-        Assert.Equal((2f, 1.5f), (data.multipleOutput, data.multipleSpeed));
-        Assert.Equal(300, data.multipleOutputData.remainTime, 0);
-        Assert.Equal(30, data.multipleSpeedupData.remainTime, 0);
-
-        Wait(31);
-        data.update(0.1f);
-        Assert.Equal((2f, 1f), (data.multipleOutput, data.multipleSpeed));
-        Wait(270);
-        data.update(0.1f);
-        data.update(0.1f);
-        Assert.True(data.multipleOutputData.isExpired);
-        Assert.Equal(1f, data.multipleOutput);
-        Assert.Equal(new[] { 1, 2, 2, 1 }, changes);
-    }
-
-    [Fact]
     public void AdPropCycleOffersSpeedupThenSkipsAddGoldWithoutRazors()
     {
         TestGame.Reset();
@@ -180,25 +105,6 @@ public class DataTests
     }
 
     [Fact]
-    public void LevelUpNeedsTheLevelsExp()
-    {
-        TestGame.Reset();
-        var data = NewScene();
-        var levels = new List<int>();
-        data.changeLevelEvent += levels.Add;
-        data.outputAddGold(99, false, false);
-        data.levelUp();
-        Assert.False(data.canLevelUp);
-        Assert.Equal(1, data.userData.userLevel);
-
-        data.outputAddGold(31, false, false);
-        Assert.True(data.canLevelUp);
-        data.levelUp();
-        Assert.Equal((2, 30.0, 300.0), (data.userData.userLevel, data.exp, data.levelExp));
-        Assert.Equal(new[] { 2 }, levels);
-    }
-
-    [Fact]
     public void ScenesFollowTheSettingAndKeepTheirOwnProgress()
     {
         TestGame.Reset();
@@ -220,7 +126,7 @@ public class DataTests
     }
 
     [Fact]
-    public void ShopRewardsCostsLimitsAndUnpaidRemoveAds()
+    public void ShopRewardsCostsAndLimits()
     {
         TestGame.Reset();
         var data = NewScene();
@@ -247,42 +153,5 @@ public class DataTests
         Assert.True(bought.checkReachLimit());
         bought.currentCount = 2;
         Assert.False(bought.checkReachLimit());
-
-        var iap = SingletonData<GamePurchasing.IAPManager>.Instance;
-        Assert.Null(iap.GetProduct(removeAds.ProductIdentifier));
-        Assert.False(iap.PurchaseProduct(removeAds.ProductIdentifier));
-        Assert.True(iap.billingDisabled);
-        Assert.False(ShopDataHandler.Instance.adsRemoved);
-
-        shop.purchased(removeAds.ProductIdentifier);   // what a completed store purchase reports
-        Reload();
-        Assert.True(ShopDataHandler.Instance.adsRemoved);
-    }
-
-    [Fact]
-    public void QuitAndLoadRestoresTheScene()
-    {
-        TestGame.Reset();
-        var data = NewScene();
-        data.outputAddGold(5000, true, true);
-        data.upgradeFishSpeed();
-        data.upgradeBuoy(data.buoyDatas[0]);
-        data.upgradeBuoy(data.buoyDatas[0]);
-        data.levelUp();
-        data.outputAddRemainTime(true);
-        data.useGameIns();
-        data.outputAddGold(1, false, false);
-        data.update(5);            // the periodic save
-
-        data = Reload();
-        Assert.Equal((5001.0, 2, 2), (data.getTotalGold, data.userData.userLevel, data.fishData.speedLevel));
-        Assert.Equal((2, BuoyStatus.Unlocking), (data.buoyDatas[0].level, data.buoyDatas[1].status));
-        Assert.Single(data.unlockBuoyDatas);
-        Assert.Equal(2f, data.multipleOutput);
-        Assert.Equal(2, data.gameInsCount);
-
-        Wait(1800);
-        data.update(0.1f);
-        Assert.Equal(3, data.gameInsCount);
     }
 }

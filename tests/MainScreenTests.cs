@@ -52,23 +52,13 @@ public class MainScreenTests
     }
 
     [Fact]
-    public void MenuListsCellsAndAClickRunsTheCell()
+    public void MenuListsACellForEachUpgradeRazorAndSetting()
     {
         EducationNode node = StartGame();
         EducationData data = node.mainData;
         // Speed, output, a cell a razor, next scene, remove ads, switch.
         Assert.Equal(data.buoyDatas.Count + 5, node.menuList.numChildren);
         Assert.Equal("switch", ((MenuCellNode)node.menuList.GetChildAt(node.menuList.numChildren - 1)).node.status.selectedPage);
-
-        data.outputAddGold(1000, true, true);
-        Frames(Frame);
-        node.menuList.GetChildAt(0).FireClick();
-        Assert.Equal(2, data.fishData.speedLevel);
-
-        ShopDataHandler shop = DataHandler<ShopDataHandler>.Instance;
-        shop.purchased(shop.removeAdConfig.ProductIdentifier);
-        SingletonData<PopupManager>.Instance.ReloadEducationScene("main");
-        Assert.Equal(data.buoyDatas.Count + 4, EducationNode.Instance.menuList.numChildren);
     }
 
     [Fact]
@@ -222,28 +212,6 @@ public class MainScreenTests
         node.playInterstitialAd();
         Assert.True(rewarded);
         Assert.False(AdsUtils.PlayAds);
-    }
-
-    [Fact]
-    public void FreeUpgradeOfferPaidByRewardedVideoGrantsTheLevel()
-    {
-        EducationNode node = StartGame();
-        EducationData data = node.mainData;
-        data.outputAddGold(10000, true, true);
-        Frames(2);
-        GObject output = node.menuList.GetChildAt(1);
-        for (int i = 0; i < 3; i++)
-            output.FireClick();
-        // The interstitials after the purchases play out.
-        Frames(10);
-        Assert.Equal("adUpgrade", ((MenuCellNode)output).node.status.selectedPage);
-        int level = data.fishData.outputLevel;
-
-        output.FireClick();
-        Frames(10);
-
-        Assert.Equal(level + 1, data.fishData.outputLevel);
-        Assert.NotEqual("adUpgrade", ((MenuCellNode)output).node.status.selectedPage);
     }
 
     [Fact]

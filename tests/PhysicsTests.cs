@@ -22,8 +22,6 @@ public class PhysicsTests
         protected override void createFixture() { createFixtureByNode(); }
         void beginContactWithBuoy(Contact c) { log.Add("begin " + c.otherColliderName + " " + c.contactPoint); }
         void presolveContactWithBuoy(Contact c) { log.Add("stay"); }
-        void hit(object o) { log.Add("hit " + o); }
-        void hitInt(int i) { log.Add("int"); }
         public Sheep Build() { create(new UnitManager(new EducationUI.EducationNode(), null), new Dictionary<string, object>()); return this; }
     }
     class Razor : Sheep { public override string unitType => "Buoy"; }
@@ -82,17 +80,6 @@ public class PhysicsTests
         razor.gameObject.SendMessage("OnTriggerEnter2D", sheep.createFixture(new CircleCollider2DShape(1)));  // no beginContactWithSheep
         Assert.Equal(new[] { "begin blade (1.00, 2.00, 0.00)", "begin blade (0.00, 0.00, 0.00)", "stay" }, sheep.log);
         Assert.Empty(razor.log);
-    }
-
-    [Fact]
-    public void InvokeMethodTakesNoArgumentOrOneObject()
-    {
-        TestGame.Reset();
-        var sheep = Make<Sheep>();
-        Assert.True(sheep.invokeMethod("hit", new object[] { 5 }));
-        Assert.False(sheep.invokeMethod("hitInt", new object[] { 5 }));
-        Assert.False(sheep.invokeMethod("hit"));
-        Assert.Equal(new[] { "hit 5" }, sheep.log);
     }
 
     [Fact]

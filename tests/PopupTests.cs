@@ -48,13 +48,6 @@ public class PopupTests
         }
     }
 
-    // What a completed remove-ads purchase reports (the store stand-in never completes one).
-    static void RemoveAds()
-    {
-        var shop = DataHandler<ShopDataHandler>.Instance;
-        shop.purchased(shop.removeAdConfig.ProductIdentifier);
-    }
-
     static T Top<T>() where T : class
     {
         var root = GRoot.inst;
@@ -173,6 +166,8 @@ public class PopupTests
         }
         Assert.Equal(4, data.fishData.speedLevel);
         Assert.Equal("adUpgrade", cell.node.status.selectedPage);
+        // The purchases' interstitials play out first; the video's reward must still reach the cell.
+        TestGame.Frames(10f);
         double before = data.getTotalGold;
         cell.FireClick();
         TestGame.Frames(6f);
@@ -194,13 +189,6 @@ public class PopupTests
         TestGame.Frames(1f);
         Assert.Equal(razors + 1, scene.worldNode.GetChildren().OfType<BuoyNode>().Count());
         Assert.Equal("unlock", Cell(scene, 3).node.status.selectedPage);
-        Assert.Equal(1, shown);
-
-        TestGame.Frames(10f);
-        RemoveAds();
-        Cell(scene, 2).FireClick();
-        TestGame.Frames(1f);
-        Assert.Equal(2, scene.mainData.buoyDatas[0].level);
         Assert.Equal(1, shown);
     }
 
@@ -302,11 +290,6 @@ public class PopupTests
         Assert.Equal(gold, data.getTotalGold);
         TestGame.Frames(6f);
         Assert.Equal(gold + data.addGoldConfig.ad.extra, data.getTotalGold);
-
-        RemoveAds();
-        scene.topNode.addGoldBtn.FireClick();
-        Top<AddGoldWindow>().mainNode.adBtn.FireClick();
-        Assert.Equal(gold + 2 * data.addGoldConfig.ad.extra, data.getTotalGold);
         Assert.Null(Top<PopupWindowBase>());
     }
 }

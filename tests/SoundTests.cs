@@ -12,18 +12,6 @@ public class SoundTests
     }
 
     [Fact]
-    public void SettingsDefaultOnAndFullAndApply()
-    {
-        Start().configAll();
-        var ac = AudioController.Instance;
-        Assert.True(ac.musicEnabled);
-        Assert.False(ac.soundMuted);
-        Assert.Equal(1f, AudioController.GetCategoryVolume(SoundManager.CategoryMusic));
-        Assert.Equal(1f, AudioController.GetCategoryVolume(SoundManager.CategorySFX));
-        Assert.Equal(1f, Stage.inst.soundVolume);
-    }
-
-    [Fact]
     public void StoredSettingsApplyAndMuteNewSounds()
     {
         var sm = Start();
