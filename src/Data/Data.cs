@@ -56,13 +56,13 @@ public class EducationData
         userData = new UserData { userLevel = Math.Max(1, d.intValue("level")), exp = d.doubleValue("exp"), gold = d.doubleValue("gold") };
         DataHandler<UserDataHandler>.Instance.GameUserData = userData;
         shownGold = userData.gold;
-        _levels = (List<object>)Common.LoadConfig("levels");
+        _levels = (List<object>)Common.loadConfig("levels");
 
-        fishData = new FishData((Dictionary<string, object>)Common.LoadConfig("fish"), Math.Max(1, d.intValue("speedLevel")), Math.Max(1, d.intValue("outputLevel")));
+        fishData = new FishData((Dictionary<string, object>)Common.loadConfig("fish"), Math.Max(1, d.intValue("speedLevel")), Math.Max(1, d.intValue("outputLevel")));
 
         var buoyConfigs = new Dictionary<int, BuoyConfig>();
-        var savedBuoys = ListOf(d, "buoys");
-        foreach (Dictionary<string, object> c in (List<object>)Common.LoadConfig("buoys"))
+        var savedBuoys = listOf(d, "buoys");
+        foreach (Dictionary<string, object> c in (List<object>)Common.loadConfig("buoys"))
         {
             var config = new BuoyConfig(c);
             buoyConfigs[config.id] = config;
@@ -74,7 +74,7 @@ public class EducationData
         }
 
         var gather = new AdPropConfigGather();
-        gather.reloadConfig((Dictionary<string, object>)Common.LoadConfig("adProps"));
+        gather.reloadConfig((Dictionary<string, object>)Common.loadConfig("adProps"));
         outputConfig = gather.outputConfig;
         speedupConfig = gather.speedupConfig;
         addGoldConfig = gather.addGoldConfig;
@@ -82,12 +82,12 @@ public class EducationData
         multipleOutputData = new MultipleData(d.dictionaryValue("output"));
         multipleSpeedupData = new MultipleData(d.dictionaryValue("speedup"));
 
-        var loops = (Dictionary<string, object>)Common.LoadConfig("freeUpgrade");
-        var savedFree = ListOf(d, "free");
-        loadFree(_speedupFree, freeUpgradeUIWithSpeedUpData, ListOf(loops, "speedup"), AdFreeUpgradeData.SpeedUpIndexId, savedFree);
-        loadFree(_outputFree, freeUpgradeUIWithOutputData, ListOf(loops, "output"), AdFreeUpgradeData.OutputIndexId, savedFree);
+        var loops = (Dictionary<string, object>)Common.loadConfig("freeUpgrade");
+        var savedFree = listOf(d, "free");
+        loadFree(_speedupFree, freeUpgradeUIWithSpeedUpData, listOf(loops, "speedup"), AdFreeUpgradeData.SpeedUpIndexId, savedFree);
+        loadFree(_outputFree, freeUpgradeUIWithOutputData, listOf(loops, "output"), AdFreeUpgradeData.OutputIndexId, savedFree);
 
-        var plays = (Dictionary<string, object>)Common.LoadConfig("gamePlays");
+        var plays = (Dictionary<string, object>)Common.loadConfig("gamePlays");
         _gameInsMax = plays.intValue("maxCount");
         _gameInsRefill = plays.intValue("refillSeconds");
         gameInsCount = d.ContainsKey("gameInsCount") ? d.intValue("gameInsCount") : _gameInsMax;
@@ -100,7 +100,7 @@ public class EducationData
         return DataHandler<EventDataHandler>.Instance.getNextEventData(currentEventData);
     }
 
-    static List<object> ListOf(Dictionary<string, object> d, string key)
+    static List<object> listOf(Dictionary<string, object> d, string key)
     {
         return d != null && d.TryGetValue(key, out var v) && v is List<object> l ? l : new List<object>();
     }
@@ -298,10 +298,10 @@ public class FishData
     // Values grow linearly from level 1 (base + extra * (level - 1)), costs as base * extra^level * rate.
     public double speed { get { return _speed.baseValue + _speed.extraValue * (speedLevel - 1); } }
     public double output { get { return _output.baseValue + _output.extraValue * (outputLevel - 1); } }
-    public double speedCost { get { return Cost(_speedCost, speedLevel); } }
-    public double outputCost { get { return Cost(_outputCost, outputLevel); } }
+    public double speedCost { get { return cost(_speedCost, speedLevel); } }
+    public double outputCost { get { return cost(_outputCost, outputLevel); } }
 
-    static double Cost(BuyoBaseConfig c, int level)
+    static double cost(BuyoBaseConfig c, int level)
     {
         return Math.Floor(c.baseValue * Math.Pow(c.extraValue, level) * c.rateValue);
     }

@@ -25,7 +25,7 @@ public class EventDataHandler
 
     public EventDataHandler()
     {
-        foreach (Dictionary<string, object> d in (List<object>)Common.LoadConfig("events"))
+        foreach (Dictionary<string, object> d in (List<object>)Common.loadConfig("events"))
         {
             var e = new EventData { id = d.intValue("id"), config = new EventConfig { UnlockLevel = d.intValue("unlockLevel"), Key = d.stringValue("key") } };
             e.objectConfig = ConfigHandler<ObjectDataHandler>.Instance.GetObjectConfig(d.stringValue("objectKey"));
@@ -65,11 +65,11 @@ public enum ServerErrorCode { Success, ConfigNotFound, ResourceNotEnough }
 public class ObjectDataHandler
 {
     readonly Dictionary<string, ObjectConfig> _objects = new Dictionary<string, ObjectConfig>();
-    readonly Dictionary<int, CostConfig> _costs = LoadKeyCounts("costs");
+    readonly Dictionary<int, CostConfig> _costs = loadKeyCounts("costs");
 
     public ObjectDataHandler()
     {
-        foreach (var item in (Dictionary<string, object>)Common.LoadConfig("objects"))
+        foreach (var item in (Dictionary<string, object>)Common.loadConfig("objects"))
         {
             var d = (Dictionary<string, object>)item.Value;
             _objects[item.Key] = new ObjectConfig { Title = d.stringValue("title"), Desc = d.stringValue("desc"), Url = d.stringValue("url"), ShowUrl = d.stringValue("showUrl") };
@@ -77,10 +77,10 @@ public class ObjectDataHandler
     }
 
     /// <summary>Reads a config list of {id, list: [{key, count}]} into CostConfig messages by id.</summary>
-    public static Dictionary<int, CostConfig> LoadKeyCounts(string name)
+    public static Dictionary<int, CostConfig> loadKeyCounts(string name)
     {
         var result = new Dictionary<int, CostConfig>();
-        foreach (Dictionary<string, object> d in (List<object>)Common.LoadConfig(name))
+        foreach (Dictionary<string, object> d in (List<object>)Common.loadConfig(name))
         {
             var c = new CostConfig { Id = d.intValue("id") };
             if (d.TryGetValue("list", out var l) && l is List<object> list)
@@ -117,7 +117,7 @@ public class ObjectDataHandler
 
 public class RewardDataHandler
 {
-    readonly Dictionary<int, CostConfig> _rewards = ObjectDataHandler.LoadKeyCounts("rewards");
+    readonly Dictionary<int, CostConfig> _rewards = ObjectDataHandler.loadKeyCounts("rewards");
 
     /// <summary>The first item of the reward, or null when the id has none.</summary>
     public ObjectKeyCount GetFirstReward(int rewardId)
@@ -143,7 +143,7 @@ public class ShopDataHandler : DataHandler<ShopDataHandler>
 
     public ShopDataHandler()
     {
-        foreach (Dictionary<string, object> d in (List<object>)Common.LoadConfig("shop"))
+        foreach (Dictionary<string, object> d in (List<object>)Common.loadConfig("shop"))
         {
             var c = new ShopProductConfig();
             c.ReloadConfig(d);

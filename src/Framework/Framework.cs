@@ -37,7 +37,7 @@ public static class Common
     static Dictionary<string, object> _strings;
 
     /// <summary>Parsed Resources/Config/&lt;name&gt;.json (Dictionary/List/long/double/bool/string), null if absent.</summary>
-    public static object LoadConfig(string name)
+    public static object loadConfig(string name)
     {
         string text = Resources.LoadText(Path.Combine("Config", name + ".json"));
         if (text == null)
@@ -51,7 +51,7 @@ public static class Common
     /// <summary>The text for key from Localizable.json, or the key itself. The flag picks no other table here.</summary>
     public static string LocalizedStringForKey(this string key, bool flag = false)
     {
-        if (_strings == null) _strings = LoadConfig("Localizable") as Dictionary<string, object> ?? new Dictionary<string, object>();
+        if (_strings == null) _strings = loadConfig("Localizable") as Dictionary<string, object> ?? new Dictionary<string, object>();
         return key != null && _strings.TryGetValue(key, out object text) && text is string s ? s : key;
     }
 
@@ -69,11 +69,11 @@ public static class Common
     public static bool BoolFromUserDefaults(string key) { return PlayerPrefs.GetInt(key, 0) != 0; }
     public static string StringFromUserDefaults(string key) { return PlayerPrefs.HasKey(key) ? PlayerPrefs.GetString(key) : null; }
 
-    public static void SetBoolToUserDefaults(bool value, string key) { PlayerPrefs.SetInt(key, value ? 1 : 0); SaveUserDefaults(); }
-    public static void SetIntegerToUserDefaults(int value, string key) { PlayerPrefs.SetInt(key, value); SaveUserDefaults(); }
-    public static void SetStringToUserDefaults(string value, string key) { PlayerPrefs.SetString(key, value); SaveUserDefaults(); }
+    public static void SetBoolToUserDefaults(bool value, string key) { PlayerPrefs.SetInt(key, value ? 1 : 0); saveUserDefaults(); }
+    public static void SetIntegerToUserDefaults(int value, string key) { PlayerPrefs.SetInt(key, value); saveUserDefaults(); }
+    public static void SetStringToUserDefaults(string value, string key) { PlayerPrefs.SetString(key, value); saveUserDefaults(); }
 
-    static void SaveUserDefaults() { PlayerPrefs.Save(); }
+    static void saveUserDefaults() { PlayerPrefs.Save(); }
 
     // Custom switches are on until turned off; custom values fall back to the given default.
     public static bool getCustomSwitch(string key) { return PlayerPrefs.GetInt(key, 1) != 0; }
@@ -84,7 +84,7 @@ public static class Common
         return PlayerPrefs.HasKey(key) ? PlayerPrefs.GetFloat(key, defaultValue) : defaultValue;
     }
 
-    public static void setCustomValue(float value, string key) { PlayerPrefs.SetFloat(key, value); SaveUserDefaults(); }
+    public static void setCustomValue(float value, string key) { PlayerPrefs.SetFloat(key, value); saveUserDefaults(); }
 }
 
 // ==== CommonConfig
