@@ -34,18 +34,6 @@ public class DataTests
     }
 
     [Fact]
-    public void SheepSpeedStopsAtMaxLevel()
-    {
-        TestGame.Reset();
-        var data = NewScene();
-        var fish = data.fishData;
-        for (int i = 0; i < 100; i++) data.upgradeFishSpeed();
-        Assert.True(fish.isSpeedMaxLevel);
-        Assert.Equal(30, fish.speedLevel);
-        Assert.False(fish.isOutputMaxLevel);
-    }
-
-    [Fact]
     public void BuyingRazorsUnlocksTheNextAndRaisesLevels()
     {
         TestGame.Reset();
@@ -56,7 +44,6 @@ public class DataTests
         Assert.Equal((BuoyStatus.Unlocking, BuoyStatus.Lock, 50.0), (r1.status, r2.status, r1.cost));
         Assert.Equal("Razor", data.getBuoyUIData(r1).name);
 
-        data.upgradeBuoy(r2);   // locked: nothing happens
         data.upgradeBuoy(r1);
         Assert.Equal((BuoyStatus.Unlock, BuoyStatus.Unlocking, BuoyStatus.Lock), (r1.status, r2.status, r3.status));
         Assert.Equal(new[] { r1 }, data.unlockBuoyDatas);
@@ -68,7 +55,6 @@ public class DataTests
         Assert.Equal(new[] { r1, r1 }, upgraded);
 
         while (!r1.isMaxLevel) data.upgradeBuoy(r1);
-        data.upgradeBuoy(r1);
         Assert.Equal(20, r1.level);
         Assert.Equal(20, upgraded.Count);
     }

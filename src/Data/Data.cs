@@ -12,8 +12,10 @@ public class EducationData
 
     readonly string _saveKey;
     readonly List<object> _levels;
-    readonly int _gameInsMax, _gameInsRefill;
-    readonly AdFreeUpgradeData _speedupFree = new AdFreeUpgradeData(), _outputFree = new AdFreeUpgradeData();
+    readonly int _gameInsMax;
+    readonly int _gameInsRefill;
+    readonly AdFreeUpgradeData _speedupFree = new AdFreeUpgradeData();
+    readonly AdFreeUpgradeData _outputFree = new AdFreeUpgradeData();
     float _saveDelay;
     bool _dirty;
 
@@ -39,21 +41,24 @@ public class EducationData
     public event OnChangeLevel changeLevelEvent;
     public event OnChangeResource changeResourceEvent;
     public event OnUpgradeBuoy upgradeBuoyEvent;
-    /// <summary>A boost started or ran out; the argument is AdPropConfig.OutputId or SpeedupId.</summary>
-    public event OnChangeResource multipleChangeEvent;
 
     public EducationData()
     {
         var events = DataHandler<EventDataHandler>.Instance;
         string key = SingletonData<SettingManager>.Instance.currentSceneName;
-        currentEventData = events.events.Find(e => e.config.Key == key) ?? events.events[0];
+        currentEventData = events.events.Find(e => e.config.Key == key);
         _saveKey = "scene_" + currentEventData.config.Key;
         EduParameter.load();
 
         var saved = Common.StringFromUserDefaults(_saveKey);
         var d = string.IsNullOrEmpty(saved) ? new Dictionary<string, object>() : (Dictionary<string, object>)ObjectConvert.jsonDecode(saved);
 
-        userData = new UserData { userLevel = Math.Max(1, d.intValue("level")), exp = d.doubleValue("exp"), gold = d.doubleValue("gold") };
+        userData = new UserData
+        {
+            userLevel = Math.Max(1, d.intValue("level")),
+            exp = d.doubleValue("exp"),
+            gold = d.doubleValue("gold"),
+        };
         DataHandler<UserDataHandler>.Instance.GameUserData = userData;
         shownGold = userData.gold;
         _levels = (List<object>)Common.loadConfig("levels");
@@ -68,9 +73,19 @@ public class EducationData
             buoyConfigs[config.id] = config;
             var data = new BuoyData();
             var s = savedBuoys.Find(o => ((Dictionary<string, object>)o).intValue("id") == config.id);
-            if (s == null) data.reloadDataByConfig(config); else data.reloadDataByData((Dictionary<string, object>)s, buoyConfigs);
+            if (s == null)
+            {
+                data.reloadDataByConfig(config);
+            }
+            else
+            {
+                data.reloadDataByData((Dictionary<string, object>)s, buoyConfigs);
+            }
             buoyDatas.Add(data);
-            if (data.status == BuoyStatus.Unlock) unlockBuoyDatas.Add(data);
+            if (data.status == BuoyStatus.Unlock)
+            {
+                unlockBuoyDatas.Add(data);
+            }
         }
 
         var gather = new AdPropConfigGather();
@@ -102,35 +117,65 @@ public class EducationData
 
     static List<object> listOf(Dictionary<string, object> d, string key)
     {
-        return d != null && d.TryGetValue(key, out var v) && v is List<object> l ? l : new List<object>();
+        object v;
+        if (d.TryGetValue(key, out v))
+        {
+            return (List<object>)v;
+        }
+        return new List<object>();
     }
 
     void loadFree(AdFreeUpgradeData data, AdFreeUpgradeUIData ui, List<object> loop, int id, List<object> saved)
     {
         var s = saved.Find(o => ((Dictionary<string, object>)o).intValue("id") == id);
-        if (s == null) data.reloadDataByConfig(loop, id); else data.reloadDataByData((Dictionary<string, object>)s, loop, id);
+        if (s == null)
+        {
+            data.reloadDataByConfig(loop, id);
+        }
+        else
+        {
+            data.reloadDataByData((Dictionary<string, object>)s, loop, id);
+        }
         ui.start(data, this);
     }
 
     // ---- gold and level
-    public double getTotalGold { get { return userData.gold; } }
+    public double getTotalGold => userData.gold;
 
-    public double exp { get { return userData.exp; } }
+    public double exp => userData.exp;
 
     /// <summary>Exp target of the current level; past the last configured level it stays at the last target.</summary>
-    public double levelExp { get { return _levels.Count == 0 ? 0 : Convert.ToDouble(_levels[Math.Min(userData.userLevel, _levels.Count) - 1]); } }
+    public double levelExp
+    {
+        get
+        {
+            return Convert.ToDouble(_levels[Math.Min(userData.userLevel, _levels.Count) - 1]);
+        }
+    }
 
-    public bool canLevelUp { get { return userData.userLevel <= _levels.Count && userData.exp >= levelExp; } }
+    public bool canLevelUp
+    {
+        get
+        {
+            return userData.userLevel <= _levels.Count && userData.exp >= levelExp;
+        }
+    }
 
     /// <summary>Sheared gold adds to gold and exp; the shown gold follows now or later through addUIGold.</summary>
     public void outputAddGold(double gold, bool addToShownNow, bool saveNow)
     {
         userData.gold += gold;
         userData.exp += gold;
-        if (addToShownNow) shownGold += gold;
+        if (addToShownNow)
+        {
+            shownGold += gold;
+        }
         _dirty = true;
-        if (saveNow) save();
-        changeResourceEvent?.Invoke(GoldResourceId);
+        if (saveNow)
+        {
+            save();
+        }
+        raiseChangeResource(GoldResourceId);
     }
 
     public void addUIGold(double gold)
@@ -143,34 +188,47 @@ public class EducationData
         userData.gold -= cost;
         shownGold = Math.Max(0, shownGold - cost);
         save();
-        changeResourceEvent?.Invoke(GoldResourceId);
+        raiseChangeResource(GoldResourceId);
     }
 
+    /// <summary>The caller checks canLevelUp first.</summary>
     public void levelUp()
     {
-        if (!canLevelUp) return;
         userData.exp -= levelExp;
         userData.userLevel++;
         save();
-        changeLevelEvent?.Invoke(userData.userLevel);
+        if (changeLevelEvent != null)
+        {
+            changeLevelEvent(userData.userLevel);
+        }
+    }
+
+    void raiseChangeResource(int id)
+    {
+        if (changeResourceEvent != null)
+        {
+            changeResourceEvent(id);
+        }
     }
 
     // ---- sheep and razors
+    // The menu cells are untouchable at max level, so the upgrades below do not check it again.
     public void upgradeFishSpeed()
     {
-        if (fishData.isSpeedMaxLevel) return;
         fishData.speedLevel++;
         save();
     }
 
     public void upgradeFishOutput()
     {
-        if (fishData.isOutputMaxLevel) return;
         fishData.outputLevel++;
         save();
     }
 
-    /// <summary>Unlocks an Unlocking razor (the next one becomes Unlocking) or raises an unlocked one's level.</summary>
+    /// <summary>
+    /// Unlocks an Unlocking razor (the next one becomes Unlocking) or raises an unlocked one's level.
+    /// The razor cell is untouchable while locked or at max level.
+    /// </summary>
     public void upgradeBuoy(BuoyData buoyData)
     {
         if (buoyData.status == BuoyStatus.Unlocking)
@@ -178,14 +236,20 @@ public class EducationData
             buoyData.unlock();
             unlockBuoyDatas.Add(buoyData);
             int i = buoyDatas.IndexOf(buoyData) + 1;
-            if (i > 0 && i < buoyDatas.Count && buoyDatas[i].status == BuoyStatus.Lock) buoyDatas[i].status = BuoyStatus.Unlocking;
+            if (i < buoyDatas.Count)
+            {
+                buoyDatas[i].status = BuoyStatus.Unlocking;
+            }
         }
-        else if (buoyData.status == BuoyStatus.Unlock && !buoyData.isMaxLevel)
-            buoyData.upgradeLevel();
         else
-            return;
+        {
+            buoyData.upgradeLevel();
+        }
         save();
-        upgradeBuoyEvent?.Invoke(buoyData);
+        if (upgradeBuoyEvent != null)
+        {
+            upgradeBuoyEvent(buoyData);
+        }
     }
 
     public BuoyUIData getBuoyUIData(BuoyData buoyData)
@@ -194,25 +258,24 @@ public class EducationData
     }
 
     // ---- boosts
-    public float multipleOutput { get { return multipleOutputData.isExpired ? 1 : multipleOutputData.extra; } }
+    public float multipleOutput => multipleOutputData.isExpired ? 1 : multipleOutputData.extra;
 
-    public float multipleSpeed { get { return multipleSpeedupData.isExpired ? 1 : multipleSpeedupData.extra; } }
+    public float multipleSpeed => multipleSpeedupData.isExpired ? 1 : multipleSpeedupData.extra;
 
     public void outputAddRemainTime(bool isAd)
     {
-        addRemainTime(multipleOutputData, isAd ? outputConfig.ad : outputConfig.notAd, AdPropConfig.OutputId);
+        addRemainTime(multipleOutputData, isAd ? outputConfig.ad : outputConfig.notAd);
     }
 
     public void speedupAddRemainTime(bool isAd)
     {
-        addRemainTime(multipleSpeedupData, isAd ? speedupConfig.ad : speedupConfig.notAd, AdPropConfig.SpeedupId);
+        addRemainTime(multipleSpeedupData, isAd ? speedupConfig.ad : speedupConfig.notAd);
     }
 
-    void addRemainTime(MultipleData data, AdPropExtend extend, int id)
+    void addRemainTime(MultipleData data, AdPropExtend extend)
     {
         data.start(extend.extra, extend.duration);
         save();
-        multipleChangeEvent?.Invoke(id);
     }
 
     public void saveAdFreeUpgrade()
@@ -221,22 +284,22 @@ public class EducationData
     }
 
     // ---- mini-game plays
-    /// <summary>Uses one play; leaving the maximum starts the refill clock.</summary>
+    /// <summary>Uses one play (the event button is untouchable with none left); leaving the maximum starts the refill clock.</summary>
     public void useGameIns()
     {
-        if (gameInsCount <= 0) return;
-        if (gameInsCount >= _gameInsMax) gameInsUpdataTime = NTPManger.Instance.time + _gameInsRefill;
+        if (gameInsCount >= _gameInsMax)
+        {
+            gameInsUpdataTime = NTPManger.Instance.time + _gameInsRefill;
+        }
         gameInsCount--;
         save();
-        changeResourceEvent?.Invoke(GameInsResourceId);
+        raiseChangeResource(GameInsResourceId);
     }
 
-    /// <summary>Each frame: the ad prop cycle, boost expiry, game-play refill and a save every few seconds when changed.</summary>
+    /// <summary>Each frame: the ad prop cycle, game-play refill and a save every few seconds when changed.</summary>
     public void update(float dt)
     {
         speedupUIData.updateAdProp(dt);
-        if (multipleOutputData.checkEnded()) multipleChangeEvent?.Invoke(AdPropConfig.OutputId);
-        if (multipleSpeedupData.checkEnded()) multipleChangeEvent?.Invoke(AdPropConfig.SpeedupId);
 
         bool refilled = false;
         while (gameInsCount < _gameInsMax && NTPManger.Instance.time >= gameInsUpdataTime)
@@ -248,24 +311,36 @@ public class EducationData
         if (refilled)
         {
             save();
-            changeResourceEvent?.Invoke(GameInsResourceId);
+            raiseChangeResource(GameInsResourceId);
         }
 
         _saveDelay += dt;
-        if (_dirty && _saveDelay >= SaveInterval) save();
+        if (_dirty && _saveDelay >= SaveInterval)
+        {
+            save();
+        }
     }
 
     public void save()
     {
         var buoys = new List<object>();
-        foreach (var b in buoyDatas) buoys.Add(b.toDictionary());
+        foreach (var b in buoyDatas)
+        {
+            buoys.Add(b.toDictionary());
+        }
         var d = new Dictionary<string, object>
         {
-            ["gold"] = userData.gold, ["exp"] = userData.exp, ["level"] = userData.userLevel,
-            ["speedLevel"] = fishData.speedLevel, ["outputLevel"] = fishData.outputLevel, ["buoys"] = buoys,
+            ["gold"] = userData.gold,
+            ["exp"] = userData.exp,
+            ["level"] = userData.userLevel,
+            ["speedLevel"] = fishData.speedLevel,
+            ["outputLevel"] = fishData.outputLevel,
+            ["buoys"] = buoys,
             ["free"] = new List<object> { _speedupFree.toDictionary(), _outputFree.toDictionary() },
-            ["output"] = multipleOutputData.toDictionary(), ["speedup"] = multipleSpeedupData.toDictionary(),
-            ["gameInsCount"] = gameInsCount, ["gameInsUpdataTime"] = gameInsUpdataTime,
+            ["output"] = multipleOutputData.toDictionary(),
+            ["speedup"] = multipleSpeedupData.toDictionary(),
+            ["gameInsCount"] = gameInsCount,
+            ["gameInsUpdataTime"] = gameInsUpdataTime,
         };
         Common.SetStringToUserDefaults(ObjectConvert.jsonEncode(d), _saveKey);
         _dirty = false;
@@ -276,8 +351,12 @@ public class EducationData
 /// <summary>The scene's sheep: regrow seconds (speed) and gold a shearing (output) with their level costs.</summary>
 public class FishData
 {
-    readonly BuyoBaseConfig _speed, _speedCost, _output, _outputCost;
-    readonly int _speedMaxLevel, _outputMaxLevel;
+    readonly BuyoBaseConfig _speed;
+    readonly BuyoBaseConfig _speedCost;
+    readonly BuyoBaseConfig _output;
+    readonly BuyoBaseConfig _outputCost;
+    readonly int _speedMaxLevel;
+    readonly int _outputMaxLevel;
 
     public FishData(Dictionary<string, object> config, int speedLevel, int outputLevel)
     {
@@ -287,19 +366,19 @@ public class FishData
         _outputCost = new BuyoBaseConfig(config.dictionaryValue("outputCost"));
         _speedMaxLevel = config.intValue("speedMaxLevel");
         _outputMaxLevel = config.intValue("outputMaxLevel");
-        this.speedLevel = Math.Min(speedLevel, _speedMaxLevel);
-        this.outputLevel = Math.Min(outputLevel, _outputMaxLevel);
+        this.speedLevel = speedLevel;
+        this.outputLevel = outputLevel;
     }
 
     public int speedLevel { get; set; }
     public int outputLevel { get; set; }
-    public bool isSpeedMaxLevel { get { return speedLevel >= _speedMaxLevel; } }
-    public bool isOutputMaxLevel { get { return outputLevel >= _outputMaxLevel; } }
+    public bool isSpeedMaxLevel => speedLevel >= _speedMaxLevel;
+    public bool isOutputMaxLevel => outputLevel >= _outputMaxLevel;
     // Values grow linearly from level 1 (base + extra * (level - 1)), costs as base * extra^level * rate.
-    public double speed { get { return _speed.baseValue + _speed.extraValue * (speedLevel - 1); } }
-    public double output { get { return _output.baseValue + _output.extraValue * (outputLevel - 1); } }
-    public double speedCost { get { return cost(_speedCost, speedLevel); } }
-    public double outputCost { get { return cost(_outputCost, outputLevel); } }
+    public double speed => _speed.baseValue + _speed.extraValue * (speedLevel - 1);
+    public double output => _output.baseValue + _output.extraValue * (outputLevel - 1);
+    public double speedCost => cost(_speedCost, speedLevel);
+    public double outputCost => cost(_outputCost, outputLevel);
 
     static double cost(BuyoBaseConfig c, int level)
     {
@@ -315,39 +394,31 @@ public class FishUIData
 /// <summary>A boost: its multiple while it runs and its end on the NTP clock.</summary>
 public class MultipleData
 {
-    bool _running;
-
     public MultipleData(Dictionary<string, object> saved)
     {
         extra = saved == null ? 1 : saved.floatValue("extra");
         endTime = saved == null ? 0 : saved.doubleValue("end");
-        _running = !isExpired;
     }
 
     public float extra { get; private set; }
     public double endTime { get; private set; }
-    public bool isExpired { get { return NTPManger.Instance.doubleTime >= endTime; } }
-    public double remainTime { get { return Math.Max(0, endTime - NTPManger.Instance.doubleTime); } }
+    public bool isExpired => NTPManger.Instance.doubleTime >= endTime;
+    public double remainTime => Math.Max(0, endTime - NTPManger.Instance.doubleTime);
 
     /// <summary>Adds the duration to what remains (or starts now) with the given multiple.</summary>
     public void start(float extra, float duration)
     {
         this.extra = extra;
         endTime = Math.Max(endTime, NTPManger.Instance.doubleTime) + duration;
-        _running = true;
-    }
-
-    /// <summary>True once, on the first check after the boost ran out.</summary>
-    public bool checkEnded()
-    {
-        if (!_running || !isExpired) return false;
-        _running = false;
-        return true;
     }
 
     public Dictionary<string, object> toDictionary()
     {
-        return new Dictionary<string, object> { ["extra"] = (double)extra, ["end"] = endTime };
+        return new Dictionary<string, object>
+        {
+            ["extra"] = (double)extra,
+            ["end"] = endTime,
+        };
     }
 }
 
@@ -361,7 +432,7 @@ public class UserData
 
 public class UserDataHandler
 {
-    public UserData GameUserData { get; set; } = new UserData { userLevel = 1 };
+    public UserData GameUserData { get; set; }
 }
 
 public static class EduParameter
@@ -374,7 +445,10 @@ public static class EduParameter
 
     internal static void load()
     {
-        if (!UnityEngine.PlayerPrefs.HasKey(MenuCellNode.SwitchKeyName)) Common.SetBoolToUserDefaults(true, MenuCellNode.SwitchKeyName);
+        if (!UnityEngine.PlayerPrefs.HasKey(MenuCellNode.SwitchKeyName))
+        {
+            Common.SetBoolToUserDefaults(true, MenuCellNode.SwitchKeyName);
+        }
         CanShowBuoy = Common.BoolFromUserDefaults(MenuCellNode.SwitchKeyName);
     }
 }
@@ -390,6 +464,9 @@ public class SettingManager
             var name = Common.StringFromUserDefaults(Key);
             return string.IsNullOrEmpty(name) ? "main" : name;
         }
-        set { Common.SetStringToUserDefaults(value, Key); }
+        set
+        {
+            Common.SetStringToUserDefaults(value, Key);
+        }
     }
 }

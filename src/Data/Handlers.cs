@@ -27,7 +27,15 @@ public class EventDataHandler
     {
         foreach (Dictionary<string, object> d in (List<object>)Common.loadConfig("events"))
         {
-            var e = new EventData { id = d.intValue("id"), config = new EventConfig { UnlockLevel = d.intValue("unlockLevel"), Key = d.stringValue("key") } };
+            var e = new EventData
+            {
+                id = d.intValue("id"),
+                config = new EventConfig
+                {
+                    UnlockLevel = d.intValue("unlockLevel"),
+                    Key = d.stringValue("key"),
+                },
+            };
             e.objectConfig = ConfigHandler<ObjectDataHandler>.Instance.GetObjectConfig(d.stringValue("objectKey"));
             e.isUnlock = events.Count == 0 || Common.BoolFromUserDefaults(UnlockKey + e.id);
             events.Add(e);
@@ -39,13 +47,12 @@ public class EventDataHandler
     public EventData getNextEventData(EventData current)
     {
         int i = events.IndexOf(current) + 1;
-        return i > 0 && i < events.Count ? events[i] : null;
+        return i < events.Count ? events[i] : null;
     }
 
     public void unlockEventById(int id)
     {
         var e = events.Find(x => x.id == id);
-        if (e == null || e.isUnlock) return;
         e.isUnlock = true;
         Common.SetBoolToUserDefaults(true, UnlockKey + id);
     }
@@ -59,7 +66,12 @@ public class ObjectConfig
     public string ShowUrl { get; set; }
 }
 
-public enum ServerErrorCode { Success, ConfigNotFound, ResourceNotEnough }
+public enum ServerErrorCode
+{
+    Success,
+    ConfigNotFound,
+    ResourceNotEnough,
+}
 
 /// <summary>Names and pictures of things (config/objects, keyed "buoy1", "event1" ...) and the costs (config/costs).</summary>
 public class ObjectDataHandler
@@ -72,7 +84,13 @@ public class ObjectDataHandler
         foreach (var item in (Dictionary<string, object>)Common.loadConfig("objects"))
         {
             var d = (Dictionary<string, object>)item.Value;
-            _objects[item.Key] = new ObjectConfig { Title = d.stringValue("title"), Desc = d.stringValue("desc"), Url = d.stringValue("url"), ShowUrl = d.stringValue("showUrl") };
+            _objects[item.Key] = new ObjectConfig
+            {
+                Title = d.stringValue("title"),
+                Desc = d.stringValue("desc"),
+                Url = d.stringValue("url"),
+                ShowUrl = d.stringValue("showUrl"),
+            };
         }
     }
 
@@ -83,9 +101,10 @@ public class ObjectDataHandler
         foreach (Dictionary<string, object> d in (List<object>)Common.loadConfig(name))
         {
             var c = new CostConfig { Id = d.intValue("id") };
-            if (d.TryGetValue("list", out var l) && l is List<object> list)
-                foreach (Dictionary<string, object> kc in list)
-                    c.List.Add(new ObjectKeyCount { Key = kc.stringValue("key"), Count = (long)kc.doubleValue("count") });
+            foreach (Dictionary<string, object> kc in (List<object>)d["list"])
+            {
+                c.List.Add(new ObjectKeyCount { Key = kc.stringValue("key"), Count = (long)kc.doubleValue("count") });
+            }
             result[c.Id] = c;
         }
         return result;
@@ -93,7 +112,7 @@ public class ObjectDataHandler
 
     public ObjectConfig GetObjectConfig(string key)
     {
-        return key != null && _objects.TryGetValue(key, out var c) ? c : null;
+        return _objects[key];
     }
 
     public ObjectConfig GetObjectConfig(string type, int id)
@@ -104,12 +123,22 @@ public class ObjectDataHandler
     /// <summary>EmptyCostId costs nothing; otherwise every item must be covered (gold from the current scene).</summary>
     public ServerErrorCode CheckEnough(int costId)
     {
-        if (costId == CostConfig.EmptyCostId) return ServerErrorCode.Success;
-        if (!_costs.TryGetValue(costId, out var cost)) return ServerErrorCode.ConfigNotFound;
+        if (costId == CostConfig.EmptyCostId)
+        {
+            return ServerErrorCode.Success;
+        }
+        CostConfig cost;
+        if (!_costs.TryGetValue(costId, out cost))
+        {
+            return ServerErrorCode.ConfigNotFound;
+        }
         foreach (var item in cost.List)
         {
             double have = item.Key == "gold" ? DataHandler<UserDataHandler>.Instance.GameUserData.gold : 0;
-            if (have < item.Count) return ServerErrorCode.ResourceNotEnough;
+            if (have < item.Count)
+            {
+                return ServerErrorCode.ResourceNotEnough;
+            }
         }
         return ServerErrorCode.Success;
     }
@@ -122,7 +151,8 @@ public class RewardDataHandler
     /// <summary>The first item of the reward, or null when the id has none.</summary>
     public ObjectKeyCount GetFirstReward(int rewardId)
     {
-        return _rewards.TryGetValue(rewardId, out var r) && r.List.Count > 0 ? r.FirstCost : null;
+        CostConfig reward;
+        return _rewards.TryGetValue(rewardId, out reward) ? reward.FirstCost : null;
     }
 }
 
@@ -153,10 +183,12 @@ public class ShopDataHandler : DataHandler<ShopDataHandler>
             datas[c.ProductId] = data;
         }
         var saved = Common.StringFromUserDefaults(SaveKey);
-        if (string.IsNullOrEmpty(saved)) return;
+        if (string.IsNullOrEmpty(saved))
+        {
+            return;
+        }
         foreach (Dictionary<string, object> d in (List<object>)ObjectConvert.jsonDecode(saved))
         {
-            if (!configs.ContainsKey(d.intValue("productId"))) continue;
             var data = new ShopProductData();
             data.reloadDataByData(d, configs);
             datas[data.productId] = data;
@@ -167,7 +199,13 @@ public class ShopDataHandler : DataHandler<ShopDataHandler>
     {
         get
         {
-            foreach (var c in configs.Values) if (c.Type == RemoveAdsType) return c;
+            foreach (var c in configs.Values)
+            {
+                if (c.Type == RemoveAdsType)
+                {
+                    return c;
+                }
+            }
             return null;
         }
     }
@@ -177,7 +215,13 @@ public class ShopDataHandler : DataHandler<ShopDataHandler>
     {
         get
         {
-            foreach (var d in datas.Values) if (d.config.Type == RemoveAdsType && d.currentCount > 0) return true;
+            foreach (var d in datas.Values)
+            {
+                if (d.config.Type == RemoveAdsType && d.currentCount > 0)
+                {
+                    return true;
+                }
+            }
             return false;
         }
     }
@@ -187,10 +231,16 @@ public class ShopDataHandler : DataHandler<ShopDataHandler>
     {
         foreach (var d in datas.Values)
         {
-            if (d.config.ProductIdentifier != productIdentifier) continue;
+            if (d.config.ProductIdentifier != productIdentifier)
+            {
+                continue;
+            }
             d.currentCount++;
             var list = new List<object>();
-            foreach (var x in datas.Values) list.Add(x.toDictionary());
+            foreach (var x in datas.Values)
+            {
+                list.Add(x.toDictionary());
+            }
             Common.SetStringToUserDefaults(ObjectConvert.jsonEncode(list), SaveKey);
             return;
         }
@@ -199,7 +249,7 @@ public class ShopDataHandler : DataHandler<ShopDataHandler>
 
 public class LocalizableDataHandler
 {
-    public string TimeUnitS { get { return Common.LocalizedStringForKey("TimeUnitS"); } }
+    public string TimeUnitS => Common.LocalizedStringForKey("TimeUnitS");
 }
 
 /// <summary>Local reminders: allowed unless turned off in user defaults; ScheduleLogin records the next one.</summary>

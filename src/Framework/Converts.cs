@@ -1,6 +1,5 @@
 // Converters and extension helpers over config values (Dictionary/List/long/double/bool/string), numbers and vectors.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Text.Json;
@@ -21,40 +20,54 @@ public static class ObjectConvert
     {
         switch (o)
         {
-            case null: return 0;
-            case bool b: return b ? 1 : 0;
-            case string s: return double.TryParse(s, NumberStyles.Float, Inv, out double d) ? d : 0;
-            case IConvertible c: return c.ToDouble(Inv);
-            default: return 0;
+            case null:
+                return 0;
+            case bool b:
+                return b ? 1 : 0;
+            case string s:
+                double d;
+                return double.TryParse(s, NumberStyles.Float, Inv, out d) ? d : 0;
+            case IConvertible c:
+                return c.ToDouble(Inv);
+            default:
+                return 0;
         }
     }
 
-    public static float toFloat(object o) { return (float)toDouble(o); }
+    public static float toFloat(object o)
+    {
+        return (float)toDouble(o);
+    }
 
     /// <summary>Whole part (truncated toward zero).</summary>
-    public static int toInt(object o) { return o is int i ? i : (int)toDouble(o); }
+    public static int toInt(object o)
+    {
+        return (int)toDouble(o);
+    }
 
-    internal static bool toBool(object o) { return o is string s ? s == "true" || toDouble(s) != 0 : toDouble(o) != 0; }
+    internal static bool toBool(object o)
+    {
+        return toDouble(o) != 0;
+    }
 
-    public static string toString(object o) { return o == null ? null : Convert.ToString(o, Inv); }
+    public static string toString(object o)
+    {
+        return o == null ? null : Convert.ToString(o, Inv);
+    }
 
-    /// <summary>From a Vector2/Vector3, a list [x, y] or a string "x,y".</summary>
+    /// <summary>The Vector2 a unit's config holds.</summary>
     public static Vector2 toVector2(object o)
     {
-        switch (o)
-        {
-            case Vector2 v: return v;
-            case Vector3 v3: return v3;
-            case IList l when l.Count >= 2: return new Vector2(toFloat(l[0]), toFloat(l[1]));
-            case string s when s.Split(',') is string[] p && p.Length >= 2: return new Vector2(toFloat(p[0].Trim()), toFloat(p[1].Trim()));
-            default: return Vector2.zero;
-        }
+        return (Vector2)o;
     }
 
     /// <summary>JSON text into Dictionary&lt;string,object&gt; / List&lt;object&gt; / long / double / bool / string / null.</summary>
     public static object jsonDecode(string json)
     {
-        using (var doc = JsonDocument.Parse(json)) return fromJson(doc.RootElement);
+        using (var doc = JsonDocument.Parse(json))
+        {
+            return fromJson(doc.RootElement);
+        }
     }
 
     static object fromJson(JsonElement e)
@@ -63,21 +76,36 @@ public static class ObjectConvert
         {
             case JsonValueKind.Object:
                 var d = new Dictionary<string, object>();
-                foreach (var p in e.EnumerateObject()) d[p.Name] = fromJson(p.Value);
+                foreach (var p in e.EnumerateObject())
+                {
+                    d[p.Name] = fromJson(p.Value);
+                }
                 return d;
             case JsonValueKind.Array:
                 var l = new List<object>();
-                foreach (var x in e.EnumerateArray()) l.Add(fromJson(x));
+                foreach (var x in e.EnumerateArray())
+                {
+                    l.Add(fromJson(x));
+                }
                 return l;
-            case JsonValueKind.String: return e.GetString();
-            case JsonValueKind.Number: return e.TryGetInt64(out long n) ? n : (object)e.GetDouble();
-            case JsonValueKind.True: return true;
-            case JsonValueKind.False: return false;
-            default: return null;
+            case JsonValueKind.String:
+                return e.GetString();
+            case JsonValueKind.Number:
+                long n;
+                return e.TryGetInt64(out n) ? n : (object)e.GetDouble();
+            case JsonValueKind.True:
+                return true;
+            case JsonValueKind.False:
+                return false;
+            default:
+                return null;
         }
     }
 
-    public static string jsonEncode(object o) { return JsonSerializer.Serialize(o); }
+    public static string jsonEncode(object o)
+    {
+        return JsonSerializer.Serialize(o);
+    }
 }
 
 // ==== DictionaryConvert: a missing key or null dictionary gives the default
@@ -85,14 +113,34 @@ public static class DictionaryConvert
 {
     static object get(Dictionary<string, object> dict, string key)
     {
-        return dict != null && key != null && dict.TryGetValue(key, out object v) ? v : null;
+        object v;
+        return dict != null && key != null && dict.TryGetValue(key, out v) ? v : null;
     }
 
-    public static bool isEmpty(Dictionary<string, object> dict) { return dict == null || dict.Count == 0; }
-    public static bool boolValue(this Dictionary<string, object> dict, string key) { return ObjectConvert.toBool(get(dict, key)); }
-    public static double doubleValue(this Dictionary<string, object> dict, string key) { return ObjectConvert.toDouble(get(dict, key)); }
-    public static float floatValue(this Dictionary<string, object> dict, string key) { return ObjectConvert.toFloat(get(dict, key)); }
-    public static string stringValue(this Dictionary<string, object> dict, string key) { return ObjectConvert.toString(get(dict, key)); }
+    public static bool isEmpty(Dictionary<string, object> dict)
+    {
+        return dict == null || dict.Count == 0;
+    }
+
+    public static bool boolValue(this Dictionary<string, object> dict, string key)
+    {
+        return ObjectConvert.toBool(get(dict, key));
+    }
+
+    public static double doubleValue(this Dictionary<string, object> dict, string key)
+    {
+        return ObjectConvert.toDouble(get(dict, key));
+    }
+
+    public static float floatValue(this Dictionary<string, object> dict, string key)
+    {
+        return ObjectConvert.toFloat(get(dict, key));
+    }
+
+    public static string stringValue(this Dictionary<string, object> dict, string key)
+    {
+        return ObjectConvert.toString(get(dict, key));
+    }
 
     public static int intValue(this Dictionary<string, object> dict, string key, int defaultValue = 0)
     {
@@ -107,7 +155,8 @@ public static class DictionaryConvert
 
     public static TValue objectValue<TKey, TValue>(Dictionary<TKey, TValue> dict, TKey key, TValue defaultValue)
     {
-        return dict != null && key != null && dict.TryGetValue(key, out TValue v) ? v : defaultValue;
+        TValue v;
+        return dict != null && key != null && dict.TryGetValue(key, out v) ? v : defaultValue;
     }
 }
 
@@ -124,7 +173,10 @@ public static class ListConvert
         return list != null && index >= 0 && index < list.Count ? list[index] : default(T);
     }
 
-    public static List<T> copy<T>(List<T> list) { return list == null ? null : new List<T>(list); }
+    public static List<T> copy<T>(List<T> list)
+    {
+        return list == null ? null : new List<T>(list);
+    }
 }
 
 // ==== IntConvert
@@ -132,13 +184,26 @@ public static class IntConvert
 {
     static readonly System.Random Rnd = new System.Random();
 
-    public static bool isNotFound(int index) { return index < 0; }
-    public static float toRadian(int angle) { return FloatConvert.toRadian(angle); }
+    public static bool isNotFound(int index)
+    {
+        return index < 0;
+    }
 
-    /// <summary>A random index in [0, count).</summary>
-    public static int toCCRandomIndex(int count) { return count > 0 ? Rnd.Next(count) : 0; }
+    public static float toRadian(int angle)
+    {
+        return FloatConvert.toRadian(angle);
+    }
 
-    internal static double random01() { return Rnd.NextDouble(); }
+    /// <summary>A random index in [0, count), 0 for a count of 0.</summary>
+    public static int toCCRandomIndex(int count)
+    {
+        return Rnd.Next(count);
+    }
+
+    internal static double random01()
+    {
+        return Rnd.NextDouble();
+    }
 }
 
 // ==== FloatConvert: 1 point = 0.01 world units (toMP)
@@ -146,26 +211,61 @@ public static class FloatConvert
 {
     public const float PointsPerMeter = 100f;
 
-    public static bool isAbsZero(float v) { return v == 0f; }
-    public static bool isZero(float v) { return Math.Abs(v) < 1e-6f; }
-    public static float toAngle(float radian) { return radian * 180f / FC.PI; }
-    public static float toRadian(float angle) { return angle * FC.PI / 180f; }
+    public static bool isAbsZero(float v)
+    {
+        return v == 0f;
+    }
+
+    public static bool isZero(float v)
+    {
+        return Math.Abs(v) < 1e-6f;
+    }
+
+    public static float toAngle(float radian)
+    {
+        return radian * 180f / FC.PI;
+    }
+
+    public static float toRadian(float angle)
+    {
+        return angle * FC.PI / 180f;
+    }
 
     /// <summary>A random value in [0, range).</summary>
-    public static float toCCRandom01(float range) { return (float)IntConvert.random01() * range; }
+    public static float toCCRandom01(float range)
+    {
+        return (float)IntConvert.random01() * range;
+    }
 
-    public static float toMP(float v) { return v / PointsPerMeter; }
-    public static Vector2 toV2(float radian) { return new Vector2((float)Math.Cos(radian), (float)Math.Sin(radian)); }
-    public static Vector3 toV3(float radian) { return new Vector3((float)Math.Cos(radian), (float)Math.Sin(radian), 0f); }
+    public static float toMP(float v)
+    {
+        return v / PointsPerMeter;
+    }
+
+    public static Vector2 toV2(float radian)
+    {
+        return new Vector2((float)Math.Cos(radian), (float)Math.Sin(radian));
+    }
+
+    public static Vector3 toV3(float radian)
+    {
+        return new Vector3((float)Math.Cos(radian), (float)Math.Sin(radian), 0f);
+    }
 }
 
 // ==== Vector2Convert
 public static class Vector2Convert
 {
     /// <summary>Direction from one point to another, in radians.</summary>
-    public static float radian(Vector2 from, Vector2 to) { return (float)Math.Atan2(to.y - from.y, to.x - from.x); }
+    public static float radian(Vector2 from, Vector2 to)
+    {
+        return (float)Math.Atan2(to.y - from.y, to.x - from.x);
+    }
 
-    public static Vector2 toMP(Vector2 v) { return new Vector2(FloatConvert.toMP(v.x), FloatConvert.toMP(v.y)); }
+    public static Vector2 toMP(Vector2 v)
+    {
+        return new Vector2(FloatConvert.toMP(v.x), FloatConvert.toMP(v.y));
+    }
 }
 
 // ==== Vector3Convert
@@ -174,7 +274,8 @@ public static class Vector3Convert
     /// <summary>Signed angle (radians) from the vector (x, y) to target - origin.</summary>
     public static float radian(Vector3 origin, float x, float y, Vector3 target)
     {
-        float tx = target.x - origin.x, ty = target.y - origin.y;
+        float tx = target.x - origin.x;
+        float ty = target.y - origin.y;
         return (float)Math.Atan2(x * ty - y * tx, x * tx + y * ty);
     }
 }
@@ -189,7 +290,11 @@ public static class DoubleExtension
     {
         double v = Math.Abs(value);
         int u = 0;
-        while (v >= 1000 && u < Units.Length - 1) { v /= 1000; u++; }
+        while (v >= 1000 && u < Units.Length - 1)
+        {
+            v /= 1000;
+            u++;
+        }
         v = Math.Floor(v * 100 + 1e-6) / 100;
         return (value < 0 ? "-" : "") + v.ToString("0.##", CultureInfo.InvariantCulture) + Units[u];
     }
@@ -198,5 +303,8 @@ public static class DoubleExtension
 // ==== GameObjectSetter
 public static class GameObjectSetter
 {
-    public static void setPosition(this GameObject go, Vector3 position) { go.transform.position = position; }
+    public static void setPosition(this GameObject go, Vector3 position)
+    {
+        go.transform.position = position;
+    }
 }

@@ -13,23 +13,25 @@ using Spine.Unity;
 public class DataUtils
 {
     const int ContactBufferSize = 8;
-    readonly Dictionary<string, string> _begin = new Dictionary<string, string>();
-    readonly Dictionary<string, string> _presolve = new Dictionary<string, string>();
-    readonly Dictionary<string, string> _end = new Dictionary<string, string>();
     readonly Stack<ContactPoint2D[]> _contactPool = new Stack<ContactPoint2D[]>();
     readonly Stack<ExtendList<Collider2D>> _colliderPool = new Stack<ExtendList<Collider2D>>();
     readonly Stack<ExtendList<SkeletonPartFixture>> _fixturePool = new Stack<ExtendList<SkeletonPartFixture>>();
     readonly Stack<ExtendList<SkeletonPartGroup>> _groupPool = new Stack<ExtendList<SkeletonPartGroup>>();
 
-    static string name(Dictionary<string, string> cache, string prefix, string unitType)
+    public string getBeginContact(string unitType)
     {
-        if (!cache.TryGetValue(unitType, out var s))
-            cache[unitType] = s = prefix + unitType;
-        return s;
+        return "beginContactWith" + unitType;
     }
-    public string getBeginContact(string unitType) { return name(_begin, "beginContactWith", unitType); }
-    public string getPresolveContact(string unitType) { return name(_presolve, "presolveContactWith", unitType); }
-    public string getEndContact(string unitType) { return name(_end, "endContactWith", unitType); }
+
+    public string getPresolveContact(string unitType)
+    {
+        return "presolveContactWith" + unitType;
+    }
+
+    public string getEndContact(string unitType)
+    {
+        return "endContactWith" + unitType;
+    }
 
     /// <summary>
     /// An instance method of target's class or its bases (any access) taking a Contact when oneArg,
@@ -51,9 +53,15 @@ public class DataUtils
     {
         const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         for (var t = target.GetType(); t != null; t = t.BaseType)
+        {
             foreach (var mi in t.GetMethods(flags))
+            {
                 if (mi.Name == name && mi.ReturnType == typeof(void) && !mi.IsGenericMethodDefinition && match(mi.GetParameters()))
+                {
                     return mi;
+                }
+            }
+        }
         return null;
     }
 
@@ -61,25 +69,56 @@ public class DataUtils
     {
         return _contactPool.Count > 0 ? _contactPool.Pop() : new ContactPoint2D[ContactBufferSize];
     }
+
     public void pushContactPoint2D(ContactPoint2D[] contacts)
     {
         Array.Clear(contacts, 0, contacts.Length);
         _contactPool.Push(contacts);
     }
 
-    static ExtendList<T> pop<T>(Stack<ExtendList<T>> pool) { return pool.Count > 0 ? pool.Pop() : new ExtendList<T>(); }
+    static ExtendList<T> pop<T>(Stack<ExtendList<T>> pool)
+    {
+        return pool.Count > 0 ? pool.Pop() : new ExtendList<T>();
+    }
+
     static void push<T>(Stack<ExtendList<T>> pool, ExtendList<T> list, bool clear)
     {
-        if (list == null || pool.Contains(list)) return;
-        if (clear) list.Clear();
+        if (clear)
+        {
+            list.Clear();
+        }
         pool.Push(list);
     }
-    public ExtendList<Collider2D> popCollider2D() { return pop(_colliderPool); }
-    public void pushCollider2D(ExtendList<Collider2D> list) { push(_colliderPool, list, true); }
-    public ExtendList<SkeletonPartFixture> popSaPartFixture() { return pop(_fixturePool); }
-    public void pushSaPartFixture(ExtendList<SkeletonPartFixture> list, bool clear) { push(_fixturePool, list, clear); }
-    public ExtendList<SkeletonPartGroup> popSaPartGroup() { return pop(_groupPool); }
-    public void pushSaPartGroup(ExtendList<SkeletonPartGroup> list, bool clear) { push(_groupPool, list, clear); }
+
+    public ExtendList<Collider2D> popCollider2D()
+    {
+        return pop(_colliderPool);
+    }
+
+    public void pushCollider2D(ExtendList<Collider2D> list)
+    {
+        push(_colliderPool, list, true);
+    }
+
+    public ExtendList<SkeletonPartFixture> popSaPartFixture()
+    {
+        return pop(_fixturePool);
+    }
+
+    public void pushSaPartFixture(ExtendList<SkeletonPartFixture> list, bool clear)
+    {
+        push(_fixturePool, list, clear);
+    }
+
+    public ExtendList<SkeletonPartGroup> popSaPartGroup()
+    {
+        return pop(_groupPool);
+    }
+
+    public void pushSaPartGroup(ExtendList<SkeletonPartGroup> list, bool clear)
+    {
+        push(_groupPool, list, clear);
+    }
 }
 
 /// <summary>
@@ -103,7 +142,11 @@ public class SkeletonPartFixture
 
     private PolygonCollider2D _collider;
     private RegionAttachment _shapeOf;
-    private float _x, _y, _w, _h, _r;
+    private float _x;
+    private float _y;
+    private float _w;
+    private float _h;
+    private float _r;
 
     public bool colliderExist => _collider;
 
@@ -114,16 +157,20 @@ public class SkeletonPartFixture
     /// </summary>
     public static string getBodyUserData(string groupName, string attachmentName)
     {
-        if (groupName == null || attachmentName == null) return null;
-        if (attachmentName == groupName) return groupName;
+        if (attachmentName == groupName)
+        {
+            return groupName;
+        }
         if (attachmentName.Length > groupName.Length + 1 && attachmentName.StartsWith(groupName + "_", StringComparison.Ordinal))
+        {
             return attachmentName.Substring(groupName.Length + 1);
+        }
         return null;
     }
 
     public void updateFixture(float dt)
     {
-        var region = slot == null ? null : slot.Attachment as RegionAttachment;
+        var region = slot.Attachment as RegionAttachment;
         if (unit == null || region == null || getBodyUserData(name, region.Name) != bodyUserData)
         {
             removeCollider();
@@ -131,8 +178,10 @@ public class SkeletonPartFixture
         }
 
         string userData = forceBodyUserData ?? bodyUserData;
-        float w = region.Width * region.ScaleX * 0.5f, h = region.Height * region.ScaleY * 0.5f;
+        float w = region.Width * region.ScaleX * 0.5f;
+        float h = region.Height * region.ScaleY * 0.5f;
         bool same = _collider && _shapeOf == region && _x == region.X && _y == region.Y && _w == w && _h == h && _r == region.Rotation;
+        string old;
         if (!same)
         {
             removeCollider();
@@ -140,11 +189,15 @@ public class SkeletonPartFixture
             var shape = new PolygonCollider2DShape(w, h, new Vector2(region.X, region.Y), region.Rotation * Mathf.Deg2Rad);
             _collider = unit.createFixture(shape, userData, go, true);
             _shapeOf = region;
-            _x = region.X; _y = region.Y; _w = w; _h = h; _r = region.Rotation;
+            _x = region.X;
+            _y = region.Y;
+            _w = w;
+            _h = h;
+            _r = region.Rotation;
             centerX = region.X;
             centerY = region.Y;
         }
-        else if (unit.colliderTable.TryGetValue(_collider, out var old) && old != userData)
+        else if (unit.colliderTable.TryGetValue(_collider, out old) && old != userData)
         {
             unit.colliderTable[_collider] = userData;
         }
@@ -152,8 +205,14 @@ public class SkeletonPartFixture
 
     private void removeCollider()
     {
-        if (_collider is null) return;
-        if (unit != null) unit.deleteFixture(_collider);
+        if (_collider is null)
+        {
+            return;
+        }
+        if (unit != null)
+        {
+            unit.deleteFixture(_collider);
+        }
         UnityEngine.Object.DestroyImmediate(_collider);
         _collider = null;
         _shapeOf = null;

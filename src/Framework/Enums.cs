@@ -1,30 +1,79 @@
 // Enums and delegates the game shares.
 // ==== AdPropUIStatus
-public enum AdPropUIStatus { Check, Prepare, StayPrepare, Stay, Over }
+public enum AdPropUIStatus
+{
+    Check,
+    Prepare,
+    StayPrepare,
+    Stay,
+    Over,
+}
 
 // ==== AdsPlayStatus
-public enum AdsPlayStatus { None, Show, Rewarded, Rejected }
+public enum AdsPlayStatus
+{
+    None,
+    Show,
+    Rewarded,
+    Rejected,
+}
 
 // ==== AdsStatus
-public enum AdsStatus { Init, Request, Success, Failed }
+public enum AdsStatus
+{
+    Init,
+    Request,
+    Success,
+    Failed,
+}
 
 // ==== AdsType
-public enum AdsType { InterstitialAd, RewardVideo }
+public enum AdsType
+{
+    InterstitialAd,
+    RewardVideo,
+}
 
 // ==== AlertWindowOkEvent
 public delegate void AlertWindowOkEvent();
 
 // ==== FishLocusStatus
-public enum FishLocusStatus { Stay, Resume, Cut, ResumeStay }
+public enum FishLocusStatus
+{
+    Stay,
+    Resume,
+    Cut,
+    ResumeStay,
+}
 
 // ==== GameInstanceStatus
-public enum GameInstanceStatus { None, Prepare, Start, Standby, End, Over }
+public enum GameInstanceStatus
+{
+    None,
+    Prepare,
+    Start,
+    Standby,
+    End,
+    Over,
+}
 
 // ==== GameInstanceWaveStatus
-public enum GameInstanceWaveStatus { Start, Standby, Over }
+public enum GameInstanceWaveStatus
+{
+    Start,
+    Standby,
+    Over,
+}
 
-// ==== GesturesType
-public enum GesturesType { Left, Right, Top, Down, LeftOblique } // names as GesturesTypeString
+// ==== GesturesType: names as GesturesTypeString
+public enum GesturesType
+{
+    Left,
+    Right,
+    Top,
+    Down,
+    LeftOblique,
+}
 
 // ==== OnChangeLevel
 public delegate void OnChangeLevel(int level);
@@ -54,8 +103,17 @@ public delegate void OnRequestAdTimeout(AdsType type);
 public delegate void OnUpgradeBuoy(BuoyData buoyData);
 
 // ==== SimpleAlertWindowType
-public enum SimpleAlertWindowType { OnlyOkBtn, ConfirmBtn }
+public enum SimpleAlertWindowType
+{
+    OnlyOkBtn,
+    ConfirmBtn,
+}
 
 // ==== SkeletonPartGroupStatus
-public enum SkeletonPartGroupStatus { Prepare, Stay, Over }
+public enum SkeletonPartGroupStatus
+{
+    Prepare,
+    Stay,
+    Over,
+}
 

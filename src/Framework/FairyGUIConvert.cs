@@ -2,13 +2,13 @@
 using UnityEngine;
 namespace FairyGUI
 {
-// ==== FairyGUIConvert
-public static class FairyGUIConvert
-{
-    /// <summary>The world point under a stage point; node names the view it is over (all share the stage's origin).</summary>
-    public static Vector2 convertScreenToWorldSpace(GObject node, Vector2 screenPos)
+    // ==== FairyGUIConvert
+    public static class FairyGUIConvert
     {
-        return new Vector2(screenPos.x / FloatConvert.PointsPerMeter, -screenPos.y / FloatConvert.PointsPerMeter);
+        /// <summary>The world point under a stage point; node names the view it is over (all share the stage's origin).</summary>
+        public static Vector2 convertScreenToWorldSpace(GObject node, Vector2 screenPos)
+        {
+            return new Vector2(screenPos.x / FloatConvert.PointsPerMeter, -screenPos.y / FloatConvert.PointsPerMeter);
+        }
     }
-}
 }

@@ -17,42 +17,50 @@ public class SingletonData<T> where T : new()
             if (_instance == null)
             {
                 _instance = new T();
-                (_instance as SingletonData<T>)?.OnInit();
+                SingletonData<T> singleton = _instance as SingletonData<T>;
+                if (singleton != null)
+                {
+                    singleton.OnInit();
+                }
             }
             return _instance;
         }
     }
 
-    protected virtual void OnInit() { }
+    protected virtual void OnInit()
+    {
+    }
 }
 
 // ==== DataHandler<T>, ConfigHandler<T>: the same singleton, named for saved data and for configs
-public class DataHandler<T> : SingletonData<T> where T : new() { }
+public class DataHandler<T> : SingletonData<T> where T : new()
+{
+}
 
-public class ConfigHandler<T> : SingletonData<T> where T : new() { }
+public class ConfigHandler<T> : SingletonData<T> where T : new()
+{
+}
 
 // ==== Common
 public static class Common
 {
     static Dictionary<string, object> _strings;
 
-    /// <summary>Parsed Resources/Config/&lt;name&gt;.json (Dictionary/List/long/double/bool/string), null if absent.</summary>
+    /// <summary>Parsed Resources/Config/&lt;name&gt;.json (Dictionary/List/long/double/bool/string).</summary>
     public static object loadConfig(string name)
     {
-        string text = Resources.LoadText(Path.Combine("Config", name + ".json"));
-        if (text == null)
-        {
-            Debug.LogError("config not found: " + name);
-            return null;
-        }
-        return ObjectConvert.jsonDecode(text);
+        return ObjectConvert.jsonDecode(Resources.LoadText(Path.Combine("Config", name + ".json")));
     }
 
     /// <summary>The text for key from Localizable.json, or the key itself. The flag picks no other table here.</summary>
     public static string LocalizedStringForKey(this string key, bool flag = false)
     {
-        if (_strings == null) _strings = loadConfig("Localizable") as Dictionary<string, object> ?? new Dictionary<string, object>();
-        return key != null && _strings.TryGetValue(key, out object text) && text is string s ? s : key;
+        if (_strings == null)
+        {
+            _strings = (Dictionary<string, object>)loadConfig("Localizable");
+        }
+        object text;
+        return key != null && _strings.TryGetValue(key, out text) ? (string)text : key;
     }
 
     public static bool IsChineseLanguage()
@@ -62,29 +70,67 @@ public static class Common
 
     public static void PropertyTestLog(string message)
     {
-        if (CommonConfig.IsDev()) Debug.Log(message);
+        if (CommonConfig.IsDev())
+        {
+            Debug.Log(message);
+        }
     }
 
     // User defaults over PlayerPrefs; every change is saved at once.
-    public static bool BoolFromUserDefaults(string key) { return PlayerPrefs.GetInt(key, 0) != 0; }
-    public static string StringFromUserDefaults(string key) { return PlayerPrefs.HasKey(key) ? PlayerPrefs.GetString(key) : null; }
+    public static bool BoolFromUserDefaults(string key)
+    {
+        return PlayerPrefs.GetInt(key, 0) != 0;
+    }
 
-    public static void SetBoolToUserDefaults(bool value, string key) { PlayerPrefs.SetInt(key, value ? 1 : 0); saveUserDefaults(); }
-    public static void SetIntegerToUserDefaults(int value, string key) { PlayerPrefs.SetInt(key, value); saveUserDefaults(); }
-    public static void SetStringToUserDefaults(string value, string key) { PlayerPrefs.SetString(key, value); saveUserDefaults(); }
+    public static string StringFromUserDefaults(string key)
+    {
+        return PlayerPrefs.HasKey(key) ? PlayerPrefs.GetString(key) : null;
+    }
 
-    static void saveUserDefaults() { PlayerPrefs.Save(); }
+    public static void SetBoolToUserDefaults(bool value, string key)
+    {
+        PlayerPrefs.SetInt(key, value ? 1 : 0);
+        saveUserDefaults();
+    }
+
+    public static void SetIntegerToUserDefaults(int value, string key)
+    {
+        PlayerPrefs.SetInt(key, value);
+        saveUserDefaults();
+    }
+
+    public static void SetStringToUserDefaults(string value, string key)
+    {
+        PlayerPrefs.SetString(key, value);
+        saveUserDefaults();
+    }
+
+    static void saveUserDefaults()
+    {
+        PlayerPrefs.Save();
+    }
 
     // Custom switches are on until turned off; custom values fall back to the given default.
-    public static bool getCustomSwitch(string key) { return PlayerPrefs.GetInt(key, 1) != 0; }
-    public static void setCustomSwitch(bool value, string key) { SetBoolToUserDefaults(value, key); }
+    public static bool getCustomSwitch(string key)
+    {
+        return PlayerPrefs.GetInt(key, 1) != 0;
+    }
+
+    public static void setCustomSwitch(bool value, string key)
+    {
+        SetBoolToUserDefaults(value, key);
+    }
 
     public static object getCustomValue(string key, float defaultValue)
     {
         return PlayerPrefs.HasKey(key) ? PlayerPrefs.GetFloat(key, defaultValue) : defaultValue;
     }
 
-    public static void setCustomValue(float value, string key) { PlayerPrefs.SetFloat(key, value); saveUserDefaults(); }
+    public static void setCustomValue(float value, string key)
+    {
+        PlayerPrefs.SetFloat(key, value);
+        saveUserDefaults();
+    }
 }
 
 // ==== CommonConfig
@@ -101,7 +147,10 @@ public static class CommonConfig
 #endif
     }
 
-    public static string GetReviewUrl() { return "market://details?id=" + AppId; }
+    public static string GetReviewUrl()
+    {
+        return "market://details?id=" + AppId;
+    }
 }
 
 // ==== CommonDefine
@@ -117,8 +166,8 @@ public class NTPManger : SingletonData<NTPManger>
     // The clock is read once, then runs on with the time since the game started, as an NTP sync does.
     readonly double _syncTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() / 1000.0;
     readonly float _syncStartup = UnityEngine.Time.realtimeSinceStartup;
-    public double doubleTime { get { return _syncTime + (UnityEngine.Time.realtimeSinceStartup - _syncStartup) + offset; } }
-    public int time { get { return (int)Math.Floor(doubleTime); } }
+    public double doubleTime => _syncTime + (UnityEngine.Time.realtimeSinceStartup - _syncStartup) + offset;
+    public int time => (int)Math.Floor(doubleTime);
 }
 
 // ==== DateTimeFormatter
@@ -129,13 +178,20 @@ public class DateTimeFormatter
 
     readonly bool _hours;
 
-    DateTimeFormatter(bool hours) { _hours = hours; }
+    DateTimeFormatter(bool hours)
+    {
+        _hours = hours;
+    }
 
     /// <summary>"mm:ss" (minutes may pass 59) or "hh:mm:ss"; a negative span reads as zero.</summary>
     public string GetFormatString(int seconds)
     {
-        if (seconds < 0) seconds = 0;
-        int m = seconds / 60, s = seconds % 60;
+        if (seconds < 0)
+        {
+            seconds = 0;
+        }
+        int m = seconds / 60;
+        int s = seconds % 60;
         return _hours ? string.Format("{0:00}:{1:00}:{2:00}", m / 60, m % 60, s) : string.Format("{0:00}:{1:00}", m, s);
     }
 }
@@ -144,30 +200,30 @@ public class DateTimeFormatter
 public class FileUtils
 {
     /// <summary>
-    /// Loads a prefab placeholder under Resources/: a text file naming one component type a line. Gives an
-    /// inactive GameObject (as an asset) holding those components, as T (Transform or GameObject); null if absent.
+    /// Loads a prefab placeholder under Resources/: a text file naming one component type a line. Gives the
+    /// transform of an inactive GameObject (as an asset) holding those components, as T.
     /// </summary>
     public T LoadFromFile<T>(string path) where T : class
     {
         string text = Resources.LoadText(path);
-        if (text == null)
-        {
-            Debug.LogError("file not found: " + path);
-            return null;
-        }
         var go = new GameObject(Path.GetFileNameWithoutExtension(path));
         go.SetActive(false);
         var add = typeof(GameObject).GetMethod("AddComponent", Type.EmptyTypes);
         foreach (string line in text.Split('\n'))
         {
             string name = line.Trim();
-            if (name.Length == 0) continue;
+            if (name.Length == 0)
+            {
+                continue;
+            }
             Type type = null;
-            foreach (var a in AppDomain.CurrentDomain.GetAssemblies()) type = type ?? a.GetType(name);
-            if (type == null) throw new InvalidDataException(path + ": unknown component " + name);
+            foreach (var a in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                type = type ?? a.GetType(name);
+            }
             add.MakeGenericMethod(type).Invoke(go, null);
         }
-        return go as T ?? go.transform as T;
+        return go.transform as T;
     }
 }
 
@@ -178,13 +234,22 @@ public class TimerManager
 
     public void Add(float interval, int repeat, Action<object> callback)
     {
-        if (!_ticks.TryGetValue(callback, out var tick)) _ticks[callback] = tick = p => callback(p);
+        FairyGUI.TimerTick tick;
+        if (!_ticks.TryGetValue(callback, out tick))
+        {
+            tick = p => callback(p);
+            _ticks[callback] = tick;
+        }
         FairyGUI.Timers.inst.Add(interval, repeat, tick);
     }
 
     public void Remove(Action<object> callback)
     {
-        if (!_ticks.TryGetValue(callback, out var tick)) return;
+        FairyGUI.TimerTick tick;
+        if (!_ticks.TryGetValue(callback, out tick))
+        {
+            return;
+        }
         _ticks.Remove(callback);
         FairyGUI.Timers.inst.Remove(tick);
     }
@@ -217,7 +282,7 @@ public class UserBaseDataHandler : DataHandler<UserBaseDataHandler>
 // ==== ExtendList<T>: a List whose ToArray is a property (a copy to loop over while the list changes)
 public class ExtendList<T> : List<T>
 {
-    public new T[] ToArray { get { return base.ToArray(); } }
+    public new T[] ToArray => base.ToArray();
 }
 
 // ==== CircleArea
@@ -230,7 +295,10 @@ public class CircleArea
 // ==== HashCode: edge codes (0 = none)
 public static class HashCode
 {
-    public const int Left = 1, Right = 2, Top = 3, Bottom = 4;
+    public const int Left = 1;
+    public const int Right = 2;
+    public const int Top = 3;
+    public const int Bottom = 4;
 }
 
 // ==== FC
@@ -242,11 +310,15 @@ public static class FC
 // ==== Lowercase: words in graph names that pick a collider shape
 public static class Lowercase
 {
-    public const string Circle = "circle", Polygon = "polygon";
+    public const string Circle = "circle";
+    public const string Polygon = "polygon";
 }
 
 // ==== Mathd
 public static class Mathd
 {
-    public static double Pow(double x, double y) { return Math.Pow(x, y); }
+    public static double Pow(double x, double y)
+    {
+        return Math.Pow(x, y);
+    }
 }

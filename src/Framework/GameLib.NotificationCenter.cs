@@ -4,21 +4,26 @@ using System.Collections.Generic;
 
 namespace GameLib.NotificationCenter
 {
-public class NotificationCenter
-{
-    public static NotificationCenter Default { get { return SingletonData<NotificationCenter>.Instance; } }
-
-    readonly Dictionary<string, Action<object, object>> _observers = new Dictionary<string, Action<object, object>>();
-
-    public void AddObserver(string name, Action<object, object> observer)
+    public class NotificationCenter
     {
-        _observers.TryGetValue(name, out var list);
-        _observers[name] = list + observer;
-    }
+        public static NotificationCenter Default => SingletonData<NotificationCenter>.Instance;
 
-    public void Post(string name, object sender, object data)
-    {
-        if (_observers.TryGetValue(name, out var list)) list?.Invoke(sender, data);
+        readonly Dictionary<string, Action<object, object>> _observers = new Dictionary<string, Action<object, object>>();
+
+        public void AddObserver(string name, Action<object, object> observer)
+        {
+            Action<object, object> list;
+            _observers.TryGetValue(name, out list);
+            _observers[name] = list + observer;
+        }
+
+        public void Post(string name, object sender, object data)
+        {
+            Action<object, object> list;
+            if (_observers.TryGetValue(name, out list))
+            {
+                list(sender, data);
+            }
+        }
     }
-}
 }
