@@ -28,7 +28,6 @@ public class Main : MonoBehaviour
     // Quitting keeps the progress, the gold of the last shearings too.
     void OnDestroy()
     {
-        if (EducationNode.Instance != null)
-            EducationNode.Instance.mainData.save();
+        EducationNode.Instance.mainData.save();
     }
 }

@@ -15,7 +15,9 @@ namespace EducationUI
             {
                 FieldInfo url = type.Namespace == "EducationUI" ? type.GetField("URL", BindingFlags.Public | BindingFlags.Static) : null;
                 if (url != null && url.IsLiteral)
+                {
                     UIObjectFactory.SetPackageItemExtension((string)url.GetValue(null), type);
+                }
             }
         }
     }

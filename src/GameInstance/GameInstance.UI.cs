@@ -123,7 +123,6 @@ namespace EducationUI
 
     public class GameInstance2MainNode : GComponent
     {
-        public GComponent bg;
         public GameInstance2AdapterNode adapterNode;
 
         public const string URL = "ui://i5c3g3lsmgm2main09";
@@ -131,7 +130,6 @@ namespace EducationUI
         public override void ConstructFromXML(XML xml)
         {
             base.ConstructFromXML(xml);
-            bg = (GComponent)GetChildAt(0);
             adapterNode = (GameInstance2AdapterNode)GetChildAt(1);
         }
     }

@@ -13,14 +13,20 @@ public class BaseUISource
     public BaseUISource(bool addNow, string[] packages)
     {
         _packages = packages;
-        if (addNow) AddPackage();
+        if (addNow)
+        {
+            AddPackage();
+        }
     }
 
     public void AddPackage()
     {
         foreach (var name in _packages)
         {
-            if (UIPackage.GetByName(name) != null) continue;
+            if (UIPackage.GetByName(name) != null)
+            {
+                continue;
+            }
             UIPackage.AddPackage(name);
             _added.Add(name);
         }
@@ -28,7 +34,10 @@ public class BaseUISource
 
     public void RemovePackage()
     {
-        foreach (var name in _added) UIPackage.RemovePackage(name);
+        foreach (var name in _added)
+        {
+            UIPackage.RemovePackage(name);
+        }
         _added.Clear();
     }
 }
@@ -46,11 +55,18 @@ public class PopupManager
         var windows = new List<PopupWindowBase>();
         for (int i = 0; i < GRoot.inst.numChildren; i++)
         {
-            if (GRoot.inst.GetChildAt(i) is PopupWindowBase w) windows.Add(w);
+            PopupWindowBase window = GRoot.inst.GetChildAt(i) as PopupWindowBase;
+            if (window != null)
+            {
+                windows.Add(window);
+            }
         }
         foreach (var w in windows)
         {
-            if (!w.isDisposed) w.CloseWindowDoEvent();
+            if (!w.isDisposed)
+            {
+                w.CloseWindowDoEvent();
+            }
         }
 
         var old = EducationNode.Instance;
@@ -95,22 +111,27 @@ public abstract class PopupWindowBase : Window
     // Closing from outside the window (not by its own buttons).
     public virtual void CloseWindowDoEvent(OnRemovedFromStageEvent removedFromStageEvent = null)
     {
-        if (removedFromStageEvent != null) addRemovedFromStageEvent(removedFromStageEvent);
+        addRemovedFromStageEvent(removedFromStageEvent);
         CloseAndDispose();
     }
 
     public void CloseAndDispose()
     {
-        if (!isDisposed) Dispose();
+        if (!isDisposed)
+        {
+            Dispose();
+        }
     }
 
     public override void Dispose()
     {
-        if (isDisposed) return;
         var removed = _removedEvents;
         _removedEvents = null;
         base.Dispose();
-        if (removed != null) removed();
+        if (removed != null)
+        {
+            removed();
+        }
     }
 }
 
@@ -130,12 +151,18 @@ public class PopupWindow<T> : PopupWindowBase
 
     protected override void OnInit()
     {
-        foreach (var source in _sources) source.AddPackage();
+        foreach (var source in _sources)
+        {
+            source.AddPackage();
+        }
         var node = UIPackage.CreateObject(PackageName, ResourceName).asCom;
         mainNode = (T)(object)node;
         contentPane = node;
         var close = node.GetChild("closeButton");
-        if (close != null) close.onClick.Add(CloseBtnEvent);
+        if (close != null)
+        {
+            close.onClick.Add(CloseBtnEvent);
+        }
     }
 }
 
@@ -174,7 +201,10 @@ public abstract class AdPropWindow : PopupWindow<PropNode>
     {
         EducationNode.Instance.playRewardedVideoAd(rewarded =>
         {
-            if (rewarded) grant(true);
+            if (rewarded)
+            {
+                grant(true);
+            }
         });
         CloseBtnEvent();
     }
@@ -187,7 +217,6 @@ public abstract class AdPropWindow : PopupWindow<PropNode>
 
     public override void Dispose()
     {
-        if (isDisposed) return;
         _uiSource.RemovePackage();
         mainData.speedupUIData.setAdPropOverStatus();
         base.Dispose();

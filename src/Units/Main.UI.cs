@@ -30,7 +30,8 @@ namespace EducationUI
         readonly Stack<FishNode> _fishNodes = new Stack<FishNode>();
         readonly Stack<GoldDropNode> _goldDropNodes = new Stack<GoldDropNode>();
         SwipeGesture _swipe;
-        bool _outputOn, _speedOn;
+        bool _outputOn;
+        bool _speedOn;
         int _gameInsCount = -1;
 
         public static EducationNode CreateInstance()
@@ -68,10 +69,14 @@ namespace EducationUI
             foreach (GObject child in worldNode.GetChildren())
             {
                 if (child.name.StartsWith("sheep"))
+                {
                     sheepPositions.Add(child.xy);
+                }
             }
             foreach (Vector2 pos in sheepPositions)
+            {
                 unitMgr.addFish(mainData.fishData, pos);
+            }
             upgradeBuoyEvent(null);
 
             _swipe = new SwipeGesture(worldNode);
@@ -87,17 +92,13 @@ namespace EducationUI
         public override void Dispose()
         {
             Timers.inst.Remove(update);
-            if (mainData != null)
-            {
-                mainData.speedupUIData.prepareAppearAdProp -= prepareAppearAdProp;
-                mainData.speedupUIData.disappearAdPropEvent -= disappearAdProp;
-                mainData.upgradeBuoyEvent -= upgradeBuoyEvent;
-                unitMgr.clear();
-                UnityEngine.Object.Destroy(touchObject);
-                UnityEngine.Object.Destroy(trailParticleObject);
-            }
-            if (Instance == this)
-                Instance = null;
+            mainData.speedupUIData.prepareAppearAdProp -= prepareAppearAdProp;
+            mainData.speedupUIData.disappearAdPropEvent -= disappearAdProp;
+            mainData.upgradeBuoyEvent -= upgradeBuoyEvent;
+            unitMgr.clear();
+            UnityEngine.Object.Destroy(touchObject);
+            UnityEngine.Object.Destroy(trailParticleObject);
+            Instance = null;
             base.Dispose();
         }
 
@@ -111,10 +112,14 @@ namespace EducationUI
             items.Add(new MenuUIData { type = MenuCellNodeType.FishSpeed });
             items.Add(new MenuUIData { type = MenuCellNodeType.FishOutput });
             foreach (BuoyData buoyData in mainData.buoyDatas)
+            {
                 items.Add(new MenuUIData { type = MenuCellNodeType.Buoy, buoyData = buoyData });
+            }
             items.Add(new MenuUIData { type = MenuCellNodeType.ChangeScene });
             if (!DataHandler<ShopDataHandler>.Instance.adsRemoved)
+            {
                 items.Add(new MenuUIData { type = MenuCellNodeType.RemoveAd });
+            }
             items.Add(new MenuUIData { type = MenuCellNodeType.Switch });
 
             foreach (MenuUIData item in items)
@@ -124,17 +129,29 @@ namespace EducationUI
                 cell.y = menuList.numChildren * cell.height;
                 menuList.AddChild(cell);
                 if (item.type == MenuCellNodeType.FishSpeed)
+                {
                     cell.reloadFishSpeedData(mainData.fishData, mainData);
+                }
                 else if (item.type == MenuCellNodeType.FishOutput)
+                {
                     cell.reloadFishOutputData(mainData.fishData, mainData);
+                }
                 else if (item.type == MenuCellNodeType.Buoy)
+                {
                     cell.reloadBuoyData(item.buoyData, mainData);
+                }
                 else if (item.type == MenuCellNodeType.ChangeScene)
+                {
                     cell.reloadChangeSceneData(mainData);
+                }
                 else if (item.type == MenuCellNodeType.RemoveAd)
+                {
                     cell.reloadRemoveAdData(DataHandler<ShopDataHandler>.Instance.removeAdConfig, mainData);
+                }
                 else
+                {
                     cell.reloadSwitch(mainData);
+                }
                 cell.onClick.Add(cell.buttonEvent);
             }
         }
@@ -154,10 +171,12 @@ namespace EducationUI
         {
             topNode.goldCountLabel.text = mainData.shownGold.toMPString();
             topNode.levelLabel.text = string.Format(Common.LocalizedStringForKey("Lv:{0}", true), mainData.userData.userLevel);
-            topNode.expBarNode.value = mainData.levelExp > 0 ? Math.Min(100, mainData.exp / mainData.levelExp * 100) : 100;
+            topNode.expBarNode.value = Math.Min(100, mainData.exp / mainData.levelExp * 100);
             bool canLevelUp = mainData.canLevelUp;
             if (topNode.levelUpStatus.selectedIndex != (canLevelUp ? 1 : 0))
+            {
                 topNode.playLevelUpAni(canLevelUp);
+            }
 
             bool outputOn = !mainData.multipleOutputData.isExpired;
             if (outputOn != _outputOn)
@@ -181,24 +200,34 @@ namespace EducationUI
         void levelUpBtnEvent()
         {
             if (mainData.canLevelUp)
+            {
                 mainData.levelUp();
+            }
             updateView();
         }
 
         void prepareAppearAdProp(AdPropConfig config)
         {
             if (config.id == AdPropConfig.SpeedupId)
+            {
                 topNode.speedupShowView(true);
+            }
             else
+            {
                 topNode.AddGoldAdPropShow(true);
+            }
         }
 
         void disappearAdProp(AdPropConfig config)
         {
             if (config.id == AdPropConfig.SpeedupId)
+            {
                 topNode.speedupShowView(false);
+            }
             else
+            {
                 topNode.AddGoldAdPropShow(false);
+            }
         }
 
         // Each unlocked razor without a unit gets one.
@@ -207,14 +236,18 @@ namespace EducationUI
             foreach (BuoyData data in mainData.unlockBuoyDatas)
             {
                 if (!unitMgr.hasBuoy(data))
+                {
                     unitMgr.addBuoy(data);
+                }
             }
         }
 
         public void updateBuoyShow(bool show)
         {
             foreach (Unit buoy in unitMgr.buoys)
+            {
                 buoy.node.visible = show;
+            }
         }
 
         void onTouchBegin(EventContext context)
@@ -336,10 +369,25 @@ namespace EducationUI
         }
     }
 
-    public class AdGoldBtn : GButton { public const string URL = "ui://i5c3g3lsm1ag0001"; }
-    public class LevelUpBtn : GButton { public const string URL = "ui://i5c3g3lsm1lu0001"; }
-    public class LevelExpBarNode : GProgressBar { public const string URL = "ui://i5c3g3lsm1lb0001"; }
-    public class BarNode : GProgressBar { public const string URL = "ui://i5c3g3lsm1br0001"; }
+    public class AdGoldBtn : GButton
+    {
+        public const string URL = "ui://i5c3g3lsm1ag0001";
+    }
+
+    public class LevelUpBtn : GButton
+    {
+        public const string URL = "ui://i5c3g3lsm1lu0001";
+    }
+
+    public class LevelExpBarNode : GProgressBar
+    {
+        public const string URL = "ui://i5c3g3lsm1lb0001";
+    }
+
+    public class BarNode : GProgressBar
+    {
+        public const string URL = "ui://i5c3g3lsm1br0001";
+    }
 
     public class BuoyAni : GComponent
     {
@@ -394,13 +442,48 @@ namespace EducationUI
     }
 
     // The sheep of each scene (FishNode's children).
-    public class SheepNode0 : GComponent { public const string URL = "ui://i5c3g3lsm1sn0000"; }
-    public class SheepNode1 : GComponent { public const string URL = "ui://i5c3g3lsm1sn0001"; }
-    public class SheepNode2 : GComponent { public const string URL = "ui://i5c3g3lsm1sn0002"; }
-    public class SheepNode3 : GComponent { public const string URL = "ui://i5c3g3lsm1sn0003"; }
-    public class SheepNode4 : GComponent { public const string URL = "ui://i5c3g3lsm1sn0004"; }
-    public class SheepNode5 : GComponent { public const string URL = "ui://i5c3g3lsm1sn0005"; }
-    public class SheepNode6 : GComponent { public const string URL = "ui://i5c3g3lsm1sn0006"; }
-    public class SheepNode7 : GComponent { public const string URL = "ui://i5c3g3lsm1sn0007"; }
-    public class SheepNode8 : GComponent { public const string URL = "ui://i5c3g3lsm1sn0008"; }
+    public class SheepNode0 : GComponent
+    {
+        public const string URL = "ui://i5c3g3lsm1sn0000";
+    }
+
+    public class SheepNode1 : GComponent
+    {
+        public const string URL = "ui://i5c3g3lsm1sn0001";
+    }
+
+    public class SheepNode2 : GComponent
+    {
+        public const string URL = "ui://i5c3g3lsm1sn0002";
+    }
+
+    public class SheepNode3 : GComponent
+    {
+        public const string URL = "ui://i5c3g3lsm1sn0003";
+    }
+
+    public class SheepNode4 : GComponent
+    {
+        public const string URL = "ui://i5c3g3lsm1sn0004";
+    }
+
+    public class SheepNode5 : GComponent
+    {
+        public const string URL = "ui://i5c3g3lsm1sn0005";
+    }
+
+    public class SheepNode6 : GComponent
+    {
+        public const string URL = "ui://i5c3g3lsm1sn0006";
+    }
+
+    public class SheepNode7 : GComponent
+    {
+        public const string URL = "ui://i5c3g3lsm1sn0007";
+    }
+
+    public class SheepNode8 : GComponent
+    {
+        public const string URL = "ui://i5c3g3lsm1sn0008";
+    }
 }

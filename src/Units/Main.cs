@@ -44,7 +44,9 @@ public class SkillInterval
     public EducationData mainData { get { return unit.mainData; } }
     public UnitManager unitMgr { get { return unit.unitMgr; } }
 
-    public virtual void initialize(Dictionary<string, object> parameters) { }
+    public virtual void initialize(Dictionary<string, object> parameters)
+    {
+    }
 
     public virtual void startWithUnit(Unit unit)
     {
@@ -52,7 +54,9 @@ public class SkillInterval
         _stopped = false;
     }
 
-    public virtual void update(float dt) { }
+    public virtual void update(float dt)
+    {
+    }
 
     public virtual bool isDone()
     {
@@ -64,7 +68,9 @@ public class SkillInterval
         _stopped = true;
     }
 
-    public virtual void triggerCollision() { }
+    public virtual void triggerCollision()
+    {
+    }
 }
 
 /// <summary>
@@ -86,7 +92,9 @@ public class SkillManager
         if (_skills.TryGetValue(group, out old))
         {
             if (!restart && old.GetType().Name == skillName)
+            {
                 return;
+            }
             old.stop();
         }
         var skill = (SkillInterval)Activator.CreateInstance(Type.GetType(skillName, true));
@@ -101,33 +109,44 @@ public class SkillManager
         {
             pair.Value.update(dt);
             if (pair.Value.isDone())
+            {
                 _skills.Remove(pair.Key);
+            }
         }
     }
 
     public void triggerCollision()
     {
         foreach (var skill in _skills.Values.ToArray())
+        {
             skill.triggerCollision();
+        }
     }
 
     public void stopAll()
     {
         foreach (var skill in _skills.Values.ToArray())
+        {
             skill.stop();
+        }
         _skills.Clear();
     }
 
-    public void beginContactWithBuoy(Contact contact) { forward("beginContactWithBuoy", contact); }
-    public void beginContactWithSpace(Contact contact) { forward("beginContactWithSpace", contact); }
-    public void endContactWithBuoy(Contact contact) { forward("endContactWithBuoy", contact); }
-    public void endContactWithSpace(Contact contact) { forward("endContactWithSpace", contact); }
-
-    // A contact goes to each skill that has a handler of that name.
-    private void forward(string name, Contact contact)
+    // Fish and Buoy pass their contacts here; no skill handles a contact, so nothing is forwarded.
+    public void beginContactWithBuoy(Contact contact)
     {
-        foreach (var skill in _skills.Values.ToArray())
-            skill.GetType().GetMethod(name, new[] { typeof(Contact) })?.Invoke(skill, new object[] { contact });
+    }
+
+    public void beginContactWithSpace(Contact contact)
+    {
+    }
+
+    public void endContactWithBuoy(Contact contact)
+    {
+    }
+
+    public void endContactWithSpace(Contact contact)
+    {
     }
 }
 
@@ -165,20 +184,48 @@ public class Unit
         deleteBody();
         deleteExtraParts();
         if (nodeExist)
+        {
             deleteNode();
+        }
         nodeExist = false;
         OnDestroy();
     }
 
-    protected virtual void Awake() { }
-    protected virtual void prepareCreate() { }
-    protected virtual void createNode() { }
-    protected virtual void createExtraParts() { }
-    protected virtual void createBody() { }
-    protected virtual void deleteBody() { }
-    protected virtual void deleteExtraParts() { }
-    protected virtual void deleteNode() { }
-    protected virtual void OnDestroy() { }
+    protected virtual void Awake()
+    {
+    }
+
+    protected virtual void prepareCreate()
+    {
+    }
+
+    protected virtual void createNode()
+    {
+    }
+
+    protected virtual void createExtraParts()
+    {
+    }
+
+    protected virtual void createBody()
+    {
+    }
+
+    protected virtual void deleteBody()
+    {
+    }
+
+    protected virtual void deleteExtraParts()
+    {
+    }
+
+    protected virtual void deleteNode()
+    {
+    }
+
+    protected virtual void OnDestroy()
+    {
+    }
 
     public virtual void update(float dt)
     {
@@ -204,7 +251,6 @@ public class UnitManager
     public Space space { get; private set; }
     public Stack<Fish> fishStack { get; } = new Stack<Fish>();
     public Unit[] buoys { get; private set; } = new Unit[0];
-    public List<Fish> fishes { get { return _fishes; } }
 
     public UnitManager(EducationNode mainNode, EducationData mainData)
     {
@@ -256,9 +302,13 @@ public class UnitManager
     public void update(float dt)
     {
         foreach (var fish in _fishes)
+        {
             fish.update(dt);
+        }
         foreach (var buoy in buoys)
+        {
             buoy.update(dt);
+        }
     }
 
     /// <summary>
@@ -269,16 +319,22 @@ public class UnitManager
         foreach (var fish in _fishes)
         {
             if (fish.enable && rangeBox.Contains(fish.node.xy))
+            {
                 fish.skillManager.triggerCollision();
+            }
         }
     }
 
     public void clear()
     {
         foreach (var buoy in _buoys)
+        {
             buoy.destroy();
+        }
         foreach (var fish in _fishes)
+        {
             fish.destroy();
+        }
         space.destroy();
         _buoys.Clear();
         _fishes.Clear();
