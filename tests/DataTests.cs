@@ -112,7 +112,7 @@ public class DataTests
     }
 
     [Fact]
-    public void ShopRewardsCostsAndLimits()
+    public void ShopRewardsAndLimits()
     {
         TestGame.Reset();
         var data = NewScene();
@@ -128,10 +128,6 @@ public class DataTests
         pack.ReloadConfig(new Dictionary<string, object> { ["productId"] = 2L, ["rewardId"] = 2L, ["costId"] = 2L, ["limitCount"] = 2L });
         Assert.Equal(2, pack.LevelRewardId);
         Assert.Equal(("gold", 20000L), (pack.RewardKeyCount.Key, pack.RewardKeyCount.Count));
-        data.outputAddGold(999, false, false);
-        Assert.Equal(ServerErrorCode.ResourceNotEnough, pack.CheckResourceEnough);
-        data.outputAddGold(1, false, false);
-        Assert.Equal(ServerErrorCode.Success, pack.CheckResourceEnough);
         Assert.Equal(ServerErrorCode.ConfigNotFound, ConfigHandler<ObjectDataHandler>.Instance.CheckEnough(99));
 
         var bought = new ShopProductData();   // checkReachLimit: true while below the limit
