@@ -4,7 +4,15 @@ using FairyGUI.Utils;
 
 namespace EducationUI
 {
-    public enum MenuCellNodeType { ChangeScene, FishSpeed, FishOutput, Buoy, RemoveAd, Switch }
+    public enum MenuCellNodeType
+    {
+        ChangeScene,
+        FishSpeed,
+        FishOutput,
+        Buoy,
+        RemoveAd,
+        Switch,
+    }
 
     // status pages: lock, unlocking, unlock, notenough, maxLevel, adUpgrade, removeAd, switch.
     public class MenuNode : GComponent
