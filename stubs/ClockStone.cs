@@ -32,7 +32,6 @@ public class AudioObject
     public float volume { get; internal set; }
     public AudioItem audioItem { get; internal set; }
     internal bool paused;
-    public bool IsPaused() { return paused; }
 }
 
 public class AudioController : SingletonMonoBehaviour<AudioController>

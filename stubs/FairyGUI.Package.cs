@@ -70,17 +70,6 @@ public class UIPackage
         if (pkg == null) Console.Error.WriteLine($"FairyGUI: package '{pkgName}' not added");
         return pkg?.CreateObject(resName);
     }
-    public static GObject CreateObjectFromURL(string url)
-    {
-        foreach (var pkg in _byId.Values)
-        {
-            var prefix = "ui://" + pkg.id;
-            if (url.StartsWith(prefix) && pkg._itemsById.TryGetValue(url.Substring(prefix.Length), out var item))
-                return pkg.Create(item);
-        }
-        Console.Error.WriteLine($"FairyGUI: resource not found - {url}");
-        return null;
-    }
     public GObject CreateObject(string resName)
     {
         if (_itemsByName.TryGetValue(resName, out var item)) return Create(item);

@@ -16,7 +16,6 @@ public class Stage
     bool _touching;
 
     public float soundVolume { get; set; } = 1;
-    public Vector2 touchPosition => _evt.position;
 
     internal void SetInput(float x, float y) { _evt = new InputEvent { x = x, y = y }; }
 
@@ -82,7 +81,6 @@ public class Stage
             if (l == null) continue;
             context.sender = o;
             l.Invoke(context);
-            if (context._stopped) break;
         }
     }
     internal static void Broadcast(GObject o, string type)
@@ -115,33 +113,20 @@ public class GRoot : GComponent
         SetSize(750, 1334);
     }
     public void ShowWindow(Window win) { AddChild(win); }
-    public void HideWindow(Window win) { win.Hide(); }
     public void HideWindowImmediately(Window win)
     {
         if (win.parent == this) RemoveChild(win);
     }
 }
 
-public delegate void UILoadCallback();
-
-public interface IUISource
-{
-    string fileName { get; set; }
-    bool loaded { get; }
-    void Load(UILoadCallback callback);
-    void Cancel();
-}
-
-/// <summary>A window on GRoot: on first show its UI sources load, then OnInit, then OnShown; OnHide when it leaves.</summary>
+/// <summary>A window on GRoot: OnInit runs when it is first shown.</summary>
 public class Window : GComponent
 {
-    readonly List<IUISource> _uiSources = new List<IUISource>();
     GComponent _contentPane;
-    bool _inited, _loading;
+    bool _inited;
     public Window()
     {
-        onAddedToStage.Add(OnAddedToStage);
-        onRemovedFromStage.Add(OnHide);
+        onAddedToStage.Add(Init);
     }
     public GComponent contentPane
     {
@@ -157,46 +142,15 @@ public class Window : GComponent
         }
     }
     public bool isShowing => parent != null;
-    public void AddUISource(IUISource source) { _uiSources.Add(source); }
     public void Show() { GRoot.inst.ShowWindow(this); }
-    public void Hide()
-    {
-        if (isShowing) DoHideAnimation();
-    }
     public void HideImmediately() { GRoot.inst.HideWindowImmediately(this); }
     public void Init()
     {
-        if (_inited || _loading) return;
-        foreach (var s in _uiSources.ToArray())
-            if (!s.loaded)
-            {
-                _loading = true;
-                s.Load(UILoadComplete);
-            }
-        if (!_loading) InitNow();
-    }
-    void UILoadComplete()
-    {
-        if (_inited || !_uiSources.TrueForAll(s => s.loaded)) return;
-        _loading = false;
-        InitNow();
-    }
-    void InitNow()
-    {
+        if (_inited) return;
         _inited = true;
         OnInit();
-        if (isShowing) DoShowAnimation();
-    }
-    void OnAddedToStage()
-    {
-        if (!_inited) Init();
-        else DoShowAnimation();
     }
     protected virtual void OnInit() { }
-    protected virtual void OnShown() { }
-    protected virtual void OnHide() { }
-    protected virtual void DoShowAnimation() { OnShown(); }
-    protected virtual void DoHideAnimation() { HideImmediately(); }
     public override void Dispose()
     {
         if (isShowing) HideImmediately();
@@ -264,13 +218,6 @@ public class Timers
         t.deleted = false;
     }
     public void AddUpdate(TimerTick callback) { Add(0, 0, callback, null); }
-    public void AddUpdate(TimerTick callback, object callbackParam) { Add(0, 0, callback, callbackParam); }
-    public void CallLater(TimerTick callback) { Add(0.001f, 1, callback, null); }
-    public bool Exists(TimerTick callback)
-    {
-        var t = Find(_items, callback);
-        return t != null && !t.deleted || Find(_toAdd, callback) != null;
-    }
     public void Remove(TimerTick callback)
     {
         var t = Find(_items, callback);
@@ -340,11 +287,6 @@ public class SwipeGesture
             host.onTouchMove.Remove(TouchMove);
             host.onTouchEnd.Remove(TouchEnd);
         }
-    }
-    public void Dispose()
-    {
-        Enable(false);
-        host = null;
     }
     void TouchBegin(EventContext context)
     {

@@ -11,7 +11,6 @@ public class XML
     public XML(XElement e) { _e = e; }
     internal XElement element => _e;
     public string name => _e.Name.LocalName;
-    public string text => _e.Value;
     public string GetAttribute(string attr, string def = null) => (string)_e.Attribute(attr) ?? def;
     public bool HasAttribute(string attr) => _e.Attribute(attr) != null;
     public float GetAttributeFloat(string attr, float def = 0)

@@ -21,13 +21,11 @@ public class InputEvent
 
 public class EventContext
 {
-    internal bool _stopped;
     public object sender { get; internal set; }
     public object initiator { get; internal set; }
     public string type { get; internal set; }
     public object data { get; set; }
     public InputEvent inputEvent { get; internal set; }
-    public void StopPropagation() { _stopped = true; }
 }
 
 public class EventListener
@@ -42,9 +40,6 @@ public class EventListener
     public void Add(ContextCallback callback) { _cb1 -= callback; _cb1 += callback; }
     public void Remove(NoArgCallback callback) { _cb0 -= callback; }
     public void Remove(ContextCallback callback) { _cb1 -= callback; }
-    public void Set(NoArgCallback callback) { Clear(); Add(callback); }
-    public void Set(ContextCallback callback) { Clear(); Add(callback); }
-    public void Clear() { _cb0 = null; _cb1 = null; }
     public void Call() { Call(null); }
     public void Call(object data)
     {
@@ -59,14 +54,13 @@ public class EventListener
     }
 }
 
-/// <summary>Holds the GameObject of a GObject; x/y/xy are the local pixels read back from its transform.</summary>
+/// <summary>Holds the GameObject of a GObject; y and xy are the local pixels read back from its transform.</summary>
 public class DisplayObject
 {
     readonly GObject _owner;
     GameObject _go;
     Vector3 _written;
     internal DisplayObject(GObject owner) { _owner = owner; }
-    public GObject gOwner => _owner;
     public GameObject gameObject
     {
         get
@@ -104,7 +98,6 @@ public class DisplayObject
             return new Vector2((t.x - p.x) * 100f, (p.y - t.y) * 100f);
         }
     }
-    public float x => xy.x;
     public float y => xy.y;
     internal void Destroy()
     {
@@ -120,7 +113,6 @@ public class GObject
     public GObject() { displayObject = new DisplayObject(this); }
 
     public string name { get; set; } = "";
-    public object data { get; set; }
     public string resourceURL { get; internal set; }
     public GComponent parent { get; internal set; }
     public DisplayObject displayObject { get; }
@@ -131,41 +123,26 @@ public class GObject
     public float rotation { get; set; }
     public float scaleX { get; set; } = 1;
     public float scaleY { get; set; } = 1;
-    public Vector2 scale { get => new Vector2(scaleX, scaleY); set { scaleX = value.x; scaleY = value.y; } }
     public void SetScale(float sx, float sy) { scaleX = sx; scaleY = sy; }
 
     public float x { get => _x; set => SetXY(value, _y); }
     public float y { get => _y; set => SetXY(_x, value); }
     public Vector2 xy { get => new Vector2(_x, _y); set => SetXY(value.x, value.y); }
-    public Vector3 position { get => new Vector3(_x, _y, 0); set => SetXY(value.x, value.y); }
     public void SetXY(float xv, float yv)
     {
         _x = xv;
         _y = yv;
         displayObject.Sync();
     }
-    public void SetPosition(float xv, float yv, float zv) { SetXY(xv, yv); }
     public float width { get => _width; set => SetSize(value, _height); }
     public float height { get => _height; set => SetSize(_width, value); }
     public Vector2 size { get => new Vector2(_width, _height); set => SetSize(value.x, value.y); }
     public void SetSize(float w, float h) { _width = w; _height = h; }
     public float actualWidth => _width * Math.Abs(scaleX);
     public float actualHeight => _height * Math.Abs(scaleY);
-    public void Center()
-    {
-        GObject p = (GObject)parent ?? GRoot.inst;
-        SetXY((int)((p.width - width) / 2), (int)((p.height - height) / 2));
-    }
-    public void MakeFullScreen() { SetSize(GRoot.inst.width, GRoot.inst.height); }
 
     public virtual string text { get => null; set { } }
     public GComponent asCom => this as GComponent;
-    public GButton asButton => this as GButton;
-    public GLabel asLabel => this as GLabel;
-    public GTextField asTextField => this as GTextField;
-    public GProgressBar asProgress => this as GProgressBar;
-    public GLoader asLoader => this as GLoader;
-    public GMovieClip asMovieClip => this as GMovieClip;
 
     /// <summary>True while the object hangs under GRoot.</summary>
     public bool onStage
@@ -252,7 +229,6 @@ public class GComponent : GObject
 
     public int numChildren => _children.Count;
     public List<Controller> Controllers => _controllers;
-    public List<Transition> Transitions => _transitions;
 
     public GObject AddChild(GObject child) => AddChildAt(child, _children.Count);
     public GObject AddChildAt(GObject child, int index)
@@ -287,14 +263,9 @@ public class GComponent : GObject
         if (dispose) child.Dispose();
         return child;
     }
-    public void RemoveChildren()
-    {
-        while (_children.Count > 0) RemoveChildAt(_children.Count - 1);
-    }
     public GObject GetChild(string name) => _children.Find(c => c.name == name);
     public GObject GetChildAt(int index) => _children[index];
     public GObject[] GetChildren() => _children.ToArray();
-    public int GetChildIndex(GObject child) => _children.IndexOf(child);
     public void SetChildIndex(GObject child, int index)
     {
         int old = _children.IndexOf(child);
@@ -305,7 +276,6 @@ public class GComponent : GObject
 
     public Controller GetController(string name) => _controllers.Find(c => c.name == name);
     public Controller GetControllerAt(int index) => _controllers[index];
-    public Transition GetTransition(string name) => _transitions.Find(t => t.name == name);
     public Transition GetTransitionAt(int index) => _transitions[index];
     public void InvalidateBatchingState() { }
 
@@ -359,7 +329,6 @@ public class GComponent : GObject
 public class GButton : GComponent
 {
     string _title = "";
-    bool _selected;
     public string title
     {
         get => _title;
@@ -371,16 +340,6 @@ public class GButton : GComponent
         }
     }
     public override string text { get => title; set => title = value; }
-    public bool selected
-    {
-        get => _selected;
-        set
-        {
-            _selected = value;
-            var c = GetController("button");
-            if (c != null) c.selectedPage = value ? "down" : "up";
-        }
-    }
 }
 
 public class GLabel : GComponent
@@ -401,7 +360,6 @@ public class GLabel : GComponent
 
 public class GProgressBar : GComponent
 {
-    public double min { get; set; }
     public double max { get; set; } = 100;
     public double value { get; set; }
 }
@@ -521,11 +479,7 @@ public class Controller
     public string name { get; set; }
     public GComponent parent { get; }
     public EventListener onChanged => _onChanged ??= new EventListener(this, "onChanged");
-    public int pageCount => _pages.Count;
     public int previousIndex { get; private set; }
-    public string previousPage => previousIndex < 0 ? null : _pages[previousIndex];
-    public string GetPageName(int index) => _pages[index];
-    public bool HasPage(string page) => _pages.Contains(page);
     public int selectedIndex
     {
         get => _selectedIndex;
@@ -573,10 +527,8 @@ public class Transition
     public string name { get; }
     public float totalDuration { get; }
     public bool playing { get; private set; }
-    public bool invalidateBatchingEveryFrame { get; set; }
 
     public void Play() { Play(1, 0, null); }
-    public void Play(NoArgCallback onComplete) { Play(1, 0, onComplete); }
     public void Play(int times) { Play(times, 0, null); }
     /// <summary>times: rounds to play (0 or less: forever); a playing transition is first completed.</summary>
     public void Play(int times, float delay, NoArgCallback onComplete)
@@ -606,7 +558,6 @@ public class Transition
             Console.Error.WriteLine($"FairyGUI: label '{label}' not defined in transition({name})");
         _hooks[label] = callback;
     }
-    public void ClearHooks() { _hooks.Clear(); }
 
     void Begin()
     {

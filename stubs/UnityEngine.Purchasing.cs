@@ -1,7 +1,7 @@
 // Stand-in for Unity IAP's product types: plain holders. The store itself is the game's IAPManager.
 namespace UnityEngine.Purchasing
 {
-public enum ProductType { Consumable, NonConsumable, Subscription }
+public enum ProductType { NonConsumable = 1 }
 
 public class ProductMetadata
 {

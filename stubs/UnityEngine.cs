@@ -19,7 +19,6 @@ public struct Vector2
     public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
     public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
     public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-    public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
     public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
     public static Vector2 operator *(float d, Vector2 a) => new Vector2(a.x * d, a.y * d);
     public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
@@ -36,16 +35,11 @@ public struct Vector3
     public Vector3(float x, float y) { this.x = x; this.y = y; z = 0; }
     public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
     public static Vector3 zero => new Vector3(0, 0, 0);
-    public float sqrMagnitude => x * x + y * y + z * z;
     internal static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
     public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
     public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-    public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
     public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-    public static Vector3 operator *(float d, Vector3 a) => a * d;
     public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
-    public static bool operator ==(Vector3 a, Vector3 b) => (a - b).sqrMagnitude < 1e-10f;
-    public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
     public override bool Equals(object o) => o is Vector3 v && x == v.x && y == v.y && z == v.z;
     public override int GetHashCode() => HashCode.Combine(x, y, z);
     public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
@@ -74,7 +68,6 @@ public static class Mathf
     public static float Cos(float f) => (float)Math.Cos(f);
     public static float Sin(float f) => (float)Math.Sin(f);
     public static float Max(float a, float b) => a > b ? a : b;
-    public static float Clamp01(float v) => v < 0 ? 0 : v > 1 ? 1 : v;
 }
 
 public static class Time
@@ -219,7 +212,6 @@ public class GameObject : Object
     internal readonly List<Component> components = new List<Component>();
     bool _active = true;
     public Transform transform { get; }
-    public GameObject() : this("New Game Object") { }
     public GameObject(string name)
     {
         this.name = name;
@@ -267,9 +259,7 @@ public class GameObject : Object
 public class Component : Object
 {
     public GameObject gameObject { get; internal set; }
-    public Transform transform => gameObject?.transform;
     public override string name { get => gameObject?.name; set { if (gameObject != null) gameObject.name = value; } }
-    public T GetComponent<T>() => gameObject.GetComponent<T>();
 }
 
 public class Transform : Component
@@ -300,12 +290,10 @@ public class Transform : Component
 
 public class Behaviour : Component
 {
-    bool _enabled = true;
-    public bool enabled { get => _enabled; set { _enabled = value; (this as MonoBehaviour)?.Refresh(); } }
-    public bool isActiveAndEnabled => _enabled && gameObject != null && gameObject.activeInHierarchy;
+    public bool isActiveAndEnabled => gameObject != null && gameObject.activeInHierarchy;
 }
 
-// Frame loop: Tick(dt) runs Start (once, before the first Update), Update, then LateUpdate on every
+// Frame loop: Tick(dt) runs Start (once, before the first Update), then Update on every
 // active and enabled behaviour. Awake runs when the behaviour first becomes active (inside AddComponent).
 public class MonoBehaviour : Behaviour
 {
@@ -352,7 +340,6 @@ public class MonoBehaviour : Behaviour
         Time.realtimeSinceStartup += dt;
         foreach (var m in loop.ToArray()) if (!m.destroyed && m.enabledNow && !m.started) { m.started = true; m.Send("Start"); }
         foreach (var m in loop.ToArray()) if (!m.destroyed && m.enabledNow && m.started) m.Send("Update");
-        foreach (var m in loop.ToArray()) if (!m.destroyed && m.enabledNow && m.started) m.Send("LateUpdate");
     }
     public static void ResetLoop()
     {
