@@ -198,7 +198,6 @@ public class GObject
     public EventListener onTouchMove => Listener("onTouchMove");
     public EventListener onTouchEnd => Listener("onTouchEnd");
     public EventListener onAddedToStage => Listener("onAddedToStage");
-    public EventListener onRemovedFromStage => Listener("onRemovedFromStage");
 
     /// <summary>Raises onClick on this object and its ancestors, as a tap in its centre would.</summary>
     public void FireClick()
@@ -255,11 +254,9 @@ public class GComponent : GObject
     public GObject RemoveChildAt(int index, bool dispose = false)
     {
         var child = _children[index];
-        bool wasOnStage = onStage;
         _children.RemoveAt(index);
         child.parent = null;
         child.displayObject.Sync();
-        if (wasOnStage) Stage.Broadcast(child, "onRemovedFromStage");
         if (dispose) child.Dispose();
         return child;
     }
