@@ -29,7 +29,6 @@ public class AudioObject
 {
     public string audioID { get; internal set; }
     public string category { get; internal set; }
-    public float volume { get; internal set; }
     public AudioItem audioItem { get; internal set; }
     internal bool paused;
 }
@@ -74,11 +73,11 @@ public class AudioController : SingletonMonoBehaviour<AudioController>
         return item;
     }
 
-    static AudioObject Begin(string audioId, string category, float volume)
+    static AudioObject Begin(string audioId, string category)
     {
         var c = I;
         if (string.IsNullOrEmpty(audioId)) return null;
-        var ao = new AudioObject { audioID = audioId, category = category, volume = volume, audioItem = GetAudioItem(audioId) };
+        var ao = new AudioObject { audioID = audioId, category = category, audioItem = GetAudioItem(audioId) };
         c._playing.RemoveAll(o => o.audioID == audioId);
         c._playing.Add(ao);
         return ao;
@@ -87,14 +86,14 @@ public class AudioController : SingletonMonoBehaviour<AudioController>
     public static AudioObject Play(string audioId, float volume)
     {
         if (I == null || _instance.soundMuted) return null;
-        return Begin(audioId, SoundCategory, volume);
+        return Begin(audioId, SoundCategory);
     }
 
     public static AudioObject PlayMusic(string audioId, float volume, float delay)
     {
         if (I == null || !I.musicEnabled) return null;
         StopMusic();
-        return _instance._music = Begin(audioId, MusicCategory, volume);
+        return _instance._music = Begin(audioId, MusicCategory);
     }
 
     public static AudioObject GetCurrentMusic() { return I?._music; }

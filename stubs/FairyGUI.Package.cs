@@ -94,7 +94,6 @@ public class UIPackage
                 case "ProgressBar": obj = new GProgressBar(); break;
                 default: obj = new GComponent(); break;
             }
-        obj.resourceURL = url;
         obj.ConstructFromXML(new XML(item));
         obj.ConstructFromResource();
         return obj;

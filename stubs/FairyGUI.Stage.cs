@@ -74,12 +74,11 @@ public class Stage
         if (target == null) return;
         var chain = new List<GObject>();
         for (var p = target; p != null; p = p.parent) chain.Add(p);
-        var context = new EventContext { type = type, initiator = target, inputEvent = inst._evt };
+        var context = new EventContext { inputEvent = inst._evt };
         foreach (var o in chain)
         {
             var l = o.FindListener(type);
             if (l == null) continue;
-            context.sender = o;
             l.Invoke(context);
         }
     }
@@ -252,22 +251,20 @@ public class Timers
 /// <summary>Swipe over a host: begins on the first move of a touch that started inside the host.</summary>
 public class SwipeGesture
 {
-    Vector2 _start, _last;
+    Vector2 _last;
     bool _touchBegin, _started;
     public SwipeGesture(GObject host)
     {
         this.host = host;
-        onBegin = new EventListener(this, "onSwipeBegin");
-        onMove = new EventListener(this, "onSwipeMove");
-        onEnd = new EventListener(this, "onSwipeEnd");
+        onBegin = new EventListener();
+        onMove = new EventListener();
+        onEnd = new EventListener();
         Enable(true);
     }
     public GObject host { get; private set; }
     public EventListener onBegin { get; }
     public EventListener onMove { get; }
     public EventListener onEnd { get; }
-    /// <summary>Offset from the touch start, in host pixels.</summary>
-    public Vector2 position { get; private set; }
     /// <summary>Offset since the previous move.</summary>
     public Vector2 delta { get; private set; }
 
@@ -290,8 +287,8 @@ public class SwipeGesture
     }
     void TouchBegin(EventContext context)
     {
-        _start = _last = host.GlobalToLocal(context.inputEvent.position);
-        position = delta = new Vector2(0, 0);
+        _last = host.GlobalToLocal(context.inputEvent.position);
+        delta = new Vector2(0, 0);
         _started = false;
         _touchBegin = true;
     }
@@ -302,7 +299,6 @@ public class SwipeGesture
         delta = new Vector2(pt.x - _last.x, pt.y - _last.y);
         if (delta.x == 0 && delta.y == 0) return;
         _last = pt;
-        position = new Vector2(pt.x - _start.x, pt.y - _start.y);
         if (!_started)
         {
             _started = true;

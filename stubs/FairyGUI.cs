@@ -21,9 +21,6 @@ public class InputEvent
 
 public class EventContext
 {
-    public object sender { get; internal set; }
-    public object initiator { get; internal set; }
-    public string type { get; internal set; }
     public object data { get; set; }
     public InputEvent inputEvent { get; internal set; }
 }
@@ -32,9 +29,6 @@ public class EventListener
 {
     NoArgCallback _cb0;
     ContextCallback _cb1;
-    public object owner { get; }
-    public string type { get; }
-    public EventListener(object owner, string type) { this.owner = owner; this.type = type; }
     public bool isEmpty => _cb0 == null && _cb1 == null;
     public void Add(NoArgCallback callback) { _cb0 -= callback; _cb0 += callback; }
     public void Add(ContextCallback callback) { _cb1 -= callback; _cb1 += callback; }
@@ -44,8 +38,7 @@ public class EventListener
     public void Call(object data)
     {
         if (isEmpty) return;
-        Invoke(new EventContext { sender = owner, initiator = owner, type = type, data = data,
-            inputEvent = data as InputEvent ?? Stage.inst._evt });
+        Invoke(new EventContext { data = data, inputEvent = data as InputEvent ?? Stage.inst._evt });
     }
     internal void Invoke(EventContext context)
     {
@@ -113,7 +106,6 @@ public class GObject
     public GObject() { displayObject = new DisplayObject(this); }
 
     public string name { get; set; } = "";
-    public string resourceURL { get; internal set; }
     public GComponent parent { get; internal set; }
     public DisplayObject displayObject { get; }
     public bool isDisposed { get; private set; }
@@ -188,7 +180,7 @@ public class GObject
     internal EventListener Listener(string type)
     {
         _listeners ??= new Dictionary<string, EventListener>();
-        if (!_listeners.TryGetValue(type, out var l)) _listeners[type] = l = new EventListener(this, type);
+        if (!_listeners.TryGetValue(type, out var l)) _listeners[type] = l = new EventListener();
         return l;
     }
     internal EventListener FindListener(string type) =>
@@ -297,7 +289,7 @@ public class GComponent : GObject
                 var gear = e.GetAttribute("gearDisplay")?.Split(':');
                 if (gear != null) _gears.Add((child, GetController(gear[0]), gear[1].Split(',')));
             }
-        foreach (var t in xml.Elements("transition")) _transitions.Add(new Transition(this, t));
+        foreach (var t in xml.Elements("transition")) _transitions.Add(new Transition(t));
         ApplyGears();
     }
 
@@ -475,7 +467,7 @@ public class Controller
     }
     public string name { get; set; }
     public GComponent parent { get; }
-    public EventListener onChanged => _onChanged ??= new EventListener(this, "onChanged");
+    public EventListener onChanged => _onChanged ??= new EventListener();
     public int previousIndex { get; private set; }
     public int selectedIndex
     {
@@ -511,16 +503,14 @@ public class Transition
     int _times;
     float _delay, _elapsed;
     NoArgCallback _onComplete;
-    internal Transition(GComponent owner, XML xml)
+    internal Transition(XML xml)
     {
-        this.owner = owner;
         name = xml.GetAttribute("name", "");
         totalDuration = xml.GetAttributeFloat("duration");
         foreach (var l in xml.Elements("label"))
             _labels.Add(new KeyValuePair<string, float>(l.GetAttribute("name", ""), l.GetAttributeFloat("time")));
         _tick = Tick;
     }
-    public GComponent owner { get; }
     public string name { get; }
     public float totalDuration { get; }
     public bool playing { get; private set; }

@@ -3,9 +3,9 @@
 using System.Collections.Generic;
 namespace UnityEngine
 {
-public enum ForceMode2D { Force, Impulse }
-public enum RigidbodyType2D { Dynamic, Kinematic, Static }
-public enum RigidbodySleepMode2D { NeverSleep, StartAwake, StartAsleep }
+public enum ForceMode2D { Impulse = 1 }
+public enum RigidbodyType2D { Dynamic, Static }
+public enum RigidbodySleepMode2D { NeverSleep }
 
 public struct ContactPoint2D
 {
@@ -56,11 +56,11 @@ public class Rigidbody2D : Component
     public float angularVelocity { get; set; }
     public Vector2 velocity { get; set; }
     public Vector2 centerOfMass { get; set; }
-    // An impulse changes the velocity at once (by force / mass); a force would act over a physics step.
+    // An impulse (the only mode) changes the velocity at once, by force / mass.
     public void AddForce(Vector2 force, ForceMode2D mode)
     {
         if (bodyType != RigidbodyType2D.Dynamic) return;
-        velocity += force / mass * (mode == ForceMode2D.Impulse ? 1 : Time.deltaTime);
+        velocity += force / mass;
     }
 }
 }

@@ -146,7 +146,7 @@ public static class PlayerPrefs
     }
 }
 
-public enum HideFlags { None = 0, HideInHierarchy = 1 }
+public enum HideFlags { HideInHierarchy = 1 }
 
 public class Object
 {
@@ -195,7 +195,6 @@ public class Object
         {
             if (c is MonoBehaviour m)
             {
-                if (m.enabledNow) m.Send("OnDisable");
                 if (m.awoken) m.Send("OnDestroy");
                 MonoBehaviour.loop.Remove(m);
             }
@@ -326,10 +325,7 @@ public class MonoBehaviour : Behaviour
     {
         if (destroyed) return;
         if (!awoken) { if (gameObject.activeInHierarchy) Awaken(); return; }
-        bool on = isActiveAndEnabled;
-        if (on == enabledNow) return;
-        enabledNow = on;
-        Send(on ? "OnEnable" : "OnDisable");
+        enabledNow = isActiveAndEnabled;
     }
 
     public static void Tick(float dt)
