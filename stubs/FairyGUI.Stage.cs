@@ -16,7 +16,6 @@ public class Stage
     bool _touching;
 
     public float soundVolume { get; set; } = 1;
-    public Vector2 touchPosition => _evt.position;
 
     internal void SetInput(float x, float y) { _evt = new InputEvent { x = x, y = y }; }
 
@@ -75,14 +74,12 @@ public class Stage
         if (target == null) return;
         var chain = new List<GObject>();
         for (var p = target; p != null; p = p.parent) chain.Add(p);
-        var context = new EventContext { type = type, initiator = target, inputEvent = inst._evt };
+        var context = new EventContext { inputEvent = inst._evt };
         foreach (var o in chain)
         {
             var l = o.FindListener(type);
             if (l == null) continue;
-            context.sender = o;
             l.Invoke(context);
-            if (context._stopped) break;
         }
     }
     internal static void Broadcast(GObject o, string type)
@@ -115,33 +112,20 @@ public class GRoot : GComponent
         SetSize(750, 1334);
     }
     public void ShowWindow(Window win) { AddChild(win); }
-    public void HideWindow(Window win) { win.Hide(); }
     public void HideWindowImmediately(Window win)
     {
         if (win.parent == this) RemoveChild(win);
     }
 }
 
-public delegate void UILoadCallback();
-
-public interface IUISource
-{
-    string fileName { get; set; }
-    bool loaded { get; }
-    void Load(UILoadCallback callback);
-    void Cancel();
-}
-
-/// <summary>A window on GRoot: on first show its UI sources load, then OnInit, then OnShown; OnHide when it leaves.</summary>
+/// <summary>A window on GRoot: OnInit runs when it is first shown.</summary>
 public class Window : GComponent
 {
-    readonly List<IUISource> _uiSources = new List<IUISource>();
     GComponent _contentPane;
-    bool _inited, _loading;
+    bool _inited;
     public Window()
     {
-        onAddedToStage.Add(OnAddedToStage);
-        onRemovedFromStage.Add(OnHide);
+        onAddedToStage.Add(Init);
     }
     public GComponent contentPane
     {
@@ -157,46 +141,15 @@ public class Window : GComponent
         }
     }
     public bool isShowing => parent != null;
-    public void AddUISource(IUISource source) { _uiSources.Add(source); }
     public void Show() { GRoot.inst.ShowWindow(this); }
-    public void Hide()
-    {
-        if (isShowing) DoHideAnimation();
-    }
     public void HideImmediately() { GRoot.inst.HideWindowImmediately(this); }
     public void Init()
     {
-        if (_inited || _loading) return;
-        foreach (var s in _uiSources.ToArray())
-            if (!s.loaded)
-            {
-                _loading = true;
-                s.Load(UILoadComplete);
-            }
-        if (!_loading) InitNow();
-    }
-    void UILoadComplete()
-    {
-        if (_inited || !_uiSources.TrueForAll(s => s.loaded)) return;
-        _loading = false;
-        InitNow();
-    }
-    void InitNow()
-    {
+        if (_inited) return;
         _inited = true;
         OnInit();
-        if (isShowing) DoShowAnimation();
-    }
-    void OnAddedToStage()
-    {
-        if (!_inited) Init();
-        else DoShowAnimation();
     }
     protected virtual void OnInit() { }
-    protected virtual void OnShown() { }
-    protected virtual void OnHide() { }
-    protected virtual void DoShowAnimation() { OnShown(); }
-    protected virtual void DoHideAnimation() { HideImmediately(); }
     public override void Dispose()
     {
         if (isShowing) HideImmediately();
@@ -264,13 +217,6 @@ public class Timers
         t.deleted = false;
     }
     public void AddUpdate(TimerTick callback) { Add(0, 0, callback, null); }
-    public void AddUpdate(TimerTick callback, object callbackParam) { Add(0, 0, callback, callbackParam); }
-    public void CallLater(TimerTick callback) { Add(0.001f, 1, callback, null); }
-    public bool Exists(TimerTick callback)
-    {
-        var t = Find(_items, callback);
-        return t != null && !t.deleted || Find(_toAdd, callback) != null;
-    }
     public void Remove(TimerTick callback)
     {
         var t = Find(_items, callback);
@@ -305,22 +251,20 @@ public class Timers
 /// <summary>Swipe over a host: begins on the first move of a touch that started inside the host.</summary>
 public class SwipeGesture
 {
-    Vector2 _start, _last;
+    Vector2 _last;
     bool _touchBegin, _started;
     public SwipeGesture(GObject host)
     {
         this.host = host;
-        onBegin = new EventListener(this, "onSwipeBegin");
-        onMove = new EventListener(this, "onSwipeMove");
-        onEnd = new EventListener(this, "onSwipeEnd");
+        onBegin = new EventListener();
+        onMove = new EventListener();
+        onEnd = new EventListener();
         Enable(true);
     }
     public GObject host { get; private set; }
     public EventListener onBegin { get; }
     public EventListener onMove { get; }
     public EventListener onEnd { get; }
-    /// <summary>Offset from the touch start, in host pixels.</summary>
-    public Vector2 position { get; private set; }
     /// <summary>Offset since the previous move.</summary>
     public Vector2 delta { get; private set; }
 
@@ -341,15 +285,10 @@ public class SwipeGesture
             host.onTouchEnd.Remove(TouchEnd);
         }
     }
-    public void Dispose()
-    {
-        Enable(false);
-        host = null;
-    }
     void TouchBegin(EventContext context)
     {
-        _start = _last = host.GlobalToLocal(context.inputEvent.position);
-        position = delta = new Vector2(0, 0);
+        _last = host.GlobalToLocal(context.inputEvent.position);
+        delta = new Vector2(0, 0);
         _started = false;
         _touchBegin = true;
     }
@@ -360,7 +299,6 @@ public class SwipeGesture
         delta = new Vector2(pt.x - _last.x, pt.y - _last.y);
         if (delta.x == 0 && delta.y == 0) return;
         _last = pt;
-        position = new Vector2(pt.x - _start.x, pt.y - _start.y);
         if (!_started)
         {
             _started = true;

@@ -21,36 +21,24 @@ public class InputEvent
 
 public class EventContext
 {
-    internal bool _stopped;
-    public object sender { get; internal set; }
-    public object initiator { get; internal set; }
-    public string type { get; internal set; }
     public object data { get; set; }
     public InputEvent inputEvent { get; internal set; }
-    public void StopPropagation() { _stopped = true; }
 }
 
 public class EventListener
 {
     NoArgCallback _cb0;
     ContextCallback _cb1;
-    public object owner { get; }
-    public string type { get; }
-    public EventListener(object owner, string type) { this.owner = owner; this.type = type; }
     public bool isEmpty => _cb0 == null && _cb1 == null;
     public void Add(NoArgCallback callback) { _cb0 -= callback; _cb0 += callback; }
     public void Add(ContextCallback callback) { _cb1 -= callback; _cb1 += callback; }
     public void Remove(NoArgCallback callback) { _cb0 -= callback; }
     public void Remove(ContextCallback callback) { _cb1 -= callback; }
-    public void Set(NoArgCallback callback) { Clear(); Add(callback); }
-    public void Set(ContextCallback callback) { Clear(); Add(callback); }
-    public void Clear() { _cb0 = null; _cb1 = null; }
     public void Call() { Call(null); }
     public void Call(object data)
     {
         if (isEmpty) return;
-        Invoke(new EventContext { sender = owner, initiator = owner, type = type, data = data,
-            inputEvent = data as InputEvent ?? Stage.inst._evt });
+        Invoke(new EventContext { data = data, inputEvent = data as InputEvent ?? Stage.inst._evt });
     }
     internal void Invoke(EventContext context)
     {
@@ -59,14 +47,13 @@ public class EventListener
     }
 }
 
-/// <summary>Holds the GameObject of a GObject; x/y/xy are the local pixels read back from its transform.</summary>
+/// <summary>Holds the GameObject of a GObject; y and xy are the local pixels read back from its transform.</summary>
 public class DisplayObject
 {
     readonly GObject _owner;
     GameObject _go;
     Vector3 _written;
     internal DisplayObject(GObject owner) { _owner = owner; }
-    public GObject gOwner => _owner;
     public GameObject gameObject
     {
         get
@@ -104,7 +91,6 @@ public class DisplayObject
             return new Vector2((t.x - p.x) * 100f, (p.y - t.y) * 100f);
         }
     }
-    public float x => xy.x;
     public float y => xy.y;
     internal void Destroy()
     {
@@ -120,8 +106,6 @@ public class GObject
     public GObject() { displayObject = new DisplayObject(this); }
 
     public string name { get; set; } = "";
-    public object data { get; set; }
-    public string resourceURL { get; internal set; }
     public GComponent parent { get; internal set; }
     public DisplayObject displayObject { get; }
     public bool isDisposed { get; private set; }
@@ -131,41 +115,26 @@ public class GObject
     public float rotation { get; set; }
     public float scaleX { get; set; } = 1;
     public float scaleY { get; set; } = 1;
-    public Vector2 scale { get => new Vector2(scaleX, scaleY); set { scaleX = value.x; scaleY = value.y; } }
     public void SetScale(float sx, float sy) { scaleX = sx; scaleY = sy; }
 
     public float x { get => _x; set => SetXY(value, _y); }
     public float y { get => _y; set => SetXY(_x, value); }
     public Vector2 xy { get => new Vector2(_x, _y); set => SetXY(value.x, value.y); }
-    public Vector3 position { get => new Vector3(_x, _y, 0); set => SetXY(value.x, value.y); }
     public void SetXY(float xv, float yv)
     {
         _x = xv;
         _y = yv;
         displayObject.Sync();
     }
-    public void SetPosition(float xv, float yv, float zv) { SetXY(xv, yv); }
     public float width { get => _width; set => SetSize(value, _height); }
     public float height { get => _height; set => SetSize(_width, value); }
     public Vector2 size { get => new Vector2(_width, _height); set => SetSize(value.x, value.y); }
     public void SetSize(float w, float h) { _width = w; _height = h; }
     public float actualWidth => _width * Math.Abs(scaleX);
     public float actualHeight => _height * Math.Abs(scaleY);
-    public void Center()
-    {
-        GObject p = (GObject)parent ?? GRoot.inst;
-        SetXY((int)((p.width - width) / 2), (int)((p.height - height) / 2));
-    }
-    public void MakeFullScreen() { SetSize(GRoot.inst.width, GRoot.inst.height); }
 
     public virtual string text { get => null; set { } }
     public GComponent asCom => this as GComponent;
-    public GButton asButton => this as GButton;
-    public GLabel asLabel => this as GLabel;
-    public GTextField asTextField => this as GTextField;
-    public GProgressBar asProgress => this as GProgressBar;
-    public GLoader asLoader => this as GLoader;
-    public GMovieClip asMovieClip => this as GMovieClip;
 
     /// <summary>True while the object hangs under GRoot.</summary>
     public bool onStage
@@ -211,7 +180,7 @@ public class GObject
     internal EventListener Listener(string type)
     {
         _listeners ??= new Dictionary<string, EventListener>();
-        if (!_listeners.TryGetValue(type, out var l)) _listeners[type] = l = new EventListener(this, type);
+        if (!_listeners.TryGetValue(type, out var l)) _listeners[type] = l = new EventListener();
         return l;
     }
     internal EventListener FindListener(string type) =>
@@ -221,7 +190,6 @@ public class GObject
     public EventListener onTouchMove => Listener("onTouchMove");
     public EventListener onTouchEnd => Listener("onTouchEnd");
     public EventListener onAddedToStage => Listener("onAddedToStage");
-    public EventListener onRemovedFromStage => Listener("onRemovedFromStage");
 
     /// <summary>Raises onClick on this object and its ancestors, as a tap in its centre would.</summary>
     public void FireClick()
@@ -252,7 +220,6 @@ public class GComponent : GObject
 
     public int numChildren => _children.Count;
     public List<Controller> Controllers => _controllers;
-    public List<Transition> Transitions => _transitions;
 
     public GObject AddChild(GObject child) => AddChildAt(child, _children.Count);
     public GObject AddChildAt(GObject child, int index)
@@ -279,22 +246,15 @@ public class GComponent : GObject
     public GObject RemoveChildAt(int index, bool dispose = false)
     {
         var child = _children[index];
-        bool wasOnStage = onStage;
         _children.RemoveAt(index);
         child.parent = null;
         child.displayObject.Sync();
-        if (wasOnStage) Stage.Broadcast(child, "onRemovedFromStage");
         if (dispose) child.Dispose();
         return child;
-    }
-    public void RemoveChildren()
-    {
-        while (_children.Count > 0) RemoveChildAt(_children.Count - 1);
     }
     public GObject GetChild(string name) => _children.Find(c => c.name == name);
     public GObject GetChildAt(int index) => _children[index];
     public GObject[] GetChildren() => _children.ToArray();
-    public int GetChildIndex(GObject child) => _children.IndexOf(child);
     public void SetChildIndex(GObject child, int index)
     {
         int old = _children.IndexOf(child);
@@ -305,7 +265,6 @@ public class GComponent : GObject
 
     public Controller GetController(string name) => _controllers.Find(c => c.name == name);
     public Controller GetControllerAt(int index) => _controllers[index];
-    public Transition GetTransition(string name) => _transitions.Find(t => t.name == name);
     public Transition GetTransitionAt(int index) => _transitions[index];
     public void InvalidateBatchingState() { }
 
@@ -330,7 +289,7 @@ public class GComponent : GObject
                 var gear = e.GetAttribute("gearDisplay")?.Split(':');
                 if (gear != null) _gears.Add((child, GetController(gear[0]), gear[1].Split(',')));
             }
-        foreach (var t in xml.Elements("transition")) _transitions.Add(new Transition(this, t));
+        foreach (var t in xml.Elements("transition")) _transitions.Add(new Transition(t));
         ApplyGears();
     }
 
@@ -359,7 +318,6 @@ public class GComponent : GObject
 public class GButton : GComponent
 {
     string _title = "";
-    bool _selected;
     public string title
     {
         get => _title;
@@ -371,16 +329,6 @@ public class GButton : GComponent
         }
     }
     public override string text { get => title; set => title = value; }
-    public bool selected
-    {
-        get => _selected;
-        set
-        {
-            _selected = value;
-            var c = GetController("button");
-            if (c != null) c.selectedPage = value ? "down" : "up";
-        }
-    }
 }
 
 public class GLabel : GComponent
@@ -401,7 +349,6 @@ public class GLabel : GComponent
 
 public class GProgressBar : GComponent
 {
-    public double min { get; set; }
     public double max { get; set; } = 100;
     public double value { get; set; }
 }
@@ -520,12 +467,8 @@ public class Controller
     }
     public string name { get; set; }
     public GComponent parent { get; }
-    public EventListener onChanged => _onChanged ??= new EventListener(this, "onChanged");
-    public int pageCount => _pages.Count;
+    public EventListener onChanged => _onChanged ??= new EventListener();
     public int previousIndex { get; private set; }
-    public string previousPage => previousIndex < 0 ? null : _pages[previousIndex];
-    public string GetPageName(int index) => _pages[index];
-    public bool HasPage(string page) => _pages.Contains(page);
     public int selectedIndex
     {
         get => _selectedIndex;
@@ -560,23 +503,19 @@ public class Transition
     int _times;
     float _delay, _elapsed;
     NoArgCallback _onComplete;
-    internal Transition(GComponent owner, XML xml)
+    internal Transition(XML xml)
     {
-        this.owner = owner;
         name = xml.GetAttribute("name", "");
         totalDuration = xml.GetAttributeFloat("duration");
         foreach (var l in xml.Elements("label"))
             _labels.Add(new KeyValuePair<string, float>(l.GetAttribute("name", ""), l.GetAttributeFloat("time")));
         _tick = Tick;
     }
-    public GComponent owner { get; }
     public string name { get; }
     public float totalDuration { get; }
     public bool playing { get; private set; }
-    public bool invalidateBatchingEveryFrame { get; set; }
 
     public void Play() { Play(1, 0, null); }
-    public void Play(NoArgCallback onComplete) { Play(1, 0, onComplete); }
     public void Play(int times) { Play(times, 0, null); }
     /// <summary>times: rounds to play (0 or less: forever); a playing transition is first completed.</summary>
     public void Play(int times, float delay, NoArgCallback onComplete)
@@ -606,7 +545,6 @@ public class Transition
             Console.Error.WriteLine($"FairyGUI: label '{label}' not defined in transition({name})");
         _hooks[label] = callback;
     }
-    public void ClearHooks() { _hooks.Clear(); }
 
     void Begin()
     {
