@@ -90,7 +90,6 @@ public class UIPackage
             switch ((string)item.Attribute("extention"))
             {
                 case "Button": obj = new GButton(); break;
-                case "Label": obj = new GLabel(); break;
                 case "ProgressBar": obj = new GProgressBar(); break;
                 default: obj = new GComponent(); break;
             }
@@ -140,7 +139,6 @@ public class UIPackage
                 m.playing = e.GetAttributeBool("playing", true);
                 break;
             case GButton b when e.HasAttribute("title"): b.title = e.GetAttribute("title"); break;
-            case GLabel l when e.HasAttribute("title"): l.title = e.GetAttribute("title"); break;
             case GProgressBar p:
                 p.max = e.GetAttributeFloat("max", 100);
                 p.value = e.GetAttributeFloat("value");

@@ -331,22 +331,6 @@ public class GButton : GComponent
     public override string text { get => title; set => title = value; }
 }
 
-public class GLabel : GComponent
-{
-    string _title = "";
-    public string title
-    {
-        get => _title;
-        set
-        {
-            _title = value;
-            var t = GetChild("title");
-            if (t != null) t.text = value;
-        }
-    }
-    public override string text { get => title; set => title = value; }
-}
-
 public class GProgressBar : GComponent
 {
     public double max { get; set; } = 100;
