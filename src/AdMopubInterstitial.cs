@@ -86,6 +86,12 @@ public class AdMopubInterstitial : AdPlacement
     void OnInterstitialExpiredEvent(string adUnitId)
     {
         UnityEngine.Debug.Log("OnInterstitialExpiredEvent: " + adUnitId);
+        // An expired ad can no longer be shown, so a new one is loaded.
+        if (placementId == adUnitId)
+        {
+            status = AdsStatus.Init;
+            ScheduleRequestVideoAd();
+        }
     }
 
     void OnInterstitialShownEvent(string adUnitId)

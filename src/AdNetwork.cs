@@ -108,10 +108,11 @@ public class AdNetwork
         {
             if (_resultCallback != null)
             {
-                _resultCallback(result);
-                // Cleared only after the call returns; if the callback throws, it stays set and
-                // fires again on the next result.
+                // Cleared before the call, so a callback that throws does not fire again on the
+                // next result.
+                System.Action<bool> callback = _resultCallback;
                 _resultCallback = null;
+                callback(result);
             }
         }
         catch (System.Exception e)

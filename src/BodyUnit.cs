@@ -23,8 +23,8 @@ public class Contact
 
         // The contact buffer is borrowed from a pool and must be pushed back after use.
         var contacts = SingletonData<DataUtils>.Instance.popContactPoint2D();
-        other.GetContacts(contacts);
-        updateContactPoint(contacts);
+        var count = other.GetContacts(contacts);
+        updateContactPoint(contacts, count);
         SingletonData<DataUtils>.Instance.pushContactPoint2D(contacts);
 
         updateOtherColliderName();
@@ -35,7 +35,7 @@ public class Contact
         ownUnit = ownObject;
         otherUnit = (coll.gameObject.GetComponent<UnitNode>()).unit; // unit
         otherCollider = coll.collider;
-        updateContactPoint(coll.contacts);
+        updateContactPoint(coll.contacts, coll.contacts.Length);
 
         updateOtherColliderName();
     }
@@ -46,9 +46,9 @@ public class Contact
         this.otherCollider.isTrigger = (enabled == false);
     }
 
-    private void updateContactPoint(ContactPoint2D[] contacts)
+    private void updateContactPoint(ContactPoint2D[] contacts, int count)
     {
-        if(contacts == null || contacts.Length == 0)
+        if(contacts == null || count == 0)
         {
             this.contactPoint = Vector3.zero;
             return;
@@ -57,14 +57,15 @@ public class Contact
         var x = 0f;
         var y = 0f;
 
-        foreach(var collision in contacts)
+        // Only the first count entries hold contacts; the rest of a pooled buffer is stale.
+        for(var i = 0; i < count; i++)
         {
-            var contactPoint = collision.point;
+            var contactPoint = contacts[i].point;
             x += contactPoint.x;
             y += contactPoint.y;
         }
         // Average of the contact points: (0,0) and (2,4) give (1,2). No points gives zero.
-        this.contactPoint = new Vector3(x, y) / contacts.Length;
+        this.contactPoint = new Vector3(x, y) / count;
     }
 
     private void updateOtherColliderName()
@@ -678,7 +679,9 @@ public class BodyUnit : Unit
     public virtual void destroyAllFixtures(bool deleteAll = true)
     {
         // 辞書に実態が入っているやつはこれで削除する
-        foreach(var pair in colliderTable)
+        // A copy is walked, because deleted colliders leave the table while kept ones stay
+        // registered for a later full delete.
+        foreach(var pair in new Dictionary<Collider2D, string>(colliderTable))
         {
             var collider = pair.Key;
 
@@ -692,9 +695,9 @@ public class BodyUnit : Unit
             if(deletion)
             {
                 UnityEngine.Object.DestroyImmediate(collider);
+                colliderTable.Remove(collider);
             }
         }
-        colliderTable.Clear();
 
         if(deleteAll)
         {

@@ -60,6 +60,12 @@ public class ReboundObject
 
     private bool checkRebound()
     {
+        // No more bounces once the configured count is used up.
+        if (this._currentCount >= this._count)
+        {
+            return false;
+        }
+
         float radian = this.listener.reboundRadian();
         // Reverses the incoming heading in degrees. For example, 30 becomes 210.
         int reboundBeLostAngle = (ObjectConvert.toInt(FloatConvert.toAngle(radian)) + 180) % 360;

@@ -74,7 +74,7 @@ public class ShopProductConfig
     {
         get
         {
-            return ConfigHandler<RewardDataHandler>.Instance.GetFirstReward(RewardId);
+            return ConfigHandler<RewardDataHandler>.Instance.GetFirstReward(LevelRewardId);
         }
     }
 

@@ -45,7 +45,7 @@ public class ShopProductData
         if (this.config.LimitCount <= 0)
             return false;
 
-        return this.currentCount < this.config.LimitCount;
+        return this.currentCount >= this.config.LimitCount;
     }
 
     public Dictionary<string, object> toDictionary()

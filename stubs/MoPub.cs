@@ -74,6 +74,14 @@ public class MoPubManager
         MoPubAndroid.noFill = false;
     }
 
+    /// <summary>Set by tests: the unit's loaded ad expires, as the SDK reports after a while unshown.</summary>
+    public static void Expire(string adUnitId, bool rewarded)
+    {
+        ready.Remove(adUnitId);
+        if (rewarded) OnRewardedVideoExpiredEvent?.Invoke(adUnitId);
+        else OnInterstitialExpiredEvent?.Invoke(adUnitId);
+    }
+
     internal static void Later(float seconds, Action action) { Timers.inst.Add(seconds, 1, _ => action()); }
 
     internal static void SdkInitialized(string adUnitId) { OnSdkInitializedEvent?.Invoke(adUnitId); }

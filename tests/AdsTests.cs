@@ -48,6 +48,8 @@ public class AdsTests
     {
         var ads = Start();
         TestGame.Frames(1);
+        MoPubManager.Expire(ads.currentNetwork.interstitialAd.placementId, false); // an expired ad is loaded again
+        TestGame.Frames(1);
         bool? result = null;
         Assert.True(ads.ShowInterstitialAd(ok => result = ok));
         Assert.False(ads.ShowInterstitialAd()); // one at a time

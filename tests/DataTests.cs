@@ -119,6 +119,7 @@ public class DataTests
         var shop = DataHandler<ShopDataHandler>.Instance;
         var removeAds = shop.removeAdConfig;
         Assert.Equal(1, removeAds.LevelRewardId);      // level 1 -> table entry
+        Assert.Equal(("gold", 1000L), (removeAds.RewardKeyCount.Key, removeAds.RewardKeyCount.Count));
         data.userData.userLevel = 5;
         Assert.Equal(0, removeAds.LevelRewardId);      // no entry for level 5
         Assert.Null(removeAds.RewardKeyCount);
@@ -130,10 +131,10 @@ public class DataTests
         Assert.Equal(("gold", 20000L), (pack.RewardKeyCount.Key, pack.RewardKeyCount.Count));
         Assert.Equal(ServerErrorCode.ConfigNotFound, ConfigHandler<ObjectDataHandler>.Instance.CheckEnough(99));
 
-        var bought = new ShopProductData();   // checkReachLimit: true while below the limit
+        var bought = new ShopProductData();   // checkReachLimit: true once the limit is met
         bought.reloadDataByConfig(pack);
-        Assert.True(bought.checkReachLimit());
-        bought.currentCount = 2;
         Assert.False(bought.checkReachLimit());
+        bought.currentCount = 2;
+        Assert.True(bought.checkReachLimit());
     }
 }

@@ -61,7 +61,9 @@ public class PhysicsTests
         sheep.destroyAllFixtures(false);
         Assert.True(kept);
         Assert.False(pc || cc || b);
-        Assert.Empty(sheep.colliderTable);
+        Assert.Equal("a", sheep.colliderTable.Values.Single()); // kept stays registered
+        sheep.destroy();
+        Assert.False(kept);
     }
 
     [Fact]
@@ -80,6 +82,28 @@ public class PhysicsTests
         razor.gameObject.SendMessage("OnTriggerEnter2D", sheep.createFixture(new CircleCollider2DShape(1)));  // no beginContactWithSheep
         Assert.Equal(new[] { "begin blade (1.00, 2.00, 0.00)", "begin blade (0.00, 0.00, 0.00)", "stay" }, sheep.log);
         Assert.Empty(razor.log);
+    }
+
+    class Heading : ReboundObjectDelegate
+    {
+        public float radian;
+        public int bounces;
+        public float reboundRadian() { return radian; }
+        public void reboundSucc() { bounces++; }
+    }
+
+    [Fact]
+    public void ReboundStopsAfterConfiguredCount()
+    {
+        var heading = new Heading { radian = Mathf.PI };   // moving left, into the left edge
+        var rebound = new ReboundObject(new Dictionary<string, object> { ["count"] = 1L }) { listener = heading };
+        rebound.start();
+        rebound.checkContactSpace(HashCode.Left);
+        rebound.update(0);
+        heading.radian = 0;                                 // then right, into the right edge
+        rebound.checkContactSpace(HashCode.Right);
+        rebound.update(0);
+        Assert.Equal(1, heading.bounces);
     }
 
     [Fact]
