@@ -102,6 +102,7 @@ public class GameInstanceTests
         reward.mainNode.GetChild("closeButton").FireClick();
         TestGame.Frames(Frame);
         Assert.Null(Window<GameInstance3Window>());
+        Assert.True(sheep.sheepNode.isDisposed);        // closing the window releases the items
         Assert.Equal(plays - 1, data.gameInsCount);
     }
 
@@ -166,7 +167,11 @@ public class GameInstanceTests
         TestGame.Frames(3.6f);
         Assert.Equal(3, Flying(game, 1).Count);
 
-        TestGame.Frames(Config.addTime1 + 8f);
+        Config.lastWaveConfig1.list[0].counts.Clear();      // no more items: the field is empty when time runs out
+        for (int i = 0; i < 300 && !game.adapterNode.timeOutAni.playing; i++)
+            TestGame.Frames(Frame);
+        Assert.Null(Window<GameInstanceRewardWindow>());     // the round ends only after the time-out animation
+        TestGame.Frames(2f);
         Assert.Null(Window<GameInstanceAddTimeWindow>());
         Assert.NotNull(Window<GameInstanceRewardWindow>());
     }
@@ -188,10 +193,11 @@ public class GameInstanceTests
         {
             TestGame.Frames(Frame);
             item = adapter.moveNode.GetChildren().OfType<GameInstance2SheepNode>()
-                .FirstOrDefault(s => !s.isCut && s.targetName != "main" && s.y > 100 && s.y < 1000);
+                .FirstOrDefault(s => !s.isCut && s.targetName != "main" && s.targetName != "event1" && s.y > 100 && s.y < 1000);
         }
         SwipeThrough(adapter.moveNode, item);
         Assert.True(item.isCut);
+        Assert.False(item.sheepNode.holdAni.playing);   // the cut stops the hold clip of a variant other than the scene's
         Assert.NotEqual("分数：0", adapter.scoreLabel.text);
 
         TestGame.Frames(30f);
@@ -200,5 +206,6 @@ public class GameInstanceTests
         alert.CloseBtnEvent();
         window.mainNode.GetChild("closeButton").FireClick();
         Assert.True(node.visible);
+        Assert.True(item.sheepNode.isDisposed);
     }
 }

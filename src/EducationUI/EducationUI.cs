@@ -38,6 +38,7 @@ namespace EducationUI
 
 		override public void Dispose()
 		{
+			base.Dispose();
 		}
 
 		public float playCutAni(){
@@ -136,6 +137,7 @@ namespace EducationUI
 
 		override public void Dispose()
 		{
+			base.Dispose();
 		}
 
 		public static FishNode CreateInstance(FishUIData uiData)

@@ -67,17 +67,20 @@ namespace EducationUI
             dropAni.onPlayEnd.Add(onDropPlayEndEvent);
             // When the one-shot grow clip ends the node returns to its looping hold clip.
             growAni2.onPlayEnd.Add(onGrowPlayEndEvent);
+            // A variant picked later (GameInstance2SheepNode.start) takes over the clips.
+            status.onChanged.Add(onStatusChanged);
 
 
         }
 
         /// <summary>
-        /// Removes only the two handlers and does not call base.Dispose.
+        /// Removes the two handlers, then releases the node and its children.
         /// </summary>
         public override void Dispose()
         {
             dropAni.onPlayEnd.Remove(onDropPlayEndEvent);
             growAni2.onPlayEnd.Remove(onGrowPlayEndEvent);
+            base.Dispose();
         }
 
         public static FishNode CreateInstance(FishUIData uiData,bool createTipsSa = false)
@@ -151,6 +154,20 @@ namespace EducationUI
         void onGrowPlayEndEvent()
         {
             this.playHoldAni();
+        }
+
+        /// <summary>
+        /// Moves _clipList and the two end handlers from the variant shown before to the one now
+        /// selected, so playNowAni stops the clips that show and a grow still returns to hold.
+        /// </summary>
+        void onStatusChanged()
+        {
+            GComponent oldNode = this._clipList[0].parent;
+            ((GMovieClip)oldNode.GetChild("dropAni")).onPlayEnd.Remove(onDropPlayEndEvent);
+            ((GMovieClip)oldNode.GetChild("growAni2")).onPlayEnd.Remove(onGrowPlayEndEvent);
+            this._clipList = new List<GMovieClip> { cutAni, growAni1, growAni2, holdAni };
+            dropAni.onPlayEnd.Add(onDropPlayEndEvent);
+            growAni2.onPlayEnd.Add(onGrowPlayEndEvent);
         }
 
         /// <summary>

@@ -32,6 +32,7 @@ namespace EducationUI
 
         public override void Dispose()
         {
+            base.Dispose();
         }
 
         /// <summary>

@@ -117,8 +117,8 @@ namespace EducationUI
                 else if(_waveStatus == GameInstanceWaveStatus.Over)
                 {
                     Debug.Log("连击次数 : " + _comboCount);
-                    // The combo count resets only when the last sheep cut did not complete its
-                    // wave.
+                    // The combo count resets unless the wave was completed: a missed sheep, a bomb
+                    // or a last cut short of the total breaks it.
                     if (!_isComboing)
                     {
                         _comboCount = 0;
@@ -235,6 +235,8 @@ namespace EducationUI
             tempNode.xy = point;
             instanceNode.pointB = tempNode.displayObject.gameObject.transform;
             instanceNode.startUpdatePos();
+            // The launch speed is worked out, so the marker is released.
+            tempNode.Dispose();
         }
 
         void updateComboStatus(bool isCombo)
@@ -286,7 +288,8 @@ namespace EducationUI
                     swipeGesture.Enable(false);
                     trailParticleObject.SetActive(false);
                     // _canEnd is set only after the timeout animation finishes; checkGameOver
-                    // waits for it.
+                    // waits for it, also after extra time.
+                    _canEnd = false;
                     adapterNode.timeOutAni.Play(1, 0, () => { _canEnd = true; });
                 }
                 else if (_ruleStatus == GameInstanceStatus.Over)
@@ -391,6 +394,7 @@ namespace EducationUI
             this.swipeGesture.onMove.Remove(onMove);
             this.swipeGesture.onEnd.Remove(onEnd);
             this.swipeGesture = null;
+            base.Dispose();
         }
 
         void reloadCountView()
@@ -621,6 +625,8 @@ namespace EducationUI
                     {
                         if (!instanceNode.isCut)
                         {
+                            // A missed sheep breaks the combo, as a bomb does.
+                            this._isComboing = false;
                             updateComboStatus(false);
                         }
                         isDelete = true;

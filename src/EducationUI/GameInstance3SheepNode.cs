@@ -75,6 +75,7 @@ namespace EducationUI
 
         public override void Dispose()
         {
+            base.Dispose();
         }
 
         public float playCutAni()

@@ -65,8 +65,8 @@ namespace EducationUI
 
         /// <summary>
         /// Runs every frame while the add-gold button is shown. Once gourmetStayDelay goes
-        /// negative, each frame schedules another one-shot timer for two seconds later, so
-        /// setAdPropOverStatus can be called more than once.
+        /// negative, it schedules one timer for two seconds later and stops running, so that timer
+        /// is not restarted each frame.
         /// </summary>
         private void addGoldPropShow(object param = null)
         {
@@ -76,6 +76,7 @@ namespace EducationUI
                 if (delay < 0)
                 {
                     Timers.inst.Add(2, 1, addGoldLeaveAni);
+                    Timers.inst.Remove(addGoldPropShow);
                 }
             }
             else
