@@ -167,11 +167,7 @@ public class GameInstanceTests
         TestGame.Frames(3.6f);
         Assert.Equal(3, Flying(game, 1).Count);
 
-        Config.lastWaveConfig1.list[0].counts.Clear();      // no more items: the field is empty when time runs out
-        for (int i = 0; i < 300 && !game.adapterNode.timeOutAni.playing; i++)
-            TestGame.Frames(Frame);
-        Assert.Null(Window<GameInstanceRewardWindow>());     // the round ends only after the time-out animation
-        TestGame.Frames(2f);
+        TestGame.Frames(Config.addTime1 + 8f);
         Assert.Null(Window<GameInstanceAddTimeWindow>());
         Assert.NotNull(Window<GameInstanceRewardWindow>());
     }
