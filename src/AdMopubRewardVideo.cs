@@ -84,12 +84,6 @@ public class AdMopubRewardVideo : AdPlacement
     void OnRewardedVideoExpiredEvent(string adUnitId)
     {
         Debug.Log("OnRewardedVideoExpiredEvent: " + adUnitId);
-        // An expired ad can no longer be shown, so a new one is loaded.
-        if (placementId == adUnitId)
-        {
-            status = AdsStatus.Init;
-            ScheduleRequestVideoAd();
-        }
     }
 
     void OnRewardedVideoShownEvent(string adUnitId)

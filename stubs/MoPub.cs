@@ -74,12 +74,11 @@ public class MoPubManager
         MoPubAndroid.noFill = false;
     }
 
-    /// <summary>Set by tests: the unit's loaded ad expires, as the SDK reports after a while unshown.</summary>
-    public static void Expire(string adUnitId, bool rewarded)
+    /// <summary>Set by tests: the unit's loaded interstitial expires, as the SDK reports after a while unshown.</summary>
+    public static void ExpireInterstitial(string adUnitId)
     {
         ready.Remove(adUnitId);
-        if (rewarded) OnRewardedVideoExpiredEvent?.Invoke(adUnitId);
-        else OnInterstitialExpiredEvent?.Invoke(adUnitId);
+        OnInterstitialExpiredEvent?.Invoke(adUnitId);
     }
 
     internal static void Later(float seconds, Action action) { Timers.inst.Add(seconds, 1, _ => action()); }

@@ -48,7 +48,7 @@ public class AdsTests
     {
         var ads = Start();
         TestGame.Frames(1);
-        MoPubManager.Expire(ads.currentNetwork.interstitialAd.placementId, false); // an expired ad is loaded again
+        MoPubManager.ExpireInterstitial(ads.currentNetwork.interstitialAd.placementId); // an expired ad is loaded again
         TestGame.Frames(1);
         bool? result = null;
         Assert.True(ads.ShowInterstitialAd(ok => result = ok));
