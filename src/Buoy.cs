@@ -1,71 +1,115 @@
-using System.Collections.Generic;
+using EducationUI;
+using FairyGUI;
+using Spine.Unity;
+using UnityEngine;
 
-/// <summary>
-/// Base, growth and rate coefficients read from one config block.
-/// </summary>
-public class BuyoBaseConfig
+public class Buoy : Unit
 {
-    public BuyoBaseConfig(Dictionary<string, object> parameters)
-    {
-        baseValue = parameters.doubleValue("base");
-        extraValue = parameters.doubleValue("extra");
-        rateValue = parameters.doubleValue("rate");
-    }
-
-    public double baseValue { get; private set; }
-
-    public double extraValue { get; private set; }
-
-    public double rateValue { get; private set; }
-}
-
-public class BuyoEventShowConfig
-{
-    public BuyoEventShowConfig(string key, List<object> list)
-    {
-        showList = list;
-
-        eventKey = key;
-    }
-
-    public List<object> showList { get; private set; }
-
-    public string eventKey { get; private set; }
-}
-
-public class BuoyConfig
-{
-    public BuoyConfig(Dictionary<string, object> parameters)
-    {
-        id = parameters.intValue("id");
-
-        maxLevel = parameters.intValue("maxLevel");
-
-        speed = new BuyoBaseConfig(parameters.dictionaryValue("speed"));
-        cost = new BuyoBaseConfig(parameters.dictionaryValue("speedCost"));
-    }
-
-    public int id { get; private set; }
-
-    public int maxLevel { get; private set; }
-
-    public BuyoBaseConfig speed { get; private set; }
-
-    public BuyoBaseConfig cost { get; private set; }
-
     /// <summary>
-    /// Exponential cost: base * extra^level * rate; e.g. 10 * 1.5^2 * 2 = 45.
+    /// Buoy unit: a 250 by 250 range box for fish, and a smaller contact box for other buoys.
     /// </summary>
-    public double getCost(int level)
+    public BuoyData buoyData { get; private set; }
+
+    public Rect rangeBox
     {
-        return cost.baseValue * Mathd.Pow(cost.extraValue, level) * cost.rateValue;
+        get
+        {
+            // Boxes are centred on the node position and computed fresh on each read.
+            return this.getBox(this.rangeSize);
+        }
+    }
+    public Vector2 rangeSize { get; private set; }
+
+    public Rect contactBox
+    {
+        get
+        {
+            return this.getBox(this.contactSize);
+        }
+    }
+    public Vector2 contactSize { get; private set; }
+
+    protected override void prepareCreate()
+    {
+        base.prepareCreate();
+
+        this.buoyData = (BuoyData)this._config["data"];
+        this.rangeSize = Vector2.one * 250;
+        // For example, 250 * 0.8 gives a contact box of 200 by 200.
+        this.contactSize = this.rangeSize * 0.8f;
     }
 
-    /// <summary>
-    /// Linear speed from level 1; e.g. base 2, extra 0.5 at level 3 gives 3.
-    /// </summary>
-    public double getSpeed(int level)
+    protected override void createNode()
     {
-        return speed.baseValue + speed.extraValue * (level - 1);
+        base.createNode();
+
+        EducationUI.BuoyNode buoyNode = EducationUI.BuoyNode.CreateInstance();
+        buoyNode.ani.invalidateBatchingEveryFrame = true;
+        this.mainNode.worldNode.AddChild(buoyNode);
+        BuoyUIData uiData = this.mainData.getBuoyUIData(this.buoyData);
+        buoyNode.imageNode.url = uiData.objectConfig.ShowUrl;
+        UnityEngine.Debug.Log("buoyNode.imageNode.url " + buoyNode.imageNode.url);
+        this.node = buoyNode;
+        this.nodeExist = true;
+
+        this.node.visible = EduParameter.CanShowBuoy;
+
+        // Starts on the matching "node{id}" child if it exists. Otherwise the buoy starts at the
+        // world centre.
+        GObject buoyContainer = this.mainNode.worldNode.GetChild(string.Format("node{0}", buoyData.id));
+        if (buoyContainer == null)
+        {
+            this.node.xy = this.mainNode.worldNode.size * 0.5f;
+        }
+        else
+        {
+            this.node.xy = buoyContainer.xy;
+        }
+    }
+
+    protected override void createExtraParts()
+    {
+        base.createExtraParts();
+
+        this.triggerSkillInterval("BuoyLocus", "Display");
+    }
+
+    protected override void deleteExtraParts()
+    {
+        base.deleteExtraParts();
+    }
+
+    protected override void deleteNode()
+    {
+        base.deleteNode();
+    }
+    
+    public override void update(float dt)
+    {
+        base.update(dt);
+    }
+
+    private Rect getBox(Vector2 size)
+    {
+        return new Rect()
+        {
+            position = this.node.xy - size * 0.5f,
+            size = size
+        };
+    }
+
+    public virtual void beginContactWithSpace(Contact contact)
+    {
+        this.skillManager.beginContactWithSpace(contact);
+    }
+
+    public virtual void endContactWithSpace(Contact contact)
+    {
+        this.skillManager.endContactWithSpace(contact);
+    }
+
+    public virtual void beginContactWithBuoy(Contact contact)
+    {
+        this.skillManager.beginContactWithBuoy(contact);
     }
 }
