@@ -93,8 +93,8 @@ public class ReboundObject
         float reboundTarRadian = IntConvert.toRadian(reboundTarAngle);
         float angle = Vector3Convert.radian(
             Vector3.zero,
-            Mathf.Cos(radian + FC.PI),
-            Mathf.Sin(radian + FC.PI),
+            Mathf.Cos(radian + Mathf.PI),
+            Mathf.Sin(radian + Mathf.PI),
             FloatConvert.toV3(reboundTarRadian)
         );
 

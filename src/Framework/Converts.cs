@@ -223,12 +223,12 @@ public static class FloatConvert
 
     public static float toAngle(float radian)
     {
-        return radian * 180f / FC.PI;
+        return radian * 180f / Mathf.PI;
     }
 
     public static float toRadian(float angle)
     {
-        return angle * FC.PI / 180f;
+        return angle * Mathf.PI / 180f;
     }
 
     /// <summary>A random value in [0, range).</summary>

@@ -301,12 +301,6 @@ public static class HashCode
     public const int Bottom = 4;
 }
 
-// ==== FC
-public static class FC
-{
-    public const float PI = (float)Math.PI;
-}
-
 // ==== Lowercase: words in graph names that pick a collider shape
 public static class Lowercase
 {
