@@ -164,7 +164,7 @@ public class Timers
     {
         public float interval, elapsed;
         public int repeat;
-        public TimerTick callback;
+        public TimerCallback callback;
         public object param;
         public bool deleted;
     }
@@ -201,11 +201,11 @@ public class Timers
     }
 
     readonly List<Item> _items = new List<Item>(), _toAdd = new List<Item>();
-    static Item Find(List<Item> list, TimerTick callback) => list.Find(i => i.callback.Equals(callback));
+    static Item Find(List<Item> list, TimerCallback callback) => list.Find(i => i.callback.Equals(callback));
 
-    public void Add(float interval, int repeat, TimerTick callback) { Add(interval, repeat, callback, null); }
+    public void Add(float interval, int repeat, TimerCallback callback) { Add(interval, repeat, callback, null); }
     /// <summary>Adding a callback that is already there restarts it with the new settings.</summary>
-    public void Add(float interval, int repeat, TimerTick callback, object callbackParam)
+    public void Add(float interval, int repeat, TimerCallback callback, object callbackParam)
     {
         if (callback == null) return;
         var t = Find(_items, callback) ?? Find(_toAdd, callback);
@@ -216,8 +216,8 @@ public class Timers
         t.elapsed = 0;
         t.deleted = false;
     }
-    public void AddUpdate(TimerTick callback) { Add(0, 0, callback, null); }
-    public void Remove(TimerTick callback)
+    public void AddUpdate(TimerCallback callback) { Add(0, 0, callback, null); }
+    public void Remove(TimerCallback callback)
     {
         var t = Find(_items, callback);
         if (t != null) t.deleted = true;

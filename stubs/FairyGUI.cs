@@ -8,9 +8,11 @@ using FairyGUI.Utils;
 
 namespace FairyGUI
 {
-public delegate void NoArgCallback();
-public delegate void ContextCallback(EventContext context);
-public delegate void TimerTick(object param);
+public delegate void EventCallback0();
+public delegate void EventCallback1(EventContext context);
+public delegate void TimerCallback(object param);
+public delegate void PlayCompleteCallback();
+public delegate void TransitionHook();
 
 public class InputEvent
 {
@@ -27,13 +29,13 @@ public class EventContext
 
 public class EventListener
 {
-    NoArgCallback _cb0;
-    ContextCallback _cb1;
+    EventCallback0 _cb0;
+    EventCallback1 _cb1;
     public bool isEmpty => _cb0 == null && _cb1 == null;
-    public void Add(NoArgCallback callback) { _cb0 -= callback; _cb0 += callback; }
-    public void Add(ContextCallback callback) { _cb1 -= callback; _cb1 += callback; }
-    public void Remove(NoArgCallback callback) { _cb0 -= callback; }
-    public void Remove(ContextCallback callback) { _cb1 -= callback; }
+    public void Add(EventCallback0 callback) { _cb0 -= callback; _cb0 += callback; }
+    public void Add(EventCallback1 callback) { _cb1 -= callback; _cb1 += callback; }
+    public void Remove(EventCallback0 callback) { _cb0 -= callback; }
+    public void Remove(EventCallback1 callback) { _cb1 -= callback; }
     public void Call() { Call(null); }
     public void Call(object data)
     {
@@ -482,11 +484,11 @@ public class Controller
 public class Transition
 {
     readonly List<KeyValuePair<string, float>> _labels = new List<KeyValuePair<string, float>>();
-    readonly Dictionary<string, NoArgCallback> _hooks = new Dictionary<string, NoArgCallback>();
-    readonly TimerTick _tick;
+    readonly Dictionary<string, TransitionHook> _hooks = new Dictionary<string, TransitionHook>();
+    readonly TimerCallback _tick;
     int _times;
     float _delay, _elapsed;
-    NoArgCallback _onComplete;
+    PlayCompleteCallback _onComplete;
     internal Transition(XML xml)
     {
         name = xml.GetAttribute("name", "");
@@ -502,7 +504,7 @@ public class Transition
     public void Play() { Play(1, 0, null); }
     public void Play(int times) { Play(times, 0, null); }
     /// <summary>times: rounds to play (0 or less: forever); a playing transition is first completed.</summary>
-    public void Play(int times, float delay, NoArgCallback onComplete)
+    public void Play(int times, float delay, PlayCompleteCallback onComplete)
     {
         Stop(true, true);
         _times = times;
@@ -523,7 +525,7 @@ public class Transition
         _onComplete = null;
         if (processCallback) cb?.Invoke();
     }
-    public void SetHook(string label, NoArgCallback callback)
+    public void SetHook(string label, TransitionHook callback)
     {
         if (!_labels.Exists(l => l.Key == label))
             Console.Error.WriteLine($"FairyGUI: label '{label}' not defined in transition({name})");

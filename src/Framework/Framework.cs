@@ -230,11 +230,11 @@ public class FileUtils
 // ==== TimerManager: hands on to FairyGUI Timers
 public class TimerManager
 {
-    readonly Dictionary<Action<object>, FairyGUI.TimerTick> _ticks = new Dictionary<Action<object>, FairyGUI.TimerTick>();
+    readonly Dictionary<Action<object>, FairyGUI.TimerCallback> _ticks = new Dictionary<Action<object>, FairyGUI.TimerCallback>();
 
     public void Add(float interval, int repeat, Action<object> callback)
     {
-        FairyGUI.TimerTick tick;
+        FairyGUI.TimerCallback tick;
         if (!_ticks.TryGetValue(callback, out tick))
         {
             tick = p => callback(p);
@@ -245,7 +245,7 @@ public class TimerManager
 
     public void Remove(Action<object> callback)
     {
-        FairyGUI.TimerTick tick;
+        FairyGUI.TimerCallback tick;
         if (!_ticks.TryGetValue(callback, out tick))
         {
             return;
