@@ -1,4 +1,4 @@
-// Issue 2, collider shapes: RigidHelper rectangle paths and RigidTool shapes.
+// Collider shapes: RigidHelper rectangle paths and RigidTool shapes.
 using UnityEngine;
 using Xunit;
 

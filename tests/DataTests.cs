@@ -1,4 +1,4 @@
-// Game data and rules (issue 3): EducationData and the data handlers over the shipped configs.
+// Game data and rules: EducationData and the data handlers over the shipped configs.
 using System.Collections.Generic;
 using Xunit;
 

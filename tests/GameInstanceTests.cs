@@ -97,7 +97,7 @@ public class GameInstanceTests
 
         var reward = Window<GameInstanceRewardWindow>();
         Assert.True(node.visible);
-        Assert.Equal(game.score.ToString(), ((GTextField)reward.mainNode.GetChild("scoreLabel")).text);
+        Assert.Equal(game.score.ToString(), reward.mainNode.GetChild("scoreLabel").text);
         Assert.Equal(gold + game.score * data.fishData.output, data.getTotalGold);
         reward.mainNode.GetChild("closeButton").FireClick();
         TestGame.Frames(Frame);
@@ -147,7 +147,7 @@ public class GameInstanceTests
 
         TestGame.Frames(Config.gameTime + 8f);
         var offer = Window<GameInstanceAddTimeWindow>();
-        Assert.Contains("+" + Config.addTime, ((GTextField)offer.mainNode.GetChild("timeLabel")).text);
+        Assert.Contains("+" + Config.addTime, offer.mainNode.GetChild("timeLabel").text);
         offer.mainNode.GetChild("okBtn").FireClick();
         Assert.False(offer.isDisposed);
         for (int i = 0; i < 300 && !offer.isDisposed; i++)
@@ -160,7 +160,7 @@ public class GameInstanceTests
 
         TestGame.Frames(Config.addTime + 8f);
         offer = Window<GameInstanceAddTimeWindow>();
-        Assert.Contains("+" + Config.addTime1, ((GTextField)offer.mainNode.GetChild("timeLabel")).text);
+        Assert.Contains("+" + Config.addTime1, offer.mainNode.GetChild("timeLabel").text);
         ShopDataHandler.Instance.purchased(ShopDataHandler.Instance.removeAdConfig.ProductIdentifier);
         offer.mainNode.GetChild("okBtn").FireClick();
         Assert.True(offer.isDisposed);

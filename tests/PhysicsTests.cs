@@ -1,4 +1,4 @@
-// Issue 6: BodyUnit bodies and fixtures, contacts routed by unit type, velocity, skeleton collider parts.
+// BodyUnit bodies and fixtures, contacts routed by unit type, velocity, skeleton collider parts.
 using System.Collections.Generic;
 using System.Linq;
 using FairyGUI;

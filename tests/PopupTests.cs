@@ -1,4 +1,4 @@
-// Issue 5: the menu cells, TopNode's buttons and the popup windows, driven as the host drives them.
+// The menu cells, TopNode's buttons and the popup windows, driven as the host drives them.
 using System;
 using System.IO;
 using System.Linq;
