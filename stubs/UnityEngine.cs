@@ -92,13 +92,20 @@ public static class Application
     public static void OpenURL(string url) => Console.Error.WriteLine("OpenURL " + url);
 }
 
+public class TextAsset : Object
+{
+    public TextAsset(string text) { this.text = text; }
+    public string text { get; }
+}
+
 public static class Resources
 {
-    public static string Root => Path.Combine(AppContext.BaseDirectory, "Resources");
-    public static string LoadText(string relPath)
+    /// <summary>The asset at path under Resources/, named without its extension; files load as TextAsset only.</summary>
+    public static T Load<T>(string path) where T : Object
     {
-        string p = Path.Combine(Root, relPath);
-        return File.Exists(p) ? File.ReadAllText(p) : null;
+        string dir = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path));
+        string[] files = Directory.Exists(dir) ? Directory.GetFiles(dir, Path.GetFileName(path) + ".*") : new string[0];
+        return files.Length == 0 ? null : new TextAsset(File.ReadAllText(files[0])) as T;
     }
 }
 

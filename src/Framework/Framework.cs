@@ -49,7 +49,7 @@ public static class Common
     /// <summary>Parsed Resources/Config/&lt;name&gt;.json (Dictionary/List/long/double/bool/string).</summary>
     public static object loadConfig(string name)
     {
-        return ObjectConvert.jsonDecode(Resources.LoadText(Path.Combine("Config", name + ".json")));
+        return ObjectConvert.jsonDecode(Resources.Load<TextAsset>(Path.Combine("Config", name)).text);
     }
 
     /// <summary>The text for key from Localizable.json, or the key itself. The flag picks no other table here.</summary>
@@ -205,7 +205,7 @@ public class FileUtils
     /// </summary>
     public T LoadFromFile<T>(string path) where T : class
     {
-        string text = Resources.LoadText(path);
+        string text = Resources.Load<TextAsset>(Path.ChangeExtension(path, null)).text;
         var go = new GameObject(Path.GetFileNameWithoutExtension(path));
         go.SetActive(false);
         var add = typeof(GameObject).GetMethod("AddComponent", Type.EmptyTypes);

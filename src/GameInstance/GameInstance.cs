@@ -57,7 +57,7 @@ public class GameInstanceDataHandler : ConfigHandler<GameInstanceDataHandler>
         {
             if (_instanceConfig == null)
             {
-                _instanceConfig = JsonSerializer.Deserialize<GameInstanceConfig>(UnityEngine.Resources.LoadText("Config/gameInstance.json"));
+                _instanceConfig = JsonSerializer.Deserialize<GameInstanceConfig>(UnityEngine.Resources.Load<UnityEngine.TextAsset>("Config/gameInstance").text);
             }
             return _instanceConfig;
         }
