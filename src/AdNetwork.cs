@@ -14,7 +14,7 @@ public class AdNetwork
         get
         {
             // Null when no interstitial placement was registered.
-            return DictionaryConvert.objectValue(placements, AdsType.InterstitialAd, (AdPlacement)null);
+            return DictionaryConvert.objectValue(placements, AdsType.InterstitialAd, null);
         }
     }
 
@@ -22,7 +22,7 @@ public class AdNetwork
     {
         get
         {
-            return DictionaryConvert.objectValue(placements, AdsType.RewardVideo, (AdPlacement)null);
+            return DictionaryConvert.objectValue(placements, AdsType.RewardVideo, null);
         }
     }
 
@@ -60,7 +60,7 @@ public class AdNetwork
 
     public virtual bool ShowVideoAd(AdsType adsType = AdsType.RewardVideo, System.Action<bool> resultCallback = null)
     {
-        AdPlacement placement = DictionaryConvert.objectValue(placements, adsType, (AdPlacement)null);
+        AdPlacement placement = DictionaryConvert.objectValue(placements, adsType, null);
         // Refuses a second show while one is playing, so the pending callback is not replaced
         // mid-play.
         if (placement == null || placement.playStatus == AdsPlayStatus.Show)

@@ -127,7 +127,7 @@ public class AdsManager : SingletonData<AdsManager>
 
     public AdNetwork GetCacheData(string type)
     {
-        return DictionaryConvert.objectValue(_adNetworks, type, (AdNetwork)null);
+        return DictionaryConvert.objectValue(_adNetworks, type, null);
     }
 
     private void ScheduleRequestVideoAd()

@@ -222,7 +222,7 @@ public class BuoyLocus : Locus, ReboundObjectDelegate
     {
         Buoy buoy = (Buoy)this.unit;
         // Only the upgraded buoy's own data resets the speed. The current heading is kept.
-        if ((object)buoy.buoyData == (object)buoyData)
+        if (buoy.buoyData == buoyData)
         {
             this.updateBuoyVelocity(this._speedRadian);
         }

@@ -52,8 +52,7 @@ public class FishLocus : Locus
                 node.playGrowHoldAni();
                 // The regrow wait is the fish's speed divided by a global multiplier. For example,
                 // 10 / 2 gives 5 seconds.
-                float time = (float)fish.fishData.speed / EducationUI.EducationNode.Instance.mainData.multipleSpeed;
-                this._delay = time;
+                this._delay = (float)fish.fishData.speed / EducationUI.EducationNode.Instance.mainData.multipleSpeed;
             }            
         }
     }

@@ -15,11 +15,6 @@ public class Space : Unit
         nodeExist = true;
 
         Vector2 size = mainNode.size;
-        float width = size.x;
-        float height = size.y;
-
-        float halfWidth = width * 0.5f;
-        float halfHeight = height * 0.5f;
 
         float remain = 100;
         containsBox = new Rect();

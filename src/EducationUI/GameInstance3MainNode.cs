@@ -494,8 +494,8 @@ namespace EducationUI
                 updateSwipeBox(eventContext);
                 InputEvent inputEvent = eventContext.inputEvent;
                 Vector2 pos = FairyGUI.FairyGUIConvert.convertScreenToWorldSpace(adapterNode.moveNode, new Vector2(inputEvent.x, inputEvent.y));
-                GameObjectSetter.setPosition(touchObject, (Vector3)pos);
-                GameObjectSetter.setPosition(trailParticleObject, (Vector3)pos);
+                GameObjectSetter.setPosition(touchObject, pos);
+                GameObjectSetter.setPosition(trailParticleObject, pos);
             }
             catch { }
         }
