@@ -110,7 +110,7 @@ public class AdPropUIData
         }
     }
 
-    public float gourmetStayDelay
+    public float remainStayDelay
     {
         get
         {
@@ -130,7 +130,7 @@ public class AdPropUIData
                     return 100;
                 }
 
-                float delay = this.gourmetStayDelay;
+                float delay = this.remainStayDelay;
 
                 if (delay < 0)
                 {

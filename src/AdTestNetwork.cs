@@ -97,13 +97,13 @@ public class AdTestNetwork : AdNetwork
 
 
         //rewardVideo Ads UnitID
-        AdTestRewardVideo mopubRewardVideoAd = new AdTestRewardVideo();
-        mopubRewardVideoAd.InitData(_rewardedVideoUnitId);
-        placements.Add(AdsType.RewardVideo, mopubRewardVideoAd);
+        AdTestRewardVideo testRewardVideo = new AdTestRewardVideo();
+        testRewardVideo.InitData(_rewardedVideoUnitId);
+        placements.Add(AdsType.RewardVideo, testRewardVideo);
 
-        mopubRewardVideoAd.requestAdResultEvent += OnRequestAdResult;
-        mopubRewardVideoAd.requestAdTimeoutEvent += OnRequestAdTimeout;
-        mopubRewardVideoAd.playAdResultEvent += OnPlayAdResult;
+        testRewardVideo.requestAdResultEvent += OnRequestAdResult;
+        testRewardVideo.requestAdTimeoutEvent += OnRequestAdTimeout;
+        testRewardVideo.playAdResultEvent += OnPlayAdResult;
 
     }
 }

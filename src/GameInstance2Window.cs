@@ -165,8 +165,8 @@ public class GameInstance2Window : PopupWindow<GameInstance2MainNode> {
 		this.updateLocusStatus(dt);
 	}
 	
-	private float _ddtime = 0f;
-	private float _ddd = 0.5f;
+	private float _spawnTime = 0f;
+	private float _spawnInterval = 0.5f;
 	private void updateTime(float dt) {
 		if(this.ruleStatus == GameInstanceStatus.None) {
 			return;
@@ -180,15 +180,15 @@ public class GameInstance2Window : PopupWindow<GameInstance2MainNode> {
 			// left: every 0.3 s at 640. Between 15 and 10: every 0.15 s at 1024. Between 7 and 5:
 			// every 0.05 s at 1319.68. Outside these ranges the last setting stays in force.
 			if(this._curEndTime >= 15f && this._curEndTime <= 20f) {
-				this._ddd = 0.3f;
+				this._spawnInterval = 0.3f;
 				float speed = 640f;
 				this._speedVec = speed * FloatConvert.toV2(90.0f / 360f * 2f * Mathf.PI);
 			} else if(this._curEndTime >= 10f && this._curEndTime <= 15f) {
-				this._ddd = 0.15f;
+				this._spawnInterval = 0.15f;
 				float speed = 1024f;
 				this._speedVec = speed * FloatConvert.toV2(90.0f / 360f * 2f * Mathf.PI);
 			} else if(this._curEndTime >= 5f && this._curEndTime <= 7f) {
-				this._ddd = 0.05f;
+				this._spawnInterval = 0.05f;
 				float speed = 1319.68f;
 				this._speedVec = speed * FloatConvert.toV2(90.0f / 360f * 2f * Mathf.PI);
 			}
@@ -293,9 +293,9 @@ public class GameInstance2Window : PopupWindow<GameInstance2MainNode> {
 	
 	private void updateCreatSheepStatus(float dt) {
 		if(this.ruleStatus == GameInstanceStatus.Standby) {
-			_ddtime += dt;
-			if(_ddtime >= _ddd) {
-				_ddtime = 0f;
+			_spawnTime += dt;
+			if(_spawnTime >= _spawnInterval) {
+				_spawnTime = 0f;
 				GameInstance2SheepNode node = null;
 				if(this._standbyList.Count == 0) {
 					// A new node is made only when there is no pooled one to reuse.

@@ -14,8 +14,8 @@ public class ReboundObject
     /// Edge codes use HashCode values. 0 means no pending edge.
     /// </summary>
     private bool _needRebound;
-    private int _reboundString;
-    private int _prevReboundString;
+    private int _reboundEdge;
+    private int _prevReboundEdge;
     private int _currentCount;
     private int _count;
     public float reboundTRadian { get; private set; }
@@ -55,7 +55,7 @@ public class ReboundObject
 
         this._needRebound = false;
         // The pending flag is cleared whether or not the bounce was accepted.
-        this._reboundString = 0;
+        this._reboundEdge = 0;
     }
 
     private bool checkRebound()
@@ -71,19 +71,19 @@ public class ReboundObject
         int reboundBeLostAngle = (ObjectConvert.toInt(FloatConvert.toAngle(radian)) + 180) % 360;
 
         int reboundTarAngle = 0;
-        if (this._reboundString == HashCode.Left)
+        if (this._reboundEdge == HashCode.Left)
         {
             reboundTarAngle = 0;
         }
-        else if (this._reboundString == HashCode.Right)
+        else if (this._reboundEdge == HashCode.Right)
         {
             reboundTarAngle = 180;
         }
-        else if (this._reboundString == HashCode.Top)
+        else if (this._reboundEdge == HashCode.Top)
         {
             reboundTarAngle = 270;
         }
-        else if (this._reboundString == HashCode.Bottom)
+        else if (this._reboundEdge == HashCode.Bottom)
         {
             reboundTarAngle = 90;
         }
@@ -111,7 +111,7 @@ public class ReboundObject
         float reboundRadian = IntConvert.toRadian(reboundAngle);
 
         this._currentCount++;
-        this._prevReboundString = this._reboundString;
+        this._prevReboundEdge = this._reboundEdge;
         this.reboundMAngle = reboundTarAngle;
         this.reboundTRadian = reboundRadian;
         return true;
@@ -120,12 +120,12 @@ public class ReboundObject
     public void checkContactSpace(int hashCode)
     {
         // 同一方向不需要再反弹
-        if (this._reboundString != this._prevReboundString ||
-             (this._reboundString == 0 && this._prevReboundString == 0)
+        if (this._reboundEdge != this._prevReboundEdge ||
+             (this._reboundEdge == 0 && this._prevReboundEdge == 0)
         )
         {
             this._needRebound = true;
-            this._reboundString = hashCode;
+            this._reboundEdge = hashCode;
         }
     }
 

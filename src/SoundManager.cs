@@ -102,10 +102,8 @@ internal sealed class SoundManager : SingletonData<SoundManager>
         bool isMusicOn = getMusicSwitchSetting();
         ac.musicEnabled = isMusicOn;
 
-        // This reads the SFX switch even though the variable is named for music; it drives
-        // soundMuted.
-        isMusicOn = getSFXSwitchSetting();
-        ac.soundMuted = !isMusicOn;
+        bool isSFXOn = getSFXSwitchSetting();
+        ac.soundMuted = !isSFXOn;
     }
     #endregion
 

@@ -281,7 +281,7 @@ public class PopupTests
         var speedup = Top<SpeedupWindow>();
         speedup.mainNode.freeBtn.FireClick();
         Assert.True(speedup.isDisposed);
-        Assert.Equal(0, data.speedupUIData.gourmetStayDelay);
+        Assert.Equal(0, data.speedupUIData.remainStayDelay);
         Assert.Equal(data.speedupConfig.notAd.extra, data.multipleSpeed);
 
         double gold = data.getTotalGold;

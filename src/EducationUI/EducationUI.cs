@@ -447,7 +447,7 @@ namespace EducationUI
 					this.touchable = false;
 					node.levelLabel.text = Common.LocalizedStringForKey("MAX",true);
 					node.status.selectedPage = "maxLevel";
-				}else if(this._buoyData.status == 1){
+				}else if(this._buoyData.status == BuoyStatus.Lock){
 					this.touchable = false;
 					node.status.selectedPage = "lock";
 				}else{
@@ -474,8 +474,8 @@ namespace EducationUI
 				node.nameLabel.text = Common.LocalizedStringForKey("razor switch",true);
 				// The same user-defaults key is read here for the label and flipped in
 				// buttonEvent. True shows "on".
-				bool isClose = Common.BoolFromUserDefaults(MenuCellNode.SwitchKeyName);
-				if(isClose){
+				bool isOn = Common.BoolFromUserDefaults(MenuCellNode.SwitchKeyName);
+				if(isOn){
 					node.switchLabel.text = Common.LocalizedStringForKey("on",true);
 				}else{
 					node.switchLabel.text = Common.LocalizedStringForKey("off",true);
@@ -502,11 +502,11 @@ namespace EducationUI
 					SingletonData<PopupManager>.Instance.ShowWindow(switchConfirmWindow);
 				}else{
 					
-					bool isClose = Common.BoolFromUserDefaults(MenuCellNode.SwitchKeyName);
-					// CanShowBuoy and the stored flag both get !isClose, so they match again after
+					bool isOn = Common.BoolFromUserDefaults(MenuCellNode.SwitchKeyName);
+					// CanShowBuoy and the stored flag both get !isOn, so they match again after
 					// the toggle.
-					EduParameter.CanShowBuoy = !isClose;
-					Common.SetBoolToUserDefaults(!isClose,MenuCellNode.SwitchKeyName);
+					EduParameter.CanShowBuoy = !isOn;
+					Common.SetBoolToUserDefaults(!isOn,MenuCellNode.SwitchKeyName);
 					EducationNode.Instance.updateBuoyShow(EduParameter.CanShowBuoy);
 					reloadView();
 				}
@@ -610,7 +610,7 @@ namespace EducationUI
 		/// against gold.
 		/// </summary>
 		void changeResourceEvent(int id){
-			if(id == 1){
+			if(id == EducationData.GoldResourceId){
 				reloadView();
 			}
 		}

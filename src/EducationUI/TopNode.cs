@@ -64,7 +64,7 @@ namespace EducationUI
         }
 
         /// <summary>
-        /// Runs every frame while the add-gold button is shown. Once gourmetStayDelay goes
+        /// Runs every frame while the add-gold button is shown. Once remainStayDelay goes
         /// negative, it schedules one timer for two seconds later and stops running, so that timer
         /// is not restarted each frame.
         /// </summary>
@@ -72,7 +72,7 @@ namespace EducationUI
         {
             if (addGoldShow)
             {
-                var delay = mainData.speedupUIData.gourmetStayDelay;
+                var delay = mainData.speedupUIData.remainStayDelay;
                 if (delay < 0)
                 {
                     Timers.inst.Add(2, 1, addGoldLeaveAni);
