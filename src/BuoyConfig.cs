@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 /// <summary>
@@ -58,7 +59,7 @@ public class BuoyConfig
     /// </summary>
     public double getCost(int level)
     {
-        return cost.baseValue * Mathd.Pow(cost.extraValue, level) * cost.rateValue;
+        return cost.baseValue * Math.Pow(cost.extraValue, level) * cost.rateValue;
     }
 
     /// <summary>

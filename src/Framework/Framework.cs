@@ -307,12 +307,3 @@ public static class Lowercase
     public const string Circle = "circle";
     public const string Polygon = "polygon";
 }
-
-// ==== Mathd
-public static class Mathd
-{
-    public static double Pow(double x, double y)
-    {
-        return Math.Pow(x, y);
-    }
-}
