@@ -5,7 +5,6 @@ using System.Globalization;
 using System.Text.Json;
 using UnityEngine;
 
-// ==== ObjectConvert
 public static class ObjectConvert
 {
     static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
@@ -108,7 +107,7 @@ public static class ObjectConvert
     }
 }
 
-// ==== DictionaryConvert: a missing key or null dictionary gives the default
+// DictionaryConvert: a missing key or null dictionary gives the default
 public static class DictionaryConvert
 {
     static object get(Dictionary<string, object> dict, string key)
@@ -160,7 +159,7 @@ public static class DictionaryConvert
     }
 }
 
-// ==== ListConvert: an index out of range gives the default
+// ListConvert: an index out of range gives the default
 public static class ListConvert
 {
     public static int intValue(this List<object> list, int index)
@@ -179,7 +178,6 @@ public static class ListConvert
     }
 }
 
-// ==== IntConvert
 public static class IntConvert
 {
     static readonly System.Random Rnd = new System.Random();
@@ -206,7 +204,7 @@ public static class IntConvert
     }
 }
 
-// ==== FloatConvert: 1 point = 0.01 world units (toMP)
+// FloatConvert: 1 point = 0.01 world units (toMP)
 public static class FloatConvert
 {
     public const float PointsPerMeter = 100f;
@@ -253,7 +251,6 @@ public static class FloatConvert
     }
 }
 
-// ==== Vector2Convert
 public static class Vector2Convert
 {
     /// <summary>Direction from one point to another, in radians.</summary>
@@ -268,7 +265,6 @@ public static class Vector2Convert
     }
 }
 
-// ==== Vector3Convert
 public static class Vector3Convert
 {
     /// <summary>Signed angle (radians) from the vector (x, y) to target - origin.</summary>
@@ -280,7 +276,6 @@ public static class Vector3Convert
     }
 }
 
-// ==== DoubleExtension
 public static class DoubleExtension
 {
     static readonly string[] Units = { "", "K", "M", "B", "T" };
@@ -300,7 +295,6 @@ public static class DoubleExtension
     }
 }
 
-// ==== GameObjectSetter
 public static class GameObjectSetter
 {
     public static void setPosition(this GameObject go, Vector3 position)

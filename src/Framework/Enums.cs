@@ -1,5 +1,4 @@
 // Enums and delegates the game shares.
-// ==== AdPropUIStatus
 public enum AdPropUIStatus
 {
     Check,
@@ -9,7 +8,6 @@ public enum AdPropUIStatus
     Over,
 }
 
-// ==== AdsPlayStatus
 public enum AdsPlayStatus
 {
     None,
@@ -18,7 +16,6 @@ public enum AdsPlayStatus
     Rejected,
 }
 
-// ==== AdsStatus
 public enum AdsStatus
 {
     Init,
@@ -27,17 +24,14 @@ public enum AdsStatus
     Failed,
 }
 
-// ==== AdsType
 public enum AdsType
 {
     InterstitialAd,
     RewardVideo,
 }
 
-// ==== AlertWindowOkEvent
 public delegate void AlertWindowOkEvent();
 
-// ==== FishLocusStatus
 public enum FishLocusStatus
 {
     Stay,
@@ -46,7 +40,6 @@ public enum FishLocusStatus
     ResumeStay,
 }
 
-// ==== GameInstanceStatus
 public enum GameInstanceStatus
 {
     None,
@@ -57,7 +50,6 @@ public enum GameInstanceStatus
     Over,
 }
 
-// ==== GameInstanceWaveStatus
 public enum GameInstanceWaveStatus
 {
     Start,
@@ -65,7 +57,7 @@ public enum GameInstanceWaveStatus
     Over,
 }
 
-// ==== GesturesType: names as GesturesTypeString
+// GesturesType: names as GesturesTypeString
 public enum GesturesType
 {
     Left,
@@ -75,41 +67,30 @@ public enum GesturesType
     LeftOblique,
 }
 
-// ==== OnChangeLevel
 public delegate void OnChangeLevel(int level);
 
-// ==== OnChangeResource
 public delegate void OnChangeResource(int id);
 
-// ==== OnDisappearAdPropUIData
 public delegate void OnDisappearAdPropUIData(AdPropConfig config);
 
-// ==== OnPlayAdResult
 public delegate void OnPlayAdResult(AdsType type, bool result);
 
-// ==== OnPrepareAppearAdProp
 public delegate void OnPrepareAppearAdProp(AdPropConfig config);
 
-// ==== OnRemovedFromStageEvent
 public delegate void OnRemovedFromStageEvent();
 
-// ==== OnRequestAdResult
 public delegate void OnRequestAdResult(AdsType type, bool result);
 
-// ==== OnRequestAdTimeout
 public delegate void OnRequestAdTimeout(AdsType type);
 
-// ==== OnUpgradeBuoy
 public delegate void OnUpgradeBuoy(BuoyData buoyData);
 
-// ==== SimpleAlertWindowType
 public enum SimpleAlertWindowType
 {
     OnlyOkBtn,
     ConfirmBtn,
 }
 
-// ==== SkeletonPartGroupStatus
 public enum SkeletonPartGroupStatus
 {
     Prepare,

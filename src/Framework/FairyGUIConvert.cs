@@ -2,7 +2,6 @@
 using UnityEngine;
 namespace FairyGUI
 {
-    // ==== FairyGUIConvert
     public static class FairyGUIConvert
     {
         /// <summary>The world point under a stage point; node names the view it is over (all share the stage's origin).</summary>

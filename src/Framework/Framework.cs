@@ -5,7 +5,7 @@ using System.Globalization;
 using System.IO;
 using UnityEngine;
 
-// ==== SingletonData<T>: one instance per T, made on first use, then OnInit()
+// SingletonData<T>: one instance per T, made on first use, then OnInit()
 public class SingletonData<T> where T : new()
 {
     static T _instance;
@@ -32,7 +32,7 @@ public class SingletonData<T> where T : new()
     }
 }
 
-// ==== DataHandler<T>, ConfigHandler<T>: the same singleton, named for saved data and for configs
+// DataHandler<T>, ConfigHandler<T>: the same singleton, named for saved data and for configs
 public class DataHandler<T> : SingletonData<T> where T : new()
 {
 }
@@ -41,7 +41,6 @@ public class ConfigHandler<T> : SingletonData<T> where T : new()
 {
 }
 
-// ==== Common
 public static class Common
 {
     static Dictionary<string, object> _strings;
@@ -133,7 +132,6 @@ public static class Common
     }
 }
 
-// ==== CommonConfig
 public static class CommonConfig
 {
     const string AppId = "com.example.idlefarm";
@@ -153,13 +151,12 @@ public static class CommonConfig
     }
 }
 
-// ==== CommonDefine
 public static class CommonDefine
 {
     public const string TimeSavingSuccessSFX = "TimeSavingSuccess";
 }
 
-// ==== NTPManger: the clock in seconds; tests move it with offset
+// NTPManger: the clock in seconds; tests move it with offset
 public class NTPManger : SingletonData<NTPManger>
 {
     public double offset;
@@ -170,7 +167,6 @@ public class NTPManger : SingletonData<NTPManger>
     public int time => (int)Math.Floor(doubleTime);
 }
 
-// ==== DateTimeFormatter
 public class DateTimeFormatter
 {
     public static DateTimeFormatter ClockHour { get; } = new DateTimeFormatter(true);
@@ -196,7 +192,6 @@ public class DateTimeFormatter
     }
 }
 
-// ==== FileUtils
 public class FileUtils
 {
     /// <summary>
@@ -227,7 +222,7 @@ public class FileUtils
     }
 }
 
-// ==== TimerManager: hands on to FairyGUI Timers
+// TimerManager: hands on to FairyGUI Timers
 public class TimerManager
 {
     readonly Dictionary<Action<object>, FairyGUI.TimerCallback> _ticks = new Dictionary<Action<object>, FairyGUI.TimerCallback>();
@@ -255,7 +250,7 @@ public class TimerManager
     }
 }
 
-// ==== UserBaseDataHandler, GameBaseUserData: a user id kept in user defaults
+// UserBaseDataHandler, GameBaseUserData: a user id kept in user defaults
 public class GameBaseUserData
 {
     public string userId { get; set; }
@@ -279,20 +274,19 @@ public class UserBaseDataHandler : DataHandler<UserBaseDataHandler>
     }
 }
 
-// ==== ExtendList<T>: a List whose ToArray is a property (a copy to loop over while the list changes)
+// ExtendList<T>: a List whose ToArray is a property (a copy to loop over while the list changes)
 public class ExtendList<T> : List<T>
 {
     public new T[] ToArray => base.ToArray();
 }
 
-// ==== CircleArea
 public class CircleArea
 {
     public float r { get; set; }
     public Vector2 o { get; set; }
 }
 
-// ==== HashCode: edge codes (0 = none)
+// HashCode: edge codes (0 = none)
 public static class HashCode
 {
     public const int Left = 1;
@@ -301,7 +295,7 @@ public static class HashCode
     public const int Bottom = 4;
 }
 
-// ==== Lowercase: words in graph names that pick a collider shape
+// Lowercase: words in graph names that pick a collider shape
 public static class Lowercase
 {
     public const string Circle = "circle";
