@@ -30,7 +30,7 @@ public class DataTests
         data.costGold(50);
         Assert.Equal(70, data.getTotalGold);
         Assert.Equal(70, data.shownGold);
-        Assert.Equal(new[] { 1, 1 }, raised);
+        Assert.Equal(new[] { EducationData.GoldResourceId, EducationData.GoldResourceId }, raised);
     }
 
     [Fact]
