@@ -41,9 +41,9 @@ public class UIPackage
     {
         var fileName = Path.GetFileName(assetPath);
         if (_byName.TryGetValue(fileName, out var pkg)) return pkg;
-        var file = Path.Combine(AppContext.BaseDirectory, "Resources", "UI", fileName + ".xml");
-        if (!File.Exists(file)) throw new Exception("FairyGUI: Cannot load ui package in '" + assetPath + "'");
-        pkg = new UIPackage(XDocument.Load(file).Root, fileName);
+        var asset = UnityEngine.Resources.Load<UnityEngine.TextAsset>("UI/" + fileName);
+        if (asset == null) throw new Exception("FairyGUI: Cannot load ui package in '" + assetPath + "'");
+        pkg = new UIPackage(XDocument.Parse(asset.text).Root, fileName);
         _byName[pkg.name] = pkg;
         _byId[pkg.id] = pkg;
         return pkg;
