@@ -117,12 +117,7 @@ public class EducationData
 
     static List<object> listOf(Dictionary<string, object> d, string key)
     {
-        object v;
-        if (d.TryGetValue(key, out v))
-        {
-            return (List<object>)v;
-        }
-        return new List<object>();
+        return (List<object>)DictionaryConvert.objectValue(d, key, new List<object>());
     }
 
     void loadFree(AdFreeUpgradeData data, AdFreeUpgradeUIData ui, List<object> loop, int id, List<object> saved)
